@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ACCESS.Action
+{
+    public enum ActionOnOff
+    {
+		On, Off, PingPong, None
+	}
+}

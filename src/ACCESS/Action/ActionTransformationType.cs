@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+namespace ACCESS.Action
+{
+    public enum ActionTransformationType {Position, Rotation, Scale}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ACCESS.Command
+{
+    public interface IWaiter {
+        bool InProgress();
+    }
+
+}

@@ -1,0 +1,19 @@
+/*
+ * Forwards events and their data to the base handler only while the component is enabled; requires
+ * a BoxCollider.
+ */
+using UnityEngine;
+using ACCESS.Attributes;
+
+[Group("Mouse/Mobile")]
+[RequireComponent(typeof(BoxCollider))]
+public class AccessOnPress : AccessEventHandler
+{
+	public override void OnEvent (params object[] data)
+	{
+		if(!enabled)
+			return;
+		
+		base.OnEvent(data);
+	}
+}

@@ -1,0 +1,8 @@
+using Pirates.Tool;
+using UnityEngine;
+
+
+public class LevelHUDLoad : LevelHUDLoadNm
+{
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class LightUtil {
+
+    public static bool IsLightVersion()
+    {
+        return false;
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using UnityEngine;
+using Obvobex.Vizio.Runtime;
+
+namespace Obvobex.Vizio.UnityEngineBlocks
+{
+    /// <summary>
+    /// static bool GUILayout.Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
+    /// 
+    /// Input parameters:
+    ///  - content (GUIContent)
+    ///  - style (GUIStyle)
+    ///  - options (GUILayoutOption[])
+    /// 
+    /// Output parameters:
+    ///  - content (GUIContent)
+    ///  - style (GUIStyle)
+    ///  - options (GUILayoutOption[])
+    ///  - result (Boolean)
+    /// </summary>
+    [VisualLogicBlockDescription(@"GUILayout.Button()
+
+Input parameters:
+ - content (GUIContent)
+ - style (GUIStyle)
+ - options (GUILayoutOption[])
+
+Output parameters:
+ - content (GUIContent)
+ - style (GUIStyle)
+ - options (GUILayoutOption[])
+ - result (Boolean)
+")]
+    [VisualLogicBlock("Button", "UnityEngine/GUILayout", ParentName = "GUILayout Do")]
+    public class GUILayoutButtonDo5 : LogicBlock
+    {
+        // Parameters
+        [Parameter(VariableType.Input, typeof(GUIContent), Name = "content")]
+        public Variable contentIn;
+        [Parameter(VariableType.Output, typeof(GUIContent), Name = "content")]
+        public Variable contentOut;
+        [Parameter(VariableType.Input, typeof(GUIStyle), Name = "style")]
+        public Variable styleIn;
+        [Parameter(VariableType.Output, typeof(GUIStyle), Name = "style")]
+        public Variable styleOut;
+        [Parameter(VariableType.Input, typeof(GUILayoutOption[]), Name = "options")]
+        public Variable optionsIn;
+        [Parameter(VariableType.Output, typeof(GUILayoutOption[]), Name = "options")]
+        public Variable optionsOut;
+        [Parameter(VariableType.Output, typeof(Boolean), Name = "result")]
+        public Variable result;
+
+
+
+        // Constructor
+        public GUILayoutButtonDo5()
+        {
+        }
+
+        public override void OnInitializeDefaultData()
+        {
+            // Triggers
+            RegisterOutputTrigger("TRUE");
+            RegisterOutputTrigger("FALSE");
+
+        }
+
+        #region VisualScript handling
+
+
+
+        // Trigger In
+        [EntryTrigger]
+        public void In()
+        {
+            // Execute your code here
+            result.Value = GUILayout.Button((GUIContent)contentIn.Value, (GUIStyle)styleIn.Value, (GUILayoutOption[])optionsIn.Value);
+            contentOut.Value = contentIn.Value;
+            styleOut.Value = styleIn.Value;
+            optionsOut.Value = optionsIn.Value;
+            if ((Boolean)result.Value)
+            {
+                ActivateTrigger();
+            }
+            else
+            {
+                ActivateTrigger("FALSE");
+            }
+
+        }
+        #endregion
+
+    }
+}

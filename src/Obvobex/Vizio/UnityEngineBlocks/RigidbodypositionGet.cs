@@ -1,0 +1,63 @@
+using Obvobex.Vizio.Runtime;
+using UnityEngine;
+
+namespace Obvobex.Vizio.UnityEngineBlocks
+{
+	// Designate a visual scripting block with a default name/path, and a parent name that allows behaviors to be defined generically for all properties.
+	[VisualLogicBlock("position", "UnityEngine/Rigidbody", ParentName = "Rigidbody Get")]
+	[VisualLogicBlockDescription("Return position (Vector3) property of Rigidbody")]
+	public class RigidbodypositionGet : LogicBlock 
+	{
+		// This defines a pin on the tool that points "inwards", a value that is consumed by this block during execution.  Its name will be shown on the tool.
+		[Parameter(VariableType.Input, typeof(UnityEngine.Rigidbody), Name = "Rigidbody")]
+		public Variable RigidbodyIn;
+
+		// This defines a pin on the tool that points "outwards", a value that is produced by this block during execution.  Its name will be shown on the tool.
+		[Parameter(VariableType.Output, typeof(Vector3), Name = "position")]
+		public Variable positionOut;
+
+		[Parameter(VariableType.Output, typeof(string), Name = "Error Message")]
+		public Variable errorMessage;
+
+		public RigidbodypositionGet()
+		{
+		}
+
+		#region Serialization
+
+		public override void OnInitializeDefaultData(){
+			// This sets up the input/output pins you see on the tool.
+
+			// Designate an output pin that represents completion in a success state.
+			RegisterOutputTrigger("Exit");
+			// Designate an output pin that represents completion in an error state.
+			RegisterOutputTrigger("Error");
+		}
+
+		#endregion
+
+		#region Runtime
+
+		// This indicates the entry point for this block.  The tool supports exactly one entry point per block.  The name of the method is not
+		// important, however it is helpful to have it match the pin name.  It can be a value trigger, so that it automatically executed when
+		// a given expression evaluates to true, or it can be a custom event, which allows you to control when it executes.
+		[EntryTrigger]
+		public void In()
+		{
+			var RigidbodyInValue = RigidbodyIn.Value as UnityEngine.Rigidbody;
+
+			if (RigidbodyInValue == null){
+				errorMessage.Value = "Rigidbody is NULL";
+				ActivateTrigger("Error");
+			} else if (RigidbodyInValue.GetType() == typeof(UnityEngine.Rigidbody)) {
+				// This assigns a value to the output variable: positionOut.
+				positionOut.Value = RigidbodyInValue.position;
+
+				// This activates an output pin, calling any blocks connected to it to execute.
+				ActivateTrigger();
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,50 @@
+using System.Xml.Serialization;
+using Obvobex.Vizio.Runtime;
+using UnityEngine;
+
+namespace Obvobex.Vizio.UnityEngineBlocks 
+{
+	[VisualLogicBlockAttribute("parent", "UnityEngine/Transform" ,ParentName="Transform Get")]
+	[VisualLogicBlockDescription("Return parent (Transform) property of Transform")]
+
+	public class TransformparentGet : LogicBlock
+	{
+		[Parameter(VariableType.In, typeof(Transform), Name="Transform")]
+		public Variable TransformIn;
+		
+		[Parameter(VariableType.Out, typeof(Transform), Name="parent")]
+		public Variable parentOut;
+		
+		[Parameter(VariableType.Out, typeof(string), Name="Error Message")]
+		public Variable errorMessage;	
+		
+		public TransformparentGet()
+			{
+			}
+		public override void OnInitializeDefaultData() 
+			{
+				RegisterOutputTrigger("Exit");
+				RegisterOutputTrigger("Error");
+			}
+		
+		[EntryTrigger()]
+		public void In()
+		{
+			bool ivalue = true;
+			Transform _Transform = TransformIn.Value as Transform;
+			bool isNotNull = _Transform != null;
+			
+			if (!isNotNull)
+			{
+				errorMessage.Value = "Transform is NULL";
+				ActivateTrigger("Error");
+			}
+			else if(isNotNull == ivalue)
+			{
+				parentOut.Value = _Transform.parent;
+				ActivateTrigger();
+			}	
+			
+		}
+	}
+}

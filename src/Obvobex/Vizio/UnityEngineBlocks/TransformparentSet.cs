@@ -1,0 +1,55 @@
+using System.Xml.Serialization;
+using Obvobex.Vizio.Runtime;
+using UnityEngine;
+
+namespace Obvobex.Vizio.UnityEngineBlocks 
+{
+	[VisualLogicBlockDescription("Sets parent (Transform) property of Transform")]
+	[VisualLogicBlockAttribute("parent", "UnityEngine/Transform" ,ParentName="Transform Set")]
+
+	public class TransformparentSet : LogicBlock
+	{
+		[Parameter(VariableType.In, typeof(Transform), Name="Transform")]
+		public Variable TransformIn;
+		
+		[Parameter(VariableType.In, typeof(Transform), Name="parent")]
+		public Variable parentIn;
+		
+		[Parameter(VariableType.Out, typeof(Transform), Name="Transform")]
+		public Variable TransformOut;
+		
+		[Parameter(VariableType.Out, typeof(string), Name="Error Message")]
+		public Variable errorMessage;	
+		
+		public TransformparentSet()
+			{
+			}
+		public override void OnInitializeDefaultData() 
+			{
+				RegisterOutputTrigger("Exit");
+				RegisterOutputTrigger("Error");
+			}
+		
+		[EntryTrigger()]
+		public void In()
+		{
+			bool ivalue = true;
+			Transform _Transform = TransformIn.Value as Transform;
+			bool isNotNull = _Transform != null;
+			
+			if (!isNotNull)
+			{
+				errorMessage.Value = "Transform is NULL";
+				ActivateTrigger("Error");
+			}
+			else if(isNotNull == ivalue)
+			{
+				_Transform.parent = (Transform)parentIn.Value;
+				TransformOut.Value = _Transform;
+				
+				ActivateTrigger();
+			}	
+			
+		}
+	}
+}

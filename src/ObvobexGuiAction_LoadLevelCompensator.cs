@@ -1,0 +1,40 @@
+using Obvobex.AGUI.Action;
+using Obvobex.AGUI.FSM;
+using Obvobex.AGUI.Serialization;
+using UnityEngine;
+
+public class ObvobexGuiAction_LoadLevelCompensator : Compensator
+{
+    public string levelName;
+    public bool simpleLoad;
+    public UIN id;
+    public bool isOpenedInEditor;
+    public bool inAction;
+    public FSMStates[] fsmStates;
+    public float waitBeforeAction;
+
+    public override void Serialize(ObvobexGUIActionBase action)
+    {
+        var command = ((ObvobexGuiAction_LoadLevel)action);
+        levelName = command.levelName;
+        simpleLoad = command.simpleLoad;
+        id = (UIN)command.id;
+        isOpenedInEditor = command.isOpenedInEditor;
+        inAction = command.inAction;
+        fsmStates = command.fsmStates;
+        waitBeforeAction = command.waitBeforeAction;
+    }
+
+    public override ObvobexGUIActionBase Deserialize()
+    {
+        var command = ScriptableObject.CreateInstance<ObvobexGuiAction_LoadLevel>();
+        command.levelName = levelName;
+        command.simpleLoad = simpleLoad;
+        command.id = (string)id;
+        command.isOpenedInEditor = isOpenedInEditor;
+        command.inAction = inAction;
+        command.fsmStates = fsmStates;
+        command.waitBeforeAction = waitBeforeAction;
+        return command;
+    }
+}

@@ -1,0 +1,44 @@
+using Obvobex.AGUI.Action;
+using Obvobex.AGUI.FSM;
+using Obvobex.AGUI.Message;
+using Obvobex.AGUI.Serialization;
+using UnityEngine;
+
+public class ObvobexGuiAction_SoundButtonCompensator : Compensator
+{
+    public Renderer rendererOn;
+    public Renderer rendererOff;
+    public Name soundMessage;
+    public UIN id;
+    public bool isOpenedInEditor;
+    public bool inAction;
+    public FSMStates[] fsmStates;
+    public float waitBeforeAction;
+
+    public override void Serialize(ObvobexGUIActionBase action)
+    {
+        var command = ((ObvobexGuiAction_SoundButton)action);
+        rendererOn = command.rendererOn;
+        rendererOff = command.rendererOff;
+        soundMessage = command.soundMessage;
+        id = (UIN)command.id;
+        isOpenedInEditor = command.isOpenedInEditor;
+        inAction = command.inAction;
+        fsmStates = command.fsmStates;
+        waitBeforeAction = command.waitBeforeAction;
+    }
+
+    public override ObvobexGUIActionBase Deserialize()
+    {
+        var command = ScriptableObject.CreateInstance<ObvobexGuiAction_SoundButton>();
+        command.rendererOn = rendererOn;
+        command.rendererOff = rendererOff;
+        command.soundMessage = soundMessage;
+        command.id = (string)id;
+        command.isOpenedInEditor = isOpenedInEditor;
+        command.inAction = inAction;
+        command.fsmStates = fsmStates;
+        command.waitBeforeAction = waitBeforeAction;
+        return command;
+    }
+}

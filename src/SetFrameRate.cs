@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SetFrameRate : MonoBehaviour
+{
+    void Awake()
+    {
+        Application.targetFrameRate = 40;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using Pirates.BtnHandlers;
+
+public class SoundEffBtn : SoundEffBtnNm {
+
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+namespace VK.Core
+{
+	public static class JSCore
+	{
+		public static string GameObjName = "Communicator";
+
+		public static void Init(string callback)
+		{
+		}
+
+		public static void CallMethod(string methodName, string Params)
+		{
+		}
+
+		public static void AddCallback(string eventName, string callback)
+		{
+		}
+
+		public static void RemoveCallback(string eventName, string callback)
+		{
+		}
+
+		public static void Api(string methodName, string Params, string callback)
+		{
+		}
+
+		public static void GetParams(string callback)
+		{
+		}
+
+		// Return a string containing JS function
+		public static string ObjToXml()
+		{
+			return 
+@"Object.prototype.toXml = function(t, nesting)             {                                                         var sa = new Array(''), se = new Array('');           if (!t)                                               t = this._tagName || 'object';                    for (var i in this)                                   {                                                     if (this.hasOwnProperty(i) && i.charAt(0) != '_') {                                                 var v = this[i];                              switch (typeof v)                             {                                             case 'undefined':                         case 'function':                          case 'unknown': break;                    case 'object': if (v != null && nesting) { se.push(v.toXml(i, true)); } break;case 'string': v = v.toXml();             default: sa.push(' ' + i + '=""' + v + '""');}                                             }                                                 }                                                     var s = se.join('\r\n');                              return '<' + t + sa.join('') + ((s != '') ? '>' + s + '\r\n' + '</' + t + '>' : '/>');};                                                        String.prototype.toXml = function()                       {                                                         return this.replace(/&/g, '&amp;').                    replace(/</g, '&lt;').replace(/>/g, '&gt;').          replace(/\'/g, '&apos;').replace(/""/g, '&quot;');   };";
+		}
+	}
+}
