@@ -110,6 +110,7 @@ namespace UnityEngine
             Application.loadedLevel = -1; Application.loadedLevelName = "";
             Application.platform = RuntimePlatform.WindowsPlayer; Application.systemLanguage = SystemLanguage.English;
             Application.logCallback = null;
+            MediaState.Reset();
             SetScreen(1024, 768);
         }
 
