@@ -4,7 +4,7 @@
  * <graph>
  *   <block id="dist" type="Obvobex.Vizio.UnityEngineBlocks.Vector3DistanceDo">   a block, by CLR type name
  *     <pin name="aIn">1,2,3</pin>                 a constant on a pin (the Variable field's name), read as the
- *                                                 pin's Parameter type: number, bool, enum name(s), string, or
+ *                                                 pin's Parameter type: number, bool, enum name(s), string, type name, or
  *                                                 comma-separated floats for Vector2/3/4, Quaternion, Color, Rect
  *     <pin name="bIn" type="UnityEngine.Vector3">0,0,1</pin>  type= for a pin without Parameter, or another type
  *     <pin name="RigidbodyIn" ref="0"/>           the scene object at that index of `references`
@@ -199,6 +199,8 @@ public class VizioComponent : MonoBehaviour
     {
         if (type == null || type == typeof(string) || type == typeof(object))
             return text;
+        if (type == typeof(Type))
+            return FindType(text);
         if (type.IsEnum)
             return Enum.Parse(type, text);
         if (typeof(IConvertible).IsAssignableFrom(type))
