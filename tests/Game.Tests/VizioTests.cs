@@ -88,16 +88,19 @@ public class VizioTests : PlayerTest
               <pin name='messageIn' from='dist.result'/>
               <trigger name='Exit' to='second.In'/><trigger name='custom0' to='third.In'/>
             </block>
-            <block id='second' type='{U}DebugLogDo'><pin name='messageIn' from='x.xOut'/></block>
+            <block id='second' type='{U}DebugLogDo'>
+              <pin name='messageIn' from='x.xOut'/><trigger name='Exit' to='deeper.In'/>
+            </block>
+            <block id='deeper' type='{U}DebugLogDo'><pin name='messageIn'>deeper</pin></block>
             <block id='third' type='{U}DebugLogDo'><pin name='messageIn'>after</pin></block>
             <on event='Start' to='add.In'/>");
         Assert.Empty(log);
 
         Player.Step();
 
-        // (1,2,3)+(3,0,0) = (4,2,3), 3 from (4,2,0); x is pulled through the getter; the Exit chain
-        // runs before the first log block goes on to its custom trigger.
-        Assert.Equal(new[] { "3", "4", "after" }, log);
+        // (1,2,3)+(3,0,0) = (4,2,3), 3 from (4,2,0); x is pulled through the getter; the whole Exit
+        // chain runs before the first log block goes on to its custom trigger.
+        Assert.Equal(new[] { "3", "4", "deeper", "after" }, log);
         Assert.Empty(BrokenBlocks.Blocks);
     }
 
@@ -315,5 +318,209 @@ public class VizioTests : PlayerTest
         Assert.Equal(30f, Pin(g, "getfov.fovOut"));
         Assert.Same(cam, Pin(g, "main.main"));
         Assert.Empty(BrokenBlocks.Blocks);
+    }
+
+    [Fact]
+    public void AnimationAndParticleBlocksPlayStopAndEmit()
+    {
+        Animation anim = new GameObject("actor").AddComponent<Animation>();
+        anim.clip = new AnimationClip { name = "run", wrapMode = WrapMode.Loop };
+        anim.AddClip(new AnimationClip { name = "idle", wrapMode = WrapMode.Loop }, "idle");
+        ParticleSystem smoke = new GameObject("smoke").AddComponent<ParticleSystem>(), sparks = new GameObject("sparks").AddComponent<ParticleSystem>();
+        smoke.emissionRate = 0f;
+        sparks.Play();
+        ParticleEmitter emitter = new GameObject("emitter").AddComponent<ParticleEmitter>();
+        VizioComponent g = Graph(
+              B("play", "AnimationPlayDo", "AnimationIn@0", "TRUE>playing.In")
+            + B("playing", "AnimationisPlayingGet", "AnimationIn@0", "Exit>clip.In")
+            + B("clip", "AnimationclipGet", "AnimationIn@0", "Exit>fade.In")
+            + B("fade", "AnimationCrossFadeDo2", "AnimationIn@0", "animationIn=idle")
+            + B("burst", "ParticleSystemPlayDo1", "ParticleSystemIn@1", "withChildrenIn=true", "Exit>emit.In")
+            + B("emit", "ParticleSystemEmitDo", "ParticleSystemIn@1", "countIn=5", "Exit>once.In")
+            + B("once", "ParticleSystemloopSet", "ParticleSystemIn@1", "loopIn=false", "Exit>length.In")
+            + B("length", "ParticleSystemdurationGet", "ParticleSystemIn@1")
+            + B("halt", "ParticleSystemStopDo1", "ParticleSystemIn@2", "withChildrenIn=true")
+            + B("off", "ParticleEmitteremitSet", "ParticleEmitterIn@3", "emitIn=false")
+            + On("Start", "play.In", "burst.In", "halt.In", "off.In"),
+            anim, smoke, sparks, emitter);
+        Player.Step();
+
+        Assert.Equal(true, Pin(g, "playing.isplayingOut"));
+        Assert.Same(anim.clip, Pin(g, "clip.clipOut"));
+        Assert.True(anim.IsPlaying("idle") && !anim.IsPlaying("run"), "the cross-fade ends on idle");
+        Assert.True(smoke.isPlaying);
+        Assert.Equal(5, smoke.particleCount);
+        Assert.False(smoke.loop);
+        Assert.Equal(5f, Pin(g, "length.durationOut"));
+        Assert.False(sparks.isPlaying);
+        Assert.False(emitter.emit);
+        Assert.Empty(BrokenBlocks.Blocks);
+    }
+
+    [Fact]
+    public void ApplicationScreenTimeInputAndResourceBlocksReadAndSetTheEngine()
+    {
+        Texture2D flag = new Texture2D(2, 2);
+        Player.RegisterResource("art/flag", flag);
+        Player.RegisterScene(3, "Level3", null);
+        Player.SetAxis("Horizontal", 0.5f);
+        Player.SetTouches(Player.Touch(0, 10, 10, TouchPhase.Began));
+        VizioComponent g = Graph(
+              B("w", "ScreenwidthGet") + B("h", "ScreenheightGet") + B("dt", "TimedeltaTimeGet") + B("platform", "ApplicationplatformGet")
+            + B("slow", "TimetimeScaleSet", "timeScale=0.5")
+            + B("key", "InputGetKeyDo1", "keyIn=Space", "TRUE>down.In", "FALSE>up.In")
+            + B("down", "DebugLogDo", "messageIn=space") + B("up", "DebugLogDo", "messageIn=no space")
+            + B("click", "InputGetMouseButtonDownDo", "buttonIn=0", "TRUE>clicked.In")
+            + B("mouse", "InputmousePositionGet")
+            + B("clicked", "DebugLogDo", "messageIn<mouse.mousePosition")
+            + B("axis", "InputGetAxisDo", "axisNameIn=Horizontal")
+            + B("touch", "InputGetTouchDo", "indexIn=0", "Exit>phase.In")
+            + B("phase", "TouchphaseGet", "TouchIn<touch.result")
+            + B("load", "ResourcesLoadDo", "pathIn=art/flag")
+            + B("level", "ApplicationLoadLevelDo", "indexIn=3")
+            + On("Start", "slow.In", "load.In") + On("Update", "key.In", "click.In", "axis.In", "touch.In")
+            + "<on message='LOAD' to='level.In'/>");
+        Player.Step();
+        Player.SetKeys(KeyCode.Space);
+        Player.SetMouse(100, 50, 0);
+        Player.Step();
+
+        Assert.Equal(new[] { "no space", "space", "(100.0, 50.0, 0.0)" }, log);
+        Assert.Equal(new object[] { 1200, 800 }, new[] { Pin(g, "w.width"), Pin(g, "h.height") });
+        Assert.Equal(0.5f, Time.timeScale);
+        Assert.Equal(0.01f, (float)Pin(g, "dt.deltaTime"), 5);
+        Assert.Equal(RuntimePlatform.WindowsPlayer, Pin(g, "platform.platform"));
+        Assert.Equal(0.5f, Pin(g, "axis.result"));
+        Assert.Equal(TouchPhase.Began, Pin(g, "phase.phaseOut"));
+        Assert.Same(flag, Pin(g, "load.result"));
+
+        MessageManager.SendMsg("LOAD");
+        Player.Step();
+        Assert.Equal(3, Application.loadedLevel);
+        Assert.True(g == null, "the load took the graph with the old scene");
+        Assert.Empty(BrokenBlocks.Blocks);
+    }
+
+    [Fact]
+    public void GuiBlocksRunInsideOnGuiWithTheLayoutGroupAroundTheirChain()
+    {
+        try
+        {
+            Graph(B("style", "GUIStyleConstructor1", "Exit>normal.In")
+                + B("normal", "GUIStylenormalGet", "GUIStyleIn<style.result", "Exit>bg.In")
+                + B("bg", "GUIStyleStatebackgroundGet", "GUIStyleStateIn<normal.normalOut")
+                + B("content", "GUIContentConstructor4", "textIn=ok", "tooltipIn=press")
+                + B("row", "GUILayoutBeginHorizontalDo", "Exit>toggle.In", "custom0>tint.In")
+                + B("toggle", "GUILayoutToggleDo1", "valueIn=true", "textIn=sound", "TRUE>button.In")
+                + B("button", "GUILayoutButtonDo4", "textIn=go", "styleIn<style.result", "FALSE>button2.In")
+                + B("button2", "GUILayoutButtonDo5", "contentIn<content.result", "styleIn<style.result", "FALSE>space.In")
+                + B("space", "GUILayoutSpaceDo", "pixelsIn=4", "Exit>label.In")
+                + B("label", "GUILabelDo", "positionIn=0,0,100,20", "textIn=score", "Exit>drawn.In")
+                + B("drawn", "DebugLogDo", "messageIn=drawn")
+                + B("tint", "GUIcolorSet", "color=1,0,0,1", "Exit>off.In")
+                + B("off", "GUIenabledSet", "enabled=false", "Exit>tinted.In")
+                + B("tinted", "DebugLogDo", "messageIn=tinted")
+                + B("tick", "DebugLogDo", "messageIn=update")
+                + On("Start", "style.In", "content.In") + On("Update", "tick.In") + On("OnGUI", "row.In"));
+            Player.Step(2);
+
+            Assert.Equal(new[] { "update", "drawn", "tinted", "update", "drawn", "tinted" }, log);
+            Assert.Equal(Color.red, GUI.color);
+            Assert.False(GUI.enabled);
+            Assert.Empty(BrokenBlocks.Blocks);
+        }
+        finally
+        {
+            GUI.color = Color.white;
+            GUI.enabled = true;
+        }
+    }
+
+    [Fact]
+    public void MessagesFromGameCodeStartTheGraphEntriesKeyedByThemWithTheirArguments()
+    {
+        VizioComponent a = Graph(new GameObject("a"),
+              B("click", "DebugLogDo") + B("press", "DebugLogDo") + B("ping", "DebugLogDo", "messageIn=A")
+            + "<on message='NGUI/OnClick' to='click.In' args='click.messageIn'/><on message='NGUI/OnPress' to='press.In' args='press.messageIn'/>"
+            + "<on message='PING' to='ping.In'/>");
+        VizioComponent b = Graph(new GameObject("b"),
+              B("press", "DebugLogDo") + B("ping", "DebugLogDo", "messageIn=B")
+            + "<on message='NGUI/OnPress' to='press.In' args='press.messageIn'/><on message='PING' to='ping.In'/>");
+        GameObject button = new GameObject("button");
+        button.SetActive(false);
+        NGUI_2_Universe forward = button.AddComponent<NGUI_2_Universe>();
+        forward.target = a.gameObject;
+        forward.onClick = true;
+        button.SetActive(true);
+
+        button.SendMessage("OnClick");
+        button.SendMessage("OnPress", true);
+        MessageManager.SendMsg(b, "PING");
+        b.enabled = false;
+        MessageManager.SendMsg("PING");
+
+        // OnClick goes to the target's graph only; OnPress (not targeted) to every graph.
+        Assert.Equal(new[] { "button (UnityEngine.GameObject)", "True", "True", "B", "A" }, log);
+    }
+
+    [Fact]
+    public void FsmTesterSwitchesTheGraphStateByKeyAndEnteringAStateStartsItsEntry()
+    {
+        VizioComponent g = Graph(B("idle", "DebugLogDo", "messageIn=idle") + B("run", "DebugLogDo", "messageIn=run")
+            + "<fsm group='Mode'><state name='Idle'/><state name='Run'/></fsm><fsm group='Menu'><state name='Closed'/><state name='Open'/></fsm>"
+            + "<on state='Idle' to='idle.In'/><on state='Run' to='run.In'/>");
+        GameObject tester = new GameObject("tester");
+        tester.SetActive(false);
+        FsmTester run = tester.AddComponent<FsmTester>(), missing = tester.AddComponent<FsmTester>();
+        run.vizioComponent = missing.vizioComponent = g;
+        run.stateId = "Run";
+        missing.stateId = "Missing";
+        missing.testKey = KeyCode.Alpha2;
+        tester.SetActive(true);
+
+        Player.Step();
+        Player.SetKeys(KeyCode.Alpha2);
+        Player.Step(2);
+        Assert.Equal(new[] { "idle" }, log);
+
+        Player.SetKeys(KeyCode.Alpha1);
+        Player.Step(2);
+        Assert.Equal(new[] { "idle", "run" }, log);
+        Assert.Equal(new object[] { "Run", 1 }, new object[] { g.GetGroupForState("Idle").currentStateName, g.GetGroupForState("Idle").currentStateId });
+        Assert.Equal("Closed", g.GetGroupForState("Open").currentStateName);
+    }
+
+    [Fact]
+    public void GameBlocksBranchOnTheAspectRatioAndSnapshotATransform()
+    {
+        const string R = "Obvobex.Vizio.Runtime.Blocks.";
+        Transform ship = new GameObject("ship").transform;
+        ship.position = new Vector3(1, 2, 3);
+        ship.rotation = Quaternion.Euler(0, 0, -10);
+        VizioComponent g = Graph(
+              B("ratio", R + "GetScreenAspectRAtio", "4/3>a.In", "16/10>b.In", "16/9>c.In", "OTHER>d.In")
+            + B("a", "DebugLogDo", "messageIn=4/3") + B("b", "DebugLogDo", "messageIn=16/10")
+            + B("c", "DebugLogDo", "messageIn=16/9") + B("d", "DebugLogDo", "messageIn=other")
+            + B("snap", R + "TransformGetPosRot", "variableIn@0", "Done>took.In")
+            + B("took", "DebugLogDo", "messageIn<snap.rotationEulerOut")
+            + B("empty", R + "TransformGetPosRot", "Done>took.In")
+            + B("wrong", R + "TransformGetPosRot", "variableIn:System.String=ship", "Done>took.In")
+            + On("Start", "snap.Get", "empty.Get", "wrong.Get") + "<on message='MEASURE' to='ratio.Get'/>",
+            ship);
+        foreach (var (w, h) in new[] { (1024, 768), (1280, 800), (1080, 1920), (2560, 1080) })
+        {
+            Player.SetScreen(w, h);
+            MessageManager.SendMsg("MEASURE");
+        }
+        Assert.Equal(new[] { "4/3", "16/10", "16/9", "other" }, log);
+        Assert.Equal(new Vector2(1, 1), Pin(g, "ratio.ratioOut"));
+
+        Player.Step();
+        Assert.Equal("(0.0, 0.0, 350.0)", log.Last());
+        Near(new Vector3(1, 2, 3), Pin(g, "snap.positionOut"));
+        Assert.Equal(5, log.Count);
+        string broken = Broken("TransformGetPosRot");
+        Assert.Contains("In value is NULL", broken);
+        Assert.Contains("InvalidCastException", broken);
     }
 }

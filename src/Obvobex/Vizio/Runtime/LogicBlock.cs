@@ -38,12 +38,12 @@ namespace Obvobex.Vizio.Runtime
         {
         }
 
-        public void RegisterOutputTrigger(string name)
+        protected void RegisterOutputTrigger(string name)
         {
             outputTriggers.Add(new Trigger { name = name });
         }
 
-        public void AddCustomTrigger()
+        protected internal void AddCustomTrigger()
         {
             customTriggers.Add(new Trigger { name = "custom" + customTriggers.Count });
         }
@@ -54,22 +54,22 @@ namespace Obvobex.Vizio.Runtime
         }
 
         /// <summary>Fires the first output trigger, the success path.</summary>
-        public void ActivateTrigger()
+        protected void ActivateTrigger()
         {
             ActivateTrigger(0);
         }
 
-        public void ActivateTrigger(string name)
+        protected void ActivateTrigger(string name)
         {
             Fire(FindTrigger(name) ?? throw new KeyNotFoundException("no output trigger " + name));
         }
 
-        public void ActivateTrigger(int index)
+        protected void ActivateTrigger(int index)
         {
             Fire(outputTriggers[index]);
         }
 
-        public void ActivateCustomTriggers()
+        protected void ActivateCustomTriggers()
         {
             foreach (Trigger trigger in customTriggers)
                 Fire(trigger);
@@ -85,11 +85,11 @@ namespace Obvobex.Vizio.Runtime
         /// Bracket a block's triggers that must run inside its own call, as a GUI layout group does.
         /// Triggers always run inline here, so there is nothing to switch.
         /// </summary>
-        public void StackOff()
+        protected void StackOff()
         {
         }
 
-        public void StackOn()
+        protected void StackOn()
         {
         }
     }

@@ -15,10 +15,10 @@ namespace Obvobex.Vizio.Runtime
     public class Variable
     {
         /// <summary>The type named by the pin's Parameter attribute; null for a pin without one.</summary>
-        public Type type;
+        internal Type type;
         /// <summary>The output this input is linked to, if any.</summary>
-        public Variable source;
-        public Action<VariableEventArgs> onGetValue;
+        internal Variable source;
+        internal Action<VariableEventArgs> onGetValue;
 
         private object value;
 
