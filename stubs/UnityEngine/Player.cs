@@ -36,6 +36,18 @@ namespace UnityEngine
         /// and ExternalEval (as "eval", script).
         public static Action<string, object[]> page;
 
+        /// What stands for the app's Java side on Android: gets AndroidJavaObject.Call as
+        /// (the object's class, method, args).
+        public static Action<string, string, object[]> java;
+
+        /// Makes content available to WWW under a URL (there is no network).
+        public static void RegisterUrl(string url, byte[] content) { urls[url] = content; }
+
+        /// Outside code (the web page, a plugin, another thread) gets its turn between frames: the
+        /// action runs on the main thread at the start of the next frame, as Unity delivers a plugin's
+        /// UnitySendMessage.
+        public static void FromOutside(Action action) { lock (outside) outside.Add(action); }
+
         public static void SetScreen(int width, int height)
         {
             Screen.width = width;
@@ -103,7 +115,8 @@ namespace UnityEngine
             }
             all.Clear(); scripts.Clear(); pendingDestroys.Clear(); timedDestroys.Clear();
             scenes.Clear(); resources.Clear(); PlayerPrefs.DeleteAll(); Input.Reset();
-            pendingLoad = null; quitRequested = quitSent = false; page = null;
+            pendingLoad = null; quitRequested = quitSent = false; page = null; java = null;
+            urls.Clear(); lock (outside) outside.Clear();
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.fixedTime = Time.realtimeSinceStartup = 0f;
             Time.frameCount = 0; Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; FrameTime = 0.02f;
             fixedAccumulator = 0f; levelLoadTime = 0f;
@@ -120,6 +133,8 @@ namespace UnityEngine
 
         internal static readonly List<Scene> scenes = new List<Scene>();
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
+        internal static readonly Dictionary<string, byte[]> urls = new Dictionary<string, byte[]>();
+        static readonly List<Action> outside = new List<Action>();
         internal static readonly List<Object> all = new List<Object>();
         internal static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
         internal static readonly List<Object> pendingDestroys = new List<Object>();
@@ -196,6 +211,10 @@ namespace UnityEngine
             Time.deltaTime = Math.Min(dt, Time.maximumDeltaTime) * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.BeginFrame();
+
+            List<Action> fromOutside;
+            lock (outside) { fromOutside = outside.ToList(); outside.Clear(); }
+            foreach (Action act in fromOutside) act();
 
             foreach (MonoBehaviour mb in Live())
                 if (!mb.started && mb.IsLive) { mb.started = true; Messages.Send(mb, "Start", null, false); }

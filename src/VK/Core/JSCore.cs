@@ -8,26 +8,32 @@ namespace VK.Core
 
 		public static void Init(string callback)
 		{
+			Application.ExternalCall("VKCore.init", GameObjName, callback);
 		}
 
 		public static void CallMethod(string methodName, string Params)
 		{
+			Application.ExternalCall("VKCore.callMethod", methodName, Params);
 		}
 
 		public static void AddCallback(string eventName, string callback)
 		{
+			Application.ExternalCall("VKCore.addCallback", GameObjName, eventName, callback);
 		}
 
 		public static void RemoveCallback(string eventName, string callback)
 		{
+			Application.ExternalCall("VKCore.removeCallback", GameObjName, eventName, callback);
 		}
 
 		public static void Api(string methodName, string Params, string callback)
 		{
+			Application.ExternalCall("VKCore.api", GameObjName, methodName, Params, callback);
 		}
 
 		public static void GetParams(string callback)
 		{
+			Application.ExternalCall("VKCore.getParams", GameObjName, callback);
 		}
 
 		// Return a string containing JS function
