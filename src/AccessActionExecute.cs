@@ -13,8 +13,9 @@ using System.Reflection;
 using ACCESS.Action;
 using ACCESS.Editor;
 using ACCESS.Message;
-using ACCESS.Reflection;
+using Obvobex.AGUI.Reflection;
 using ACCESS.Serialization;
+using ACCESS.Core;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

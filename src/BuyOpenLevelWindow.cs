@@ -1,4 +1,4 @@
-using Obvobex.AGUI.Message.Manager;
+using static Obvobex.AGUI.Message.Manager;
 using UnityEngine;
 using Pirates.Tool;
 using Obvobex.AGUI.Message;

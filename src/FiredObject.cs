@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Obvobex.AGUI.FSM;
-using Obvobex.AGUI.Message.Manager;
+using static Obvobex.AGUI.Message.Manager;
 
 [RequireComponent (typeof (DeathObject))]
 [PrefabsInspector(typeof(FiredObject), "TORREDOR/Inspectors/Open/Burning object Inspector", "TORREDOR/Inspectors/Add Burning Component", "Burning")]

@@ -1,4 +1,4 @@
-using Obvobex.AGUI.Message.Manager;
+using static Obvobex.AGUI.Message.Manager;
 using Obvobex.AGUI.Message;
 using UnityEngine;
 

@@ -5,7 +5,7 @@
 using UnityEngine;
 using System;
 using Obvobex.AGUI.FSM;
-using Obvobex.AGUI.Message.Manager;
+using static Obvobex.AGUI.Message.Manager;
 
 public class ReloadScene : MonoBehaviour {
 	

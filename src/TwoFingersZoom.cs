@@ -1,7 +1,7 @@
 using Obvobex.Vizio.Runtime;
 using UnityEngine;
 using Obvobex.AGUI.FSM;
-using Obvobex.AGUI.FSM.FSM2VisualStudio;
+using static Obvobex.AGUI.FSM.FSM2VisualStudio;
 using Obvobex.AGUI.Message;
 using Manager = Obvobex.AGUI.Message.Manager;
 

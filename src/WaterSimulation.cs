@@ -11,7 +11,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Obvobex.AGUI.FSM;
-using Obvobex.AGUI.Message.Manager;
+using static Obvobex.AGUI.Message.Manager;
 
 [RequireComponent(typeof(Camera))]
 public class WaterSimulation : MonoBehaviour {

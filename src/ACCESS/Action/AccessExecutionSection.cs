@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System;
 using ACCESS.Action;
-using ACCESS.Reflection;
+using Obvobex.AGUI.Reflection;
 using ACCESS.Editors;
 using ACCESS.Editors.ExecutionSection;
 using ACCESS.Extensions;

@@ -12,13 +12,6 @@ namespace ACCESS.FSM
 	
 		}
 	
-		public static class Source
-		{
-		     public static FSMStates NavyGuns = FSMStates.Source_NavyGuns;
-		     public static FSMStates Mitrailleuse = FSMStates.Source_Mitrailleuse;
-	
-		}
-	
 		public static class Comix
 		{
 		     public static FSMStates ON = FSMStates.Comix_ON;

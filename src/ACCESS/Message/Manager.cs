@@ -128,7 +128,7 @@ namespace ACCESS.Message
                 }
                 else
                 {
-                    event_.ForEach(action =>
+                    Array.ForEach(event_.ToArray(), action =>
                     {
                         action();
                     });
@@ -227,7 +227,7 @@ namespace ACCESS.Message
                 {
                     return;
                 }
-                event_.ForEach(action => { action(arg0); });
+                Array.ForEach(event_.ToArray(), action => { action(arg0); });
             }
             if (ToRemove.Count > 0)
             {
@@ -319,7 +319,7 @@ namespace ACCESS.Message
                 {
                     return;
                 }
-                event_.ForEach(action => { action(arg0, arg1); });
+                Array.ForEach(event_.ToArray(), action => { action(arg0, arg1); });
             }
             if (ToRemove.Count > 0)
             {
@@ -410,7 +410,7 @@ namespace ACCESS.Message
                 {
                     return;
                 }
-                event_.ForEach(action => { action(arg0, arg1, arg2); });
+                Array.ForEach(event_.ToArray(), action => { action(arg0, arg1, arg2); });
             }
             if (ToRemove.Count > 0)
             {
@@ -500,7 +500,7 @@ namespace ACCESS.Message
                 {
                     return;
                 }
-                event_.ForEach(action => { action(arg0, arg1, arg2, arg3); });
+                Array.ForEach(event_.ToArray(), action => { action(arg0, arg1, arg2, arg3); });
             }
             if (ToRemove.Count > 0)
             {
@@ -592,7 +592,7 @@ namespace ACCESS.Message
                 {
                     return;
                 }
-                event_.ForEach(action => { action(arg0, arg1, arg2, arg3, arg4); });
+                Array.ForEach(event_.ToArray(), action => { action(arg0, arg1, arg2, arg3, arg4); });
             }
             if (ToRemove.Count > 0)
             {

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 namespace ACCESS.Serialization
 {
 
-    public delegate UnityEngine.Object GUnityGetLibObjectEvent(UIN objectID, Type objType);
 
     public class GObjectReader2 : IDisposable
     {

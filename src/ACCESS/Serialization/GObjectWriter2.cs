@@ -170,7 +170,7 @@ namespace ACCESS.Serialization
 		public void WriteSByte(SByte value)
 		{
 			resize(1);
-			buffer[position]=BitConverter.GetBytes(value)[0];
+			buffer[position]=BitConverter.GetBytes((short)value)[0];
 			position++;
 		}
 		

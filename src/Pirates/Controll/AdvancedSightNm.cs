@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using Obvobex.AGUI.FSM;
 using Obvobex.AGUI.Message;
-using Obvobex.AGUI.Message.Manager;
+using static Obvobex.AGUI.Message.Manager;
 using Pirates.Tool;
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Obvobex.AGUI.Message.Manager;
+using static Obvobex.AGUI.Message.Manager;
 using Obvobex.AGUI.Message;
 using Obvobex.Vizio.Runtime;
 using UnityEngine;

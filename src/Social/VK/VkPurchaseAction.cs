@@ -4,8 +4,8 @@ using ACCESS.Action;
 using ACCESS.Attributes;
 using ACCESS.Command;
 using ACCESS.FSM;
-using ACCESS.FSM.FSM2VisualStudio;
-using ACCESS.Message.Manager;
+using static ACCESS.FSM.FSM2VisualStudio;
+using static ACCESS.Message.Manager;
 using UnityEngine;
 using VK.JSApi;
 

@@ -1,11 +1,11 @@
 /*
- * A field-only attribute that holds one group label string, read through the group property.
+ * A class-only attribute that holds one group label string, read through the group property.
  */
 using System;
 
 namespace Obvobex.AGUI.Attributes
 {
-		[AttributeUsage(AttributeTargets.Field)]
+		[AttributeUsage(AttributeTargets.Class)]
 		public class Group : Attribute
 		{
 				private readonly string _group = string.Empty;

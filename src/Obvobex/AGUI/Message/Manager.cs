@@ -200,7 +200,7 @@ namespace Obvobex.AGUI.Message
 				}
 				else
 				{
-					listeners.ForEach(action =>
+					System.Array.ForEach(listeners.ToArray(), action =>
 									  {
 											  // Listeners with a null Target (static methods) are
 											  // skipped; among the MessageCall overloads, only the
@@ -310,7 +310,7 @@ namespace Obvobex.AGUI.Message
 				{
 					return;
 				}
-				listeners.ForEach((action) => action(arg0));
+				System.Array.ForEach(listeners.ToArray(), (action) => action(arg0));
 			}
 
 			if (ToRemove.Count > 0)
@@ -403,7 +403,7 @@ namespace Obvobex.AGUI.Message
 				{
 					return;
 				}
-				listeners.ForEach(action => action(arg0, arg1));
+				System.Array.ForEach(listeners.ToArray(), action => action(arg0, arg1));
 			}
 
 			if (ToRemove.Count > 0)
@@ -492,7 +492,7 @@ namespace Obvobex.AGUI.Message
 				{
 					return;
 				}
-				listeners.ForEach(action => action(arg0, arg1, arg2));
+				System.Array.ForEach(listeners.ToArray(), action => action(arg0, arg1, arg2));
 			}
 
 			if (ToRemove.Count > 0)
@@ -578,7 +578,7 @@ namespace Obvobex.AGUI.Message
 				{
 					return;
 				}
-				listeners.ForEach(action => action(arg0, arg1, arg2, arg3));
+				System.Array.ForEach(listeners.ToArray(), action => action(arg0, arg1, arg2, arg3));
 			}
 
 			if (ToRemove.Count > 0)
@@ -658,7 +658,7 @@ namespace Obvobex.AGUI.Message
 				{
 					return;
 				}
-				listeners.ForEach(action => action(arg0, arg1, arg2, arg3, arg4));
+				System.Array.ForEach(listeners.ToArray(), action => action(arg0, arg1, arg2, arg3, arg4));
 			}
 
 			if (ToRemove.Count > 0)

@@ -1,9 +1,10 @@
 /*
- * Converts Name values to their enum member names through a cache that is built the first time
- * ConvertToString is called.
+ * Converts Name and FSMStates values to their enum member names through caches that are built the
+ * first time ConvertToString is called for each enum.
  */
 using System;
 using System.Collections.Generic;
+using Obvobex.AGUI.FSM;
 
 namespace Obvobex.AGUI.Message
 {
@@ -37,6 +38,24 @@ namespace Obvobex.AGUI.Message
 						}
 						// Throws KeyNotFoundException for a Name value that has no named member.
 						return _strings[name];
+				}
+
+				private static Dictionary<FSMStates, string> _states;
+
+				public static string ConvertToString(this FSMStates state)
+				{
+						if (_states == null)
+						{
+								_states = new Dictionary<FSMStates, string>();
+								foreach (string n in Enum.GetNames(typeof (FSMStates)))
+								{
+										if (!_states.ContainsKey((FSMStates)Enum.Parse(typeof (FSMStates), n)))
+										{
+												_states.Add((FSMStates)Enum.Parse(typeof (FSMStates), n), n);
+										}
+								}
+						}
+						return _states[state];
 				}
 		}
 }

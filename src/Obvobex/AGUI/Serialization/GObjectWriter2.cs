@@ -158,7 +158,7 @@ namespace Obvobex.AGUI.Serialization
 		public void WriteSByte(sbyte value)
 		{
 			this.resize(sizeof(sbyte));
-			this.buffer[this.position] = BitConverter.GetBytes(value)[0];
+			this.buffer[this.position] = BitConverter.GetBytes((short)value)[0];
 			this.position++;
 		}
 

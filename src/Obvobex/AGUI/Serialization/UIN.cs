@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Runtime.Serialization;
+using ACCESS.Core;
 	
 namespace Obvobex.AGUI.Serialization
 {

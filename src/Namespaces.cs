@@ -1,0 +1,10 @@
+// Namespaces that files import but that hold no type.
+namespace ACCESS.Editors { }
+namespace ACCESS.Editors.ExecutionSection { }
+namespace ACCESS.Extensions { }
+namespace ACCESS.Reflection { }
+namespace Obvobex.Vizio { }
+namespace ACCESS.Common { }
+namespace ACCESS.Utility { }
+namespace Obvobex.AGUI.Core { }
+namespace Obvobex.AGUI.MonoBehaviours { }
