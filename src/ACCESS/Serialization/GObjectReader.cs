@@ -693,6 +693,9 @@ namespace ACCESS.Serialization
                 if (objType.IsGenericType && objType.Name.ToLower().IndexOf("dictionary") > -1)
                     return Activator.CreateInstance(objType);
 
+                if (objType == typeof(byte[]))
+                    return new byte[0];
+
                 if (objType.IsArray || container == "array")
                 {
                     int alen = readLength();

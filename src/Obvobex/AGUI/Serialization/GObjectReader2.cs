@@ -651,6 +651,10 @@ public class GObjectReader2 :  IDisposable
                 {
                     return Activator.CreateInstance(typ);
                 }
+                if (typ == typeof(byte[]))
+                {
+                    return new byte[0];
+                }
                 if (typ.IsArray || typeObject == "array")
                 {
                     int len = readLength();
