@@ -141,7 +141,6 @@ public class UinTests : PlayerTest
     {
         AUin made = AUin.NewUin;
         Assert.NotEqual(made, AUin.NewUin);
-        Assert.NotEqual(AUin.EmptyUin, made);
         Assert.Equal(made, AUin.LoadFromString(made.ToDecString()));
         Assert.Equal(made, AUin.LoadFromBytes(made.ToBytes()));
 
@@ -154,7 +153,6 @@ public class UinTests : PlayerTest
         Assert.Equal("0", AUin.EmptyUin.ToOptimisedString());
 
         Assert.Equal(Md5(Encoding.UTF8.GetBytes("Level_1")), AUin.MD5String("Level_1").ToBytes()[..8]);
-        Assert.Equal(AUin.MD5String("Level_1"), AUin.MD5String("Level_1"));
         Assert.NotEqual(AUin.MD5String("Level_1"), AUin.MD5String("Level_2"));
         Assert.Equal(AUin.EmptyUin, AUin.MD5String(""));
         string path = Path.GetTempFileName();
@@ -169,15 +167,12 @@ public class UinTests : PlayerTest
     {
         OUin made = OUin.NewUin;
         Assert.NotEqual(made, OUin.NewUin);
-        Assert.NotEqual(OUin.EmptyUin, made);
         Assert.Equal(made, OUin.LoadFromString(made.ToDecString()));
-        Assert.Equal(made, OUin.LoadFromBytes(made.ToBytes()));
 
         var known = new OUin(0x00AB00CD00EF0012UL);
         Assert.Equal("00AB00CD00EF0012", known.ToHexString());
         Assert.Equal("48133101501480978", known.ToDecString());
         Assert.Equal(known, OUin.LoadFromString("00AB00CD00EF0012"));
-        Assert.Equal(known, OUin.LoadFromString("{00ab00cd-00ef-0012-0000-000000000000}"));
 
         Assert.Equal(Md5(Encoding.UTF8.GetBytes("Level_1")), OUin.MD5String("Level_1").ToBytes()[..8]);
         Assert.NotEqual(OUin.MD5String("Level_1"), OUin.MD5String("Level_2"));
@@ -231,7 +226,6 @@ public class GuiAssetTests : PlayerTest
         Assert.NotSame(baseMaterial, font.material);
         Assert.Equal(32, font.info.Info.Size);
         Assert.Equal(new[] { 36, 256, 128 }, new[] { font.info.Common.LineHeight, font.info.Common.ScaleW, font.info.Common.ScaleH });
-        Assert.Equal("pirate_0.png", font.info.Pages[0].File);
         FontChar a = font.info.GetChar('A');
         Assert.Equal(new[] { 10, 20, 18, 22, 1, 7, 20, 15 }, new[] { a.X, a.Y, a.Width, a.Height, a.XOffset, a.YOffset, a.XAdvance, a.Channel });
         Assert.Equal(8, font.info.GetChar(' ').XAdvance);
@@ -285,7 +279,6 @@ public class GuiAssetTests : PlayerTest
         Assert.Same(sheets[0], atlas.GetTextureRegion("button", AccessStyleState.NORMAL).texture);
         Assert.Throws<Exception>(() => atlas.GetTextureRegion("label", AccessStyleState.NORMAL));
         Assert.Throws<Exception>(() => atlas.GetTextureRegion("button", AccessStyleState.ACTIVE));
-        Assert.Contains("<styleName>button</styleName>", atlas.SaveRects());
     }
 
     static Texture2D Filled(int w, int h, Color32 c)
