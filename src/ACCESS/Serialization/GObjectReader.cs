@@ -9,7 +9,6 @@ using System.Collections.Generic;
 namespace ACCESS.Serialization
 {
 
-    public delegate UnityEngine.Object GUnityGetLibObjectEvent(UIN objectID, Type objType);
 
     public class GObjectReader2 : IDisposable
     {
@@ -693,6 +692,9 @@ namespace ACCESS.Serialization
                 }
                 if (objType.IsGenericType && objType.Name.ToLower().IndexOf("dictionary") > -1)
                     return Activator.CreateInstance(objType);
+
+                if (objType == typeof(byte[]))
+                    return new byte[0];
 
                 if (objType.IsArray || container == "array")
                 {
