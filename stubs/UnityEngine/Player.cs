@@ -118,7 +118,7 @@ namespace UnityEngine
             pendingLoad = null; quitRequested = quitSent = false; page = null; java = null;
             urls.Clear(); lock (outside) outside.Clear();
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.fixedTime = Time.realtimeSinceStartup = 0f;
-            Time.frameCount = 0; Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; FrameTime = 0.02f;
+            Time.frameCount++; Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; FrameTime = 0.02f;
             fixedAccumulator = 0f; levelLoadTime = 0f;
             Application.loadedLevel = -1; Application.loadedLevelName = "";
             Application.platform = RuntimePlatform.WindowsPlayer; Application.systemLanguage = SystemLanguage.English;
