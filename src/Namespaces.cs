@@ -1,4 +1,13 @@
-// Namespaces that the scripts only import: none of their types is used.
+// Namespaces that files import but that hold no type.
+namespace ACCESS.Editors { }
+namespace ACCESS.Editors.ExecutionSection { }
+namespace ACCESS.Extensions { }
+namespace ACCESS.Reflection { }
+namespace Obvobex.Vizio { }
+namespace ACCESS.Common { }
+namespace ACCESS.Utility { }
+namespace Obvobex.AGUI.Core { }
+namespace Obvobex.AGUI.MonoBehaviours { }
 
 // Vizio
 namespace Obvobex.Vizio.Runtime.Core { }
