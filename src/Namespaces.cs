@@ -15,3 +15,4 @@ namespace Obvobex.Vizio.Runtime.AContainers { }
 namespace ACCESS.VizioRuntimeScripts { }
 namespace ObjectPool { }
 namespace NodeCanvas.Variables { }
+namespace ACCESSUI.Camera { }
