@@ -16,3 +16,7 @@ namespace ACCESS.VizioRuntimeScripts { }
 namespace ObjectPool { }
 namespace NodeCanvas.Variables { }
 namespace ACCESSUI.Camera { }
+
+// Issue 4
+namespace Obvobex.AGUI.ScreenData { }
+namespace Obvobex.AGUI.Message.BaseTypes { }
