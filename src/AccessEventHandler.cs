@@ -17,8 +17,20 @@ public class AccessEventHandler : MonoBehaviour
 	public bool usingFsm = false;
 	public FSMStates[] fsmStates;
 
-	[HideInInspector]
-	public AccessBase guiBase;
+	AccessBase _guiBase;
+
+	/// <summary>
+	/// The AccessBase of this object, looked up on first use (a subclass may hide Awake).
+	/// </summary>
+	public AccessBase guiBase
+	{
+		get
+		{
+			if (_guiBase == null)
+				_guiBase = GetComponent<AccessBase>();
+			return _guiBase;
+		}
+	}
 
 	/// <summary>
 	/// Time scale of the ACCESS GUI, shared by every handler.
@@ -35,11 +47,6 @@ public class AccessEventHandler : MonoBehaviour
 	AccessActionBase _breakFrom;
 
 	#region Unity messages (a subclass that declares its own hides these, as Unity calls the most derived)
-
-	void Awake()
-	{
-		guiBase = GetComponent<AccessBase>();
-	}
 
 	void OnEnable()
 	{
@@ -197,6 +204,15 @@ public class AccessEventHandler : MonoBehaviour
 
 	#region Coroutines that actions start on the handler by name
 
+	// A ping-pong tween flips playedTo as it starts: playedTo then means it plays toward "to". Its
+	// way back runs the curve from 1 to 0, from where it stands (backData.to) to "from", as the
+	// actions' own zero-time branch does.
+	static float Progress(float current, float duration, AnimationPlayType playType, bool playedTo)
+	{
+		float t = duration > 0f ? current / duration : 1f;
+		return playType == AnimationPlayType.PingPong && !playedTo ? 1f - t : t;
+	}
+
 	/// <summary>
 	/// data is { AccessActionSetTimer, delay }: after the delay, in the GUI's time scale, the
 	/// AccessOnTimer handlers of this object fire.
@@ -234,10 +250,11 @@ public class AccessEventHandler : MonoBehaviour
 	IEnumerator DoTimedColorAction(AccessActionSetColorRGBA action)
 	{
 		action.inAction = true;
-		yield return StartCoroutine("DoTimedColorActionProcessor", action);
-		action.inAction = false;
+		action.backData.currentTime = 0f;
 		if (action.playType == AnimationPlayType.PingPong)
 			action.playedTo = !action.playedTo;
+		yield return StartCoroutine("DoTimedColorActionProcessor", action);
+		action.inAction = false;
 	}
 
 	IEnumerator DoTimedColorActionProcessor(AccessActionSetColorRGBA action)
@@ -246,7 +263,7 @@ public class AccessEventHandler : MonoBehaviour
 		while (true)
 		{
 			d.currentTime = Mathf.Min(d.currentTime + Time.deltaTime * TimeScale, d.transformationTime);
-			float t = d.transformationTime > 0f ? d.currentTime / d.transformationTime : 1f;
+			float t = Progress(d.currentTime, d.transformationTime, action.playType, action.playedTo);
 			action.material.color = Color.Lerp(d.from, d.to, action.transformationCurve.Evaluate(t));
 			if (d.currentTime >= d.transformationTime)
 				yield break;
@@ -269,14 +286,15 @@ public class AccessEventHandler : MonoBehaviour
 				}
 		}
 
+		action.backData.currentTime = 0f;
+		if (action.playType == AnimationPlayType.PingPong)
+			action.playedTo = !action.playedTo;
 		yield return StartCoroutine("DoTimedTransformationActionProcessor", action);
 
 		foreach (Collider c in disabled)
 			if (c != null)
 				c.enabled = true;
 		action.inAction = false;
-		if (action.playType == AnimationPlayType.PingPong)
-			action.playedTo = !action.playedTo;
 	}
 
 	IEnumerator DoTimedTransformationActionProcessor(AccessActionSetTransformation action)
@@ -286,7 +304,7 @@ public class AccessEventHandler : MonoBehaviour
 		while (true)
 		{
 			d.currentTime = Mathf.Min(d.currentTime + Time.deltaTime * TimeScale, d.transformationTime);
-			float t = d.transformationTime > 0f ? d.currentTime / d.transformationTime : 1f;
+			float t = Progress(d.currentTime, d.transformationTime, action.playType, action.playedTo);
 			Vector3 value = FixNaN(Vector3.Lerp(d.from, d.to, action.transformationCurve.Evaluate(t)));
 			switch (action.transformationType)
 			{

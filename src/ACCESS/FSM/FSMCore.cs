@@ -87,7 +87,9 @@ namespace ACCESS.FSM
 				Manager.MessageCall( whoSet, state.ToString(), true );
 
 				Manager.MessageCall( whoSet, state.ToString(), state );
-				Obvobex.AGUI.FSM.FSMCore.SetStateOn( (Obvobex.AGUI.FSM.FSMStates) Enum.Parse( typeof(Obvobex.AGUI.FSM.FSMStates), state.ToString() ), whoSet );
+				Obvobex.AGUI.FSM.FSMStates mirrored; // states the Obvobex enum lacks are not mirrored
+				if ( Enum.TryParse( state.ToString(), out mirrored ) )
+					Obvobex.AGUI.FSM.FSMCore.SetStateOn( mirrored, whoSet );
 			}
 		}
 
