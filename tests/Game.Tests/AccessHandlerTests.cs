@@ -116,4 +116,131 @@ public class AccessHandlerTests : PlayerTest
         Assert.Equal(new[] { "Click_Play", "Click_HelpButton" }, log);
         Assert.True(FSMCore.IsActive(FSMStates.Mouse_Mobile_OnDragEnable));
     }
+
+    [Fact]
+    public void KeyTriggerAndVisibilityHandlersRunTheirActions()
+    {
+        GuiCamera();
+        GameObject keys = Inactive("Keys");
+        var down = keys.AddComponent<AccessOnInputGetKeyDown>();
+        down.key = KeyCode.Space;
+        var up = keys.AddComponent<AccessOnInputGetKeyUp>();
+        up.key = KeyCode.A;
+        up.alternativeKeys = new[] { KeyCode.Space };
+        var held = keys.AddComponent<AccessOnInputGetKey>();
+        held.key = KeyCode.Space;
+        Send(down, MessageName.Click_Play);
+        Send(up, MessageName.Click_Return);
+        Send(held, MessageName.Click_Chat);
+
+        GameObject gate = Inactive("Gate");
+        gate.transform.position = new Vector3(0, 300, 0);
+        gate.AddComponent<BoxCollider>().isTrigger = true;
+        Send(gate.AddComponent<AccessOnTriggerEnter>(), MessageName.Click_Settings).waitBeforeAction = 0.1f;
+
+        GameObject sprite = Inactive("Sprite");
+        sprite.AddComponent<MeshRenderer>();
+        Send(sprite.AddComponent<AccessOnBecameVisible>(), MessageName.Click_NextLevel);
+        Send(sprite.AddComponent<AccessOnBecameInvisible>(), MessageName.Click_HelpButton);
+        Listen(MessageName.Click_Play, MessageName.Click_Return, MessageName.Click_Chat, MessageName.Click_Settings,
+            MessageName.Click_NextLevel, MessageName.Click_HelpButton);
+        keys.SetActive(true);
+        gate.SetActive(true);
+        sprite.SetActive(true);
+
+        Player.SetKeys(KeyCode.Space);
+        Player.Step(2);
+        Player.SetKeys();
+        Player.Step();
+        Assert.Equal(new[] { "Click_Play", "Click_Chat", "Click_NextLevel", "Click_Chat", "Click_Return" }, log);
+
+        log.Clear();
+        sprite.transform.position = new Vector3(5000, 0, 0);
+        var ball = new GameObject("Ball");
+        ball.transform.position = new Vector3(0, 300, 0);
+        ball.AddComponent<BoxCollider>();
+        ball.AddComponent<Rigidbody>().useGravity = false;
+        Player.Step();
+        Assert.Equal(new[] { "Click_HelpButton" }, log); // the trigger's action waits its waitBeforeAction
+        Run(0.12f);
+        Assert.Equal(new[] { "Click_HelpButton", "Click_Settings" }, log);
+    }
+
+    [Fact]
+    public void EnableDisablePlatformAndLanguageHandlersRunTheirActions()
+    {
+        GameObject panel = Inactive("Panel");
+        Send(panel.AddComponent<AccessOnEnabled>(), MessageName.Click_Play);
+        Send(panel.AddComponent<AccessOnDisabled>(), MessageName.Click_Return);
+        var platform = panel.AddComponent<AccessIfPlatformIsHandler>();
+        platform.platform = RuntimePlatform.Android;
+        platform.morePlatforms = new[] { RuntimePlatform.IPhonePlayer, RuntimePlatform.WindowsPlayer };
+        Send(platform, MessageName.Click_Chat);
+        Listen(MessageName.Click_Play, MessageName.Click_Return, MessageName.Click_Chat, MessageName.Click_Credits);
+
+        panel.SetActive(true);
+        Player.Step();
+        panel.SetActive(false);
+        Assert.Equal(new[] { "Click_Play", "Click_Chat", "Click_Return" }, log);
+
+        // Once the listeners are cleared (a scene change), disabling no longer counts.
+        Manager.ClearListeners();
+        log.Clear();
+        Listen(MessageName.Click_Play, MessageName.Click_Return, MessageName.Click_Chat, MessageName.Click_Credits);
+        panel.SetActive(true);
+        panel.SetActive(false);
+        Assert.Equal(new[] { "Click_Play", "Click_Chat" }, log);
+
+        log.Clear();
+        Player.SetPlatform(RuntimePlatform.WindowsPlayer, SystemLanguage.Russian);
+        GameObject lang = Inactive("Lang");
+        Send(lang.AddComponent<AccessOnLocalization>(), MessageName.Click_Credits);
+        lang.SetActive(true);
+        Assert.True(FSMCore.IsActive(FSMStates.Language_Russian));
+        Assert.Equal(new[] { "Click_Credits" }, log);
+    }
+
+    [Fact]
+    public void FsmMessageScreenAnimationAndTimerHandlersRunTheirActions()
+    {
+        GameObject go = Inactive("Listener");
+        var on = go.AddComponent<AccessOnFsmStateEnabled>();
+        var off = go.AddComponent<AccessOnFsmStateDisabled>();
+        on.usingFsm = off.usingFsm = true;
+        on.fsmStates = off.fsmStates = new[] { FSMStates.SOUND_ON };
+        Send(on, MessageName.Click_Play);
+        Send(off, MessageName.Click_Return);
+        var receive = go.AddComponent<AccessOnReceiveMessage>();
+        receive.messageName = MessageName.Click_Settings;
+        receive.moreMessageNames = new[] { MessageName.Click_Credits };
+        Send(receive, MessageName.Click_Chat);
+        Send(go.AddComponent<AccessOnScreenChanged>(), MessageName.Click_NextLevel);
+        Animation anim = go.AddComponent<Animation>();
+        anim.clip = new AnimationClip { name = "run", wrapMode = WrapMode.Loop };
+        anim.playAutomatically = false;
+        var animState = go.AddComponent<AccessOnAnimationState>();
+        animState.animationClip = anim.clip;
+        animState.ifStart = true;
+        Send(animState, MessageName.Click_HelpButton);
+        var enabled = go.AddComponent<AccessOnEnabled>();
+        Act<AccessActionSetTimer>(enabled).time = 0.5f;
+        Send(go.AddComponent<AccessOnTimer>(), MessageName.Click_ExitToMenu);
+        Listen(MessageName.Click_Play, MessageName.Click_Return, MessageName.Click_Chat, MessageName.Click_NextLevel,
+            MessageName.Click_HelpButton, MessageName.Click_ExitToMenu);
+        go.SetActive(true);
+        Player.Step();
+
+        FSMCore.SetStateActive(FSMStates.SOUND_ON, this);
+        FSMCore.SetStateActive(FSMStates.SOUND_OFF, this);
+        Manager.MessageCall(this, "Click_Credits");
+        Assert.Equal(new[] { "Click_Play", "Click_Return", "Click_Chat" }, log);
+
+        log.Clear();
+        Player.SetScreen(1000, 800);
+        anim.Play();
+        Run(0.2f);
+        Assert.Equal(new[] { "Click_HelpButton", "Click_NextLevel" }, log);
+        Run(0.35f);
+        Assert.Equal(new[] { "Click_HelpButton", "Click_NextLevel", "Click_ExitToMenu" }, log);
+    }
 }
