@@ -29,7 +29,7 @@ public class AccessAction_AddForce : ACCESS.Action.AccessActionBase
 
 		if (localForce)
 		{
-			fvcForce = body.transform.InverseTransformPoint(force);
+			fvcForce = body.transform.TransformDirection(force);
 		}
 
 		body.AddForce(fvcForce, forceMode);

@@ -12,7 +12,7 @@ public class AccessAction_AddRigidBody : ACCESS.Action.AccessActionBase
 	public CollisionDetectionMode collisionDetection;
 	public RigidbodyConstraints constraints;
 
-	private GameObject gameBody;
+	[SerializeField] private GameObject gameBody;
 
 	public override void InitInEditor (AccessEventHandler handler)
 	{

@@ -70,6 +70,39 @@ public class AccessHandlerTests : PlayerTest
         return cam;
     }
 
+    /// A handler that fires when the ACCESS message "name" arrives (Fire sends it).
+    protected static AccessOnReceiveMessage Handler(GameObject go, MessageName name = MessageName.Click_Play)
+    {
+        var h = go.AddComponent<AccessOnReceiveMessage>();
+        h.messageName = name;
+        return h;
+    }
+
+    protected void Fire(MessageName name = MessageName.Click_Play)
+    {
+        Manager.MessageCall(this, name.ToString());
+    }
+
+    protected List<string> CaptureLog()
+    {
+        var lines = new List<string>();
+        Application.RegisterLogCallback((text, stack, type) => lines.Add(type + ":" + text));
+        return lines;
+    }
+
+    static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(expected == actual, "expected " + expected + ", got " + actual);
+    }
+
+    static AnimationCurve Curve(params float[] timeValue)
+    {
+        var curve = new AnimationCurve();
+        for (int i = 0; i < timeValue.Length; i += 2)
+            curve.AddKey(timeValue[i], timeValue[i + 1]);
+        return curve;
+    }
+
     static void Click(float x, float y)
     {
         Player.SetMouse(x, y, 0);
@@ -242,5 +275,284 @@ public class AccessHandlerTests : PlayerTest
         Assert.Equal(new[] { "Click_HelpButton", "Click_NextLevel" }, log);
         Run(0.35f);
         Assert.Equal(new[] { "Click_HelpButton", "Click_NextLevel", "Click_ExitToMenu" }, log);
+    }
+
+    [Fact]
+    public void ObjectActionsChangeTheirTargets()
+    {
+        List<string> lines = CaptureLog();
+        GameObject controller = Inactive("Controller");
+        controller.AddComponent<BoxCollider>();
+        controller.AddComponent<MeshRenderer>();
+        var rendererChild = new GameObject("RendererChild");
+        rendererChild.transform.parent = controller.transform;
+        rendererChild.AddComponent<MeshRenderer>();
+        var h = Handler(controller);
+
+        var box = new GameObject("Box");
+        AccessOnTimer boxScript = box.AddComponent<AccessOnTimer>();
+        GameObject child = Inactive("Child");
+        child.transform.parent = box.transform;
+        Send(child.AddComponent<AccessOnMouseUpAsButton>(), MessageName.Click_Return);
+        child.SetActive(true);
+        var other = new GameObject("Other");
+        var doomed = new GameObject("Doomed");
+        GameObject coin = Player.Prefab("Coin");
+
+        var mono = Act<AccessActionActivateMonobeh>(h);
+        mono.set = ActionOnOff.Off;
+        mono.target = boxScript;
+        var active = Act<AccessActionSetActive>(h);
+        active.set = ActionOnOff.PingPong;
+        active.targetsObjects = new[] { other };
+        var layer = Act<AccessActionSetLayer>(h);
+        layer.target = box;
+        layer.Layer = 5;
+        Act<AccessActionDestroy>(h).target = doomed.transform;
+        var spawn = Act<AccessActionInstantiate>(h);
+        spawn.source = coin;
+        spawn.parentTo = box.transform;
+        spawn.localPosition = new Vector3(1, 2, 3);
+        spawn.destroyByTimer = true;
+        spawn.destroyAfter = 0.1f;
+        var state = Act<AccessActionSetActivationState>(h);
+        state.setRenderer = ActionOnOff.Off;
+        state.childrensRenderers = true;
+        state.SetCollider = ActionOnOff.PingPong;
+        var unity = Act<AccessActionSendUnityMessage>(h);
+        unity.message = "OnMouseUpAsButton";
+        unity.messageType = AccessActionSendUnityMessage.UnityMessageType.BroadcastMessage;
+        unity.targets = new[] { box };
+        var debug = Act<AccessActionDebugLog>(h);
+        debug.logType = AccessActionDebugLog.LogType.Warning;
+        debug.logText = "fired";
+        Act<AccessActionDebugBreak>(h);
+        controller.SetActive(true);
+        Listen(MessageName.Click_Return);
+        Player.Step();
+
+        Fire();
+        Player.Step();
+        Assert.False(boxScript.enabled);
+        Assert.False(other.activeSelf);
+        Assert.Equal(5, box.layer);
+        Assert.Equal(5, child.layer);
+        Assert.True(doomed == null);
+        Transform copy = box.transform.Find("Coin(Clone)");
+        Assert.Equal(new Vector3(1, 2, 3), copy.localPosition);
+        Assert.All(controller.GetComponentsInChildren<Renderer>(), r => Assert.False(r.enabled));
+        Assert.False(controller.collider.enabled);
+        Assert.Equal(new[] { "Click_Return" }, log);
+        Assert.Contains("Warning:fired", lines);
+        Run(0.12f);
+        Assert.True(copy == null);
+
+        Fire();
+        Assert.True(other.activeSelf);
+        Assert.True(controller.collider.enabled);
+    }
+
+    [Fact]
+    public void CameraAndRigidbodyActionsChangeTheirTargets()
+    {
+        GameObject eye = Inactive("Eye", typeof(Camera));
+        var h = Handler(eye);
+        Act<AccessActionClear_Camera>(h);
+        var cull = Act<AccessActionSetCullDistances>(h);
+        cull.layerCullDistances = new float[32];
+        cull.layerCullDistances[3] = 50f;
+        var second = new GameObject("Second").AddComponent<Camera>();
+        var mask = Act<AccessActionSetCullingMask>(h);
+        mask.actionCamera = second;
+        mask.cullingMask = 6;
+        var off = Act<AccessActionSetCameraOn>(h);
+        off.set = ActionOnOff.Off;
+        off.targetCamera = second;
+
+        var body = new GameObject("Body").AddComponent<Rigidbody>();
+        body.isKinematic = true;
+        body.useGravity = false;
+        body.transform.position = new Vector3(10, 0, 0);
+        body.transform.rotation = Quaternion.Euler(0, 90, 0);
+        var kinematic = Act<AccessActionSetIsKinematic>(h);
+        kinematic.body = body;
+        var force = Act<AccessAction_AddForce>(h);
+        force.body = body;
+        force.force = new Vector3(1, 0, 0);
+        force.localForce = true;
+        force.forceMode = ForceMode.VelocityChange;
+        var sleeper = new GameObject("Sleeper").AddComponent<Rigidbody>();
+        sleeper.isKinematic = true;
+        sleeper.Sleep();
+        var wake = Act<AccessActionWakeUp>(h);
+        wake.targetRigidbody = sleeper;
+        wake.useGravity = true;
+
+        var spinner = new GameObject("Spinner");
+        Act<AccessActionSet_GUI_TimeScale>(h).timeScale = 0.5f;
+        var spin = Act<AccessAction_RotatePerSecond>(h);
+        spin._transform = spinner.transform;
+        spin.angles = new Vector3(0, 100, 0);
+        Act<AccessActionSetTimeScale>(h).time = 0.25f;
+        eye.SetActive(true);
+        Player.Step();
+
+        Fire();
+        Assert.Equal(50f, eye.camera.layerCullDistances[3]);
+        Assert.Equal(6, second.cullingMask);
+        Assert.False(second.enabled);
+        Assert.False(body.isKinematic);
+        Assert.False(sleeper.IsSleeping());
+        Assert.False(sleeper.isKinematic);
+        Assert.True(sleeper.useGravity);
+        Assert.Equal(0.5f, AccessEventHandler.TimeScale);
+        Assert.Equal(1f, spinner.transform.eulerAngles.y, 3); // 100 degrees/s x 0.02 s x GUI scale 0.5
+        Assert.Equal(0.25f, Time.timeScale);
+        Player.Step(4);                          // a fixed step at time scale 0.25
+        Near(new Vector3(0, 0, -1), body.velocity); // the local x axis of a body turned 90 degrees
+
+        // A prefab's add-rigidbody action, set up in the editor, still works on its copies.
+        GameObject crate = Player.Prefab("Crate");
+        var enabled = crate.AddComponent<AccessOnEnabled>();
+        var add = Act<AccessAction_AddRigidBody>(enabled);
+        add.mass = 2f;
+        add.InitInEditor(enabled);
+        var copy = (GameObject)Object.Instantiate(crate);
+        Assert.Equal(2f, copy.rigidbody.mass);
+        Assert.Null(crate.GetComponent<Rigidbody>());
+    }
+
+    [Fact]
+    public void FsmScreenUrlReflectionAndConditionActions()
+    {
+        List<string> lines = CaptureLog();
+        GameObject go = Inactive("Controller");
+        var h = Handler(go);
+        var set = Act<AccessActionSetFSMState>(h);
+        set.state = FSMStates.MUSIC_ON;
+        set.additionalStates = new[] { FSMStates.SOUND_ON };
+        set.waitForEndOfFrame = true;
+        Act<AccessActionSetHighScreenResolution>(h);
+        Act<AccessActionFullScreen>(h);
+        Act<AccessActionOpenUrl>(h).url = "http://example.org/game";
+
+        var body = new GameObject("Body").AddComponent<Rigidbody>();
+        var execute = Act<AccessActionExecute>(h);
+        execute.TargetObject = body;
+        var mass = new ExecuteElementVariable { Name = "mass", variableValue = 3f, variableTypeName = typeof(float).AssemblyQualifiedName };
+        mass.hash = ACCESS.Core.MD5Core.GetHashString("Singlemass");
+        var sleep = new ExecuteElementFunction { Name = "Sleep", hash = ACCESS.Core.MD5Core.GetHashString("Sleep") };
+        execute.ExecuteElements = new List<ExecuteElement> { mass, sleep };
+        execute.Serialize();                     // the editor keeps the list as Base64 text
+        execute.ExecuteElements = new List<ExecuteElement>();
+
+        Act<AccessActionIfTargetPlatform>(h).targetPlatforms = new[] { RuntimePlatform.Android, RuntimePlatform.WindowsPlayer };
+        Send(h, MessageName.Click_Return);
+        Act<AccessActionIsWebPlayer>(h);         // not a web player: the chain stops here
+        Send(h, MessageName.Click_Chat);
+
+        var revolve = Handler(go, MessageName.Click_Settings);
+        Act<AccessActionFSMStateRevolver>(revolve).states = new[] { FSMStates.Tutorial_AncorGlow, FSMStates.Tutorial_BombGlow };
+        go.SetActive(true);
+        Listen(MessageName.Click_Return, MessageName.Click_Chat);
+        Player.Step();
+
+        Fire();
+        Assert.False(FSMCore.IsActive(FSMStates.MUSIC_ON));
+        Player.Step();
+        Assert.True(FSMCore.IsActive(FSMStates.MUSIC_ON));
+        Assert.True(FSMCore.IsActive(FSMStates.SOUND_ON));
+        Assert.Equal(1920, Screen.width);
+        Assert.False(Screen.fullScreen);         // the high resolution set it, the full screen toggle cleared it
+        Assert.Contains("Log:Application.OpenURL: http://example.org/game", lines);
+        Assert.Equal(3f, body.mass);
+        Assert.True(body.IsSleeping());
+        Assert.Equal(new[] { "Click_Return" }, log);
+
+        var seen = new List<FSMStates>();
+        for (int i = 0; i < 3; i++)
+        {
+            Fire(MessageName.Click_Settings);
+            seen.Add(FSMCore.IsActive(FSMStates.Tutorial_AncorGlow) ? FSMStates.Tutorial_AncorGlow : FSMStates.Tutorial_BombGlow);
+        }
+        Assert.Equal(new[] { FSMStates.Tutorial_AncorGlow, FSMStates.Tutorial_BombGlow, FSMStates.Tutorial_AncorGlow }, seen);
+    }
+
+    [Fact]
+    public void TweenActionsFollowTheirCurveAndPlayBackOnPingPong()
+    {
+        GameObject go = Inactive("Tweened");
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        var h = Handler(go);
+        var move = Act<AccessActionSetTransformation>(h);
+        move.transformationType = ActionTransformationType.Position;
+        move.playType = AnimationPlayType.PingPong;
+        move.to = new Vector3(10, 0, 0);
+        move.transformationCurve = Curve(0, 0, 0.5f, 1, 1, 1);   // there at half time
+        var material = new Material(Shader.Find("Diffuse"));
+        var tint = Act<AccessActionSetColorRGBA>(h);
+        tint.material = material;
+        tint.playType = AnimationPlayType.PingPong;
+        tint.from = Color.black;
+        tint.to = Color.white;
+        tint.transformationCurve = Curve(0, 0, 1, 1);
+        go.SetActive(true);
+        Player.Step();
+
+        Fire();
+        Run(0.52f);
+        Near(new Vector3(10, 0, 0), go.transform.localPosition);
+        Assert.False(box.enabled);
+        Assert.True(move.inAction);
+        Run(0.6f);
+        Assert.True(box.enabled);
+        Assert.False(move.inAction);
+        Assert.Equal(Color.white, material.color);
+
+        Fire();
+        Run(0.3f);
+        Near(new Vector3(10, 0, 0), go.transform.localPosition); // the way back starts where it stands
+        Run(0.8f);
+        Near(Vector3.zero, go.transform.localPosition);
+        Assert.Equal(Color.black, material.color);
+    }
+
+    [Fact]
+    public void AnimationAndAudioActionsPlayAndStop()
+    {
+        GameObject go = Inactive("Actor");
+        Animation anim = go.AddComponent<Animation>();
+        anim.playAutomatically = false;
+        AudioSource own = go.AddComponent<AudioSource>();
+        own.loop = true;
+        var other = new GameObject("Speaker").AddComponent<AudioSource>();
+        other.loop = true;
+        other.clip = new AudioClip { name = "music" };
+        var play = Handler(go);
+        var run = Act<AccessActionAnimation>(play);
+        run.type = ActionAnimationType.Run;
+        run.animationClip = new AnimationClip { name = "wave", wrapMode = WrapMode.Loop };
+        var source = Act<AccessActionAudioSource>(play);
+        source.audioSource = other;
+        source.callMethod = AccessActionAudioSource.SHow.Play;
+        var sound = Act<AccessAction_Sound>(play);
+        sound.type = ActionSoundType.Play;
+        sound.audioClip = new AudioClip { name = "hello" };
+        var stop = Handler(go, MessageName.Click_Return);
+        Act<AccessActionStopAllAnimations>(stop);
+        Act<AccessAction_Sound>(stop).type = ActionSoundType.PingPong;
+        go.SetActive(true);
+        Player.Step();
+
+        Fire();
+        Player.Step();
+        Assert.True(anim.IsPlaying("wave"));
+        Assert.True(other.isPlaying);
+        Assert.Equal("hello", own.clip.name);
+        Assert.True(own.isPlaying);
+
+        Fire(MessageName.Click_Return);
+        Assert.False(anim.isPlaying);
+        Assert.False(own.isPlaying);
     }
 }
