@@ -555,4 +555,100 @@ public class AccessHandlerTests : PlayerTest
         Assert.False(anim.isPlaying);
         Assert.False(own.isPlaying);
     }
+
+    const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+    static void Set(object o, string field, object value)
+    {
+        o.GetType().GetField(field, Any).SetValue(o, value);
+    }
+
+    /// Adds a row to an executor's table as its inspector does: the member's id, a row number,
+    /// and the row of values in the list that member reads (none for a row without values).
+    static void Row(AccessActionBase executor, int memberId, bool method, string list, params object[] fieldsAndValues)
+    {
+        System.Type t = executor.GetType();
+        var table = (System.Collections.IList)t.GetField("itemTable", Any).GetValue(executor);
+        object item = System.Activator.CreateInstance(t.GetNestedType("ItemTable", BindingFlags.NonPublic), true);
+        int number = table.Count + 1;
+        Set(item, "itemNameUin", memberId);
+        Set(item, "itemNumber", number);
+        Set(item, "method", method);
+        table.Add(item);
+        var values = (System.Collections.IList)t.GetField(list, Any).GetValue(executor);
+        object row = System.Activator.CreateInstance(values.GetType().GetGenericArguments()[0], true);
+        Set(row, "uin", number);
+        for (int i = 0; i < fieldsAndValues.Length; i += 2)
+            Set(row, (string)fieldsAndValues[i], fieldsAndValues[i + 1]);
+        values.Add(row);
+    }
+
+    [Fact]
+    public void ExecutorsRunTheirTablesOnTheirTargets()
+    {
+        List<string> lines = CaptureLog();
+        GameObject go = Inactive("Effects");
+        Animation anim = go.AddComponent<Animation>();
+        anim.playAutomatically = false;
+        AudioSource audio = go.AddComponent<AudioSource>();
+        ParticleSystem particles = go.AddComponent<ParticleSystem>();
+        ParticleSystemRenderer particleRenderer = go.AddComponent<ParticleSystemRenderer>();
+        var h = Handler(go);
+
+        var transform = Act<TransformExecutor>(h);
+        Set(transform, "targetTransform", go.transform);
+        Row(transform, -1374353205, true, "MethodArgumentVector3translationItems", "translation", new Vector3(1, 0, 0));
+        Row(transform, 1233392217, false, "VariableDataVector3localScaleItems", "localScale", new Vector3(2, 2, 2));
+
+        var animation = Act<AnimationExecutor>(h);
+        Set(animation, "targetAnimation", anim);
+        var clip = new AnimationClip { name = "idle", wrapMode = WrapMode.Loop };
+        Row(animation, 488487207, false, "VariableDataAnimationClipclipItems", "clip", clip);
+        Row(animation, -1267595847, true, "MethodArgumentStringanimationItems", "animation", "idle");
+
+        var application = Act<ApplicationExecutor>(h);
+        Row(application, 66763526, false, "VariableDataInttargetFrameRateItems", "targetFrameRate", 30);
+        Row(application, 1007070858, true, "MethodArgumentStringurlItems", "url", "http://example.org/shop");
+
+        var sound = Act<AudioSource1Executor>(h);
+        Set(sound, "targetAudioSource", audio);
+        Row(sound, -157029459, false, "VariableDataAudioClipclipItems", "clip", new AudioClip { name = "theme" });
+        Row(sound, 1488454386, false, "VariableDataBoolloopItems", "loop", true);
+        Row(sound, -497265899, false, "VariableDataFloatvolumeItems", "volume", 0.5f);
+        Row(sound, -67765746, true, "MethodArgumentItems");
+
+        var emitter = Act<ParticleSystemExecutor>(h);
+        Set(emitter, "targetParticleSystem", particles);
+        Row(emitter, -1515456, false, "VariableDataFloatstartSizeItems", "startSize", 3f);
+        Row(emitter, -16336408, true, "MethodArgumentItems");
+
+        var look = Act<ParticleSystemRendererExecutor>(h);
+        Set(look, "targetParticleSystemRenderer", particleRenderer);
+        Row(look, -565049783, false, "VariableDataFloatlengthScaleItems", "lengthScale", 4f);
+        Row(look, 112788856, false, "VariableDataBoolenabledItems", "enabled", false);
+
+        var screen = Act<ScreenExecutor>(h);
+        Row(screen, -114055919, true, "MethodArgumentIntwidthIntheightBoolfullscreenItems", "width", 800, "height", 600, "fullscreen", false);
+        Row(screen, -446103802, false, "VariableDataBoolfullScreenItems", "fullScreen", true);
+        go.SetActive(true);
+        Player.Step();
+
+        Fire();
+        Near(new Vector3(1, 0, 0), go.transform.position);
+        Near(new Vector3(2, 2, 2), go.transform.localScale);
+        Assert.Same(clip, anim.clip);
+        Assert.True(anim.IsPlaying("idle"));
+        Assert.Equal(30, Application.targetFrameRate);
+        Assert.Contains("Log:Application.OpenURL: http://example.org/shop", lines);
+        Assert.Equal("theme", audio.clip.name);
+        Assert.Equal(0.5f, audio.volume);
+        Assert.True(audio.isPlaying);
+        Assert.Equal(3f, particles.startSize);
+        Assert.True(particles.isPlaying);
+        Assert.Equal(4f, particleRenderer.lengthScale);
+        Assert.False(particleRenderer.enabled);
+        Assert.Equal(800, Screen.width);
+        Assert.Equal(600, Screen.height);
+        Assert.True(Screen.fullScreen);
+    }
 }
