@@ -148,6 +148,10 @@ public class AccessHandlerTests : PlayerTest
         Player.Step();
         Assert.Equal(new[] { "Click_Play", "Click_HelpButton" }, log);
         Assert.True(FSMCore.IsActive(FSMStates.Mouse_Mobile_OnDragEnable));
+
+        log.Clear();
+        click.OnEvent(true);                     // a forced click, as ObvobexGuiOnClickSpecial sends, needs no pointer
+        Assert.Equal(new[] { "Click_Return", "Click_Credits" }, log);
     }
 
     [Fact]
@@ -538,6 +542,9 @@ public class AccessHandlerTests : PlayerTest
         var sound = Act<AccessAction_Sound>(play);
         sound.type = ActionSoundType.Play;
         sound.audioClip = new AudioClip { name = "hello" };
+        anim.clip = run.animationClip;
+        Act<AccessActionAnimation>(Handler(go, MessageName.Click_Chat)).type = ActionAnimationType.Pause;
+        Act<AccessActionAnimation>(Handler(go, MessageName.Click_Credits)).type = ActionAnimationType.Continue;
         var stop = Handler(go, MessageName.Click_Return);
         Act<AccessActionStopAllAnimations>(stop);
         Act<AccessAction_Sound>(stop).type = ActionSoundType.PingPong;
@@ -550,6 +557,15 @@ public class AccessHandlerTests : PlayerTest
         Assert.True(other.isPlaying);
         Assert.Equal("hello", own.clip.name);
         Assert.True(own.isPlaying);
+
+        Player.Step(10);
+        float at = anim["wave"].time;
+        Assert.True(at > 0f);
+        Fire(MessageName.Click_Chat);
+        Assert.False(anim.isPlaying);
+        Fire(MessageName.Click_Credits);
+        Assert.True(anim.IsPlaying("wave"));
+        Assert.Equal(at, anim["wave"].time);
 
         Fire(MessageName.Click_Return);
         Assert.False(anim.isPlaying);
