@@ -45,6 +45,7 @@ public class AccessEventHandler : MonoBehaviour
 
 	List<AccessActionBase> _initialized = new List<AccessActionBase>();
 	AccessActionBase _breakFrom;
+	Dictionary<AccessActionSetTransformation, List<Collider>> _collidersOff = new Dictionary<AccessActionSetTransformation, List<Collider>>();
 
 	#region Unity messages (a subclass that declares its own hides these, as Unity calls the most derived)
 
@@ -274,7 +275,9 @@ public class AccessEventHandler : MonoBehaviour
 	IEnumerator DoTimedTransformationAction(AccessActionSetTransformation action)
 	{
 		action.inAction = true;
-		List<Collider> disabled = new List<Collider>();
+		List<Collider> disabled; // a run stopped by a ping-pong restart hands its colliders on
+		if (!_collidersOff.TryGetValue(action, out disabled))
+			_collidersOff[action] = disabled = new List<Collider>();
 		if (action.disableColliderInPlay)
 		{
 			Collider[] colliders = action.disableColliderInChilds ? GetComponentsInChildren<Collider>() : GetComponents<Collider>();
@@ -294,6 +297,7 @@ public class AccessEventHandler : MonoBehaviour
 		foreach (Collider c in disabled)
 			if (c != null)
 				c.enabled = true;
+		_collidersOff.Remove(action);
 		action.inAction = false;
 	}
 

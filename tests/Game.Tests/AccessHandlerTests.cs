@@ -519,6 +519,16 @@ public class AccessHandlerTests : PlayerTest
         Run(0.8f);
         Near(Vector3.zero, go.transform.localPosition);
         Assert.Equal(Color.black, material.color);
+
+        // Fired again while playing, a ping-pong turns back from where it is, in the time it has run.
+        Fire();
+        Run(0.2f);
+        Assert.True(go.transform.localPosition.x > 1f);
+        Fire();
+        Run(0.22f);
+        Near(Vector3.zero, go.transform.localPosition);
+        Assert.True(box.enabled);
+        Assert.False(move.inAction);
     }
 
     [Fact]
