@@ -327,6 +327,15 @@ public class AccessHandlerTests : PlayerTest
         unity.message = "OnMouseUpAsButton";
         unity.messageType = AccessActionSendUnityMessage.UnityMessageType.BroadcastMessage;
         unity.targets = new[] { box };
+        var grandchild = new GameObject("Grandchild");
+        grandchild.transform.parent = child.transform;
+        var direct = Act<AccessActionSendUnityMessage>(h);
+        direct.message = "OnMouseUpAsButton";
+        direct.targets = new[] { child };
+        var upwards = Act<AccessActionSendUnityMessage>(h);
+        upwards.message = "OnMouseUpAsButton";
+        upwards.messageType = AccessActionSendUnityMessage.UnityMessageType.SendMessageUpwards;
+        upwards.targets = new[] { grandchild };
         var debug = Act<AccessActionDebugLog>(h);
         debug.logType = AccessActionDebugLog.LogType.Warning;
         debug.logText = "fired";
@@ -346,7 +355,7 @@ public class AccessHandlerTests : PlayerTest
         Assert.Equal(new Vector3(1, 2, 3), copy.localPosition);
         Assert.All(controller.GetComponentsInChildren<Renderer>(), r => Assert.False(r.enabled));
         Assert.False(controller.collider.enabled);
-        Assert.Equal(new[] { "Click_Return" }, log);
+        Assert.Equal(new[] { "Click_Return", "Click_Return", "Click_Return" }, log); // broadcast, direct, upwards
         Assert.Contains("Warning:fired", lines);
         Run(0.12f);
         Assert.True(copy == null);
