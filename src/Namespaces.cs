@@ -15,3 +15,8 @@ namespace Obvobex.Vizio.Runtime.AContainers { }
 namespace ACCESS.VizioRuntimeScripts { }
 namespace ObjectPool { }
 namespace NodeCanvas.Variables { }
+namespace ACCESSUI.Camera { }
+
+// Issue 4
+namespace Obvobex.AGUI.ScreenData { }
+namespace Obvobex.AGUI.Message.BaseTypes { }
