@@ -38,7 +38,9 @@ public enum AccessLayoutType
     ListItem = 35,
     Combobox = 36,
     Map = 37,
-    Custom = 38
+    Custom = 38,
+    // A plain layout node never sets its type, so it keeps the default, the same value as GUI.
+    Layout = 0
 }
 
 public enum AccessStyleState
@@ -50,7 +52,20 @@ public enum AccessStyleState
     ON_NORMAL = 4,
     ON_ACTIVE = 5,
     ON_HOVER = 6,
-    ON_FOCUSED = 7
+    ON_FOCUSED = 7,
+    // Checkbox names: unchecked or checked, idle, hovered or pressed.
+    NORMAL_HOVER = HOVER,
+    NORMAL_PRESSED = ACTIVE,
+    CHECKED = ON_NORMAL,
+    CHECKED_HOVER = ON_HOVER,
+    CHECKED_PRESSED = ON_ACTIVE,
+    // List item names, by what the item shows: "Hover" while held, "Pressed" while only hovered.
+    Normal = NORMAL,
+    Hover = ACTIVE,
+    Pressed = HOVER,
+    Selected = ON_NORMAL,
+    SelectedHover = ON_ACTIVE,
+    SelectedPressed = ON_HOVER
 }
 
 public enum GCS_TriggerEventType

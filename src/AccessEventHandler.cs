@@ -150,14 +150,14 @@ public class AccessEventHandler : MonoBehaviour
 
 	#region Cached components: true looks the component up again, false returns the cached one
 
-	public Transform _Transform(bool refresh)
+	public Transform _Transform(bool refresh = false)
 	{
 		if (refresh || _transform == null)
 			_transform = transform;
 		return _transform;
 	}
 
-	public Collider _Collider(bool refresh)
+	public Collider _Collider(bool refresh = false)
 	{
 		if (refresh || _collider == null)
 			_collider = collider;

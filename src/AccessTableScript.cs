@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using ACCESS.Attributes;
 using ACCESS.Message;
 
