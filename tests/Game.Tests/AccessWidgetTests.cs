@@ -26,7 +26,7 @@ public class AccessWidgetTests : PlayerTest
     static string FontXml()
     {
         var chars = new StringBuilder();
-        foreach (char c in " abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789")
+        foreach (char c in " |abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789")
             chars.AppendFormat("<char id=\"{0}\" x=\"0\" y=\"0\" width=\"8\" height=\"16\" xoffset=\"1\" yoffset=\"2\" xadvance=\"10\" page=\"0\" chnl=\"15\"/>", (int)c);
         return "<font><info size=\"20\"/><common lineHeight=\"20\" scaleW=\"64\" scaleH=\"64\"/><pages><page id=\"0\" file=\"f.png\"/></pages><chars>"
             + chars + "</chars><kernings/></font>";
@@ -303,5 +303,126 @@ public class AccessWidgetTests : PlayerTest
         Player.Step(1);
         Assert.Equal(new[] { true, false }, sent);
         Assert.False(box.IsChecked);
+    }
+
+    static GUIStyle Custom(string name)
+    {
+        GUIStyle s = Styled(new GUIStyle { name = name }, 2, Tex(), Tex(), Tex());
+        s.onNormal.background = Tex(); s.onHover.background = Tex(); s.onActive.background = Tex();
+        return s;
+    }
+
+    // List > ScrollView > ScrollPanel > ScrollArea > Table, one 30 px row made from the row prefab
+    // (Row > ListItem > Text) per item, top left, 300 wide, two rows shown.
+    AccessListScript List(Component parent, params string[] items)
+    {
+        GameObject rowPrefab = Player.Prefab("ListRow");
+        rowPrefab.AddComponent<AccessRowScript>().height = 30;
+        var itemGo = new GameObject("Item");
+        itemGo.transform.parent = rowPrefab.transform;
+        AccessListItemScript item = itemGo.AddComponent<AccessListItemScript>();
+        item.fill = AccessLayoutScript.Fill.ALL; item.addCollider = true; item.material = Mat();
+        var textGo = new GameObject("Text");
+        textGo.transform.parent = itemGo.transform;
+        AccessTextScript text = textGo.AddComponent<AccessTextScript>();
+        text.usePercents = false; text.size = 20;
+
+        AccessListScript list = Node<AccessListScript>(parent, "List", n =>
+        {
+            n.width = 300; n.numItemsShown = 2; n.items.AddRange(items); n.listRowPrefab = rowPrefab;
+            n.selChangedMessageName = MessageName.Click_FireButton; n.selSetMessageName = MessageName.Click_HelpButton;
+        });
+        AccessScrollViewScript view = Node<AccessScrollViewScript>(list, "ScrollView", n => { n.fill = AccessLayoutScript.Fill.ALL; n.config = AccessScrollViewScript.Config.NONE; });
+        AccessScrollPanelScript panel = Node<AccessScrollPanelScript>(view, "ScrollPanel", n => { n.fill = AccessLayoutScript.Fill.ALL; n.addCollider = true; n.scrollYAxis = true; });
+        AccessScrollAreaScript area = Node<AccessScrollAreaScript>(panel, "ScrollArea", n => { n.fill = AccessLayoutScript.Fill.X; n.isSizeFromContent = true; });
+        Node<AccessTableScript>(area, "Table", n => n.fill = AccessLayoutScript.Fill.X);
+        return list;
+    }
+
+    GUISkin ListSkin()
+    {
+        var skin = ScriptableObject.CreateInstance<GUISkin>();
+        skin.customStyles = new[] { Custom("List"), Custom("ListItem"), Custom("Combobox") };
+        Styled(skin.button, 2, Tex(), Tex(), Tex());
+        return skin;
+    }
+
+    static void Click(float x, float y)
+    {
+        Player.SetMouse(x, y, 0);
+        Player.Step(1);
+        Player.SetMouse(x, y);
+        Player.Step(1);
+    }
+
+    [Fact]
+    public void ListMakesARowPerItemAndAClickSelectsOne()
+    {
+        Root(ListSkin());
+        AccessListScript list = List(gui, "a", "b", "c");
+        Open();
+        var changed = new List<int>();
+        var set = new List<int>();
+        Manager.MessageRegister<AccessListScript>(this, MessageName.Click_FireButton, l => changed.Add(l.Selection));
+        Manager.MessageRegister<AccessListScript>(this, MessageName.Click_HelpButton, l => set.Add(l.Selection));
+        Player.Step(1);
+
+        AccessListItemScript[] rows = list.GetComponentsInChildren<AccessListItemScript>();
+        Assert.Equal(new[] { "a", "b", "c" }, Array.ConvertAll(rows, r => r.GetComponentInChildren<AccessTextScript>().text));
+        Assert.True(rows[0].isOn);
+        // Two rows shown: the list is 60 px high at the top; rows go down from its top.
+        Near(World(150, 770), list.transform.position);
+        Near(World(150, 755), rows[1].transform.position);
+
+        Player.SetMouse(150, 755, 0);
+        Player.Step(1);
+        // Held: the pressed look (the code's "Hover"); the row becomes the list's pending choice.
+        Assert.Equal(AccessStyleState.ACTIVE, rows[1].State);
+        Assert.Empty(changed);
+        Player.SetMouse(150, 755);
+        Player.Step(1);
+        Assert.Equal(new[] { 1 }, changed);
+        Assert.Equal(AccessStyleState.ON_HOVER, rows[1].State);
+        Assert.True(rows[1].isOn);
+        Assert.False(rows[0].isOn);
+
+        // A row outside the panel (the third, below the two shown) takes no click.
+        Click(150, 725);
+        Assert.Equal(new[] { 1 }, changed);
+
+        list.Selection = 2;
+        Player.Step(1);
+        Assert.Equal(new[] { 2 }, set);
+        Assert.True(rows[2].isOn);
+        Assert.False(rows[1].isOn);
+
+        list.AddItem("d");
+        Assert.Equal(4, list.GetComponentsInChildren<AccessListItemScript>().Length);
+    }
+
+    [Fact]
+    public void ComboboxOpensItsListAndCopiesTheChosenItem()
+    {
+        Root(ListSkin());
+        AccessComboboxScript combo = Node<AccessComboboxScript>(gui, "Combobox", n => { n.width = 300; n.height = 40; n.addCollider = true; });
+        AccessTextInputScript input = Node<AccessTextInputScript>(combo, "Input", n => { n.usePercents = false; n.size = 20; n.fill = AccessLayoutScript.Fill.ALL; });
+        Node<AccessButtonScript>(combo, "Button", n =>
+        {
+            n.width = 40; n.fill = AccessLayoutScript.Fill.Y; n.alignHorizontal = AccessLayoutScript.AlignHorizontal.RIGHT;
+            n.addCollider = true; n.buttonDownMessageName = MessageName.Click_ShopButton;
+        });
+        AccessListScript list = List(combo, "a", "b", "c");
+        Open();
+        Player.Step(1);
+        Assert.Equal("a", input.text);
+        Assert.False(list.gameObject.activeSelf);
+
+        Click(280, 780);
+        Assert.True(list.gameObject.activeSelf);
+        // The list hangs under the 40 px combobox: its second row is at 800 - 40 - 45.
+        Click(150, 715);
+        Assert.Equal(1, list.Selection);
+        Assert.Equal("b", input.text);
+        Assert.False(list.gameObject.activeSelf);
     }
 }
