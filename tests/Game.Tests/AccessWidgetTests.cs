@@ -425,4 +425,86 @@ public class AccessWidgetTests : PlayerTest
         Assert.Equal("b", input.text);
         Assert.False(list.gameObject.activeSelf);
     }
+
+    // Presses at (x, y) and moves by (dx, dy) in steps, the button still held.
+    static void Drag(float x, float y, float dx, float dy, int steps)
+    {
+        Player.SetMouse(x, y, 0);
+        Player.Step(1);
+        for (int i = 1; i <= steps; i++)
+        {
+            Player.SetMouse(x + dx * i / steps, y + dy * i / steps, 0);
+            Player.Step(1);
+        }
+    }
+
+    static void Release(float x, float y)
+    {
+        Player.SetMouse(x, y);
+        Player.Step(1);
+    }
+
+    [Fact]
+    public void ScrollViewDragsWithInertiaAndBounceAndItsScrollbarFollowsAndDrives()
+    {
+        var skin = ScriptableObject.CreateInstance<GUISkin>();
+        Styled(skin.verticalScrollbarUpButton, 2, Tex(), Tex(), Tex());
+        Styled(skin.verticalScrollbarDownButton, 2, Tex(), Tex(), Tex());
+        Styled(skin.verticalScrollbarThumb, 2, Tex(), Tex(), Tex());
+        Styled(skin.verticalScrollbar, 2, Tex());
+        Root(skin);
+        // A 300x200 view at the top left; a 600 px high area in a 280 px wide panel; a 20 px
+        // scrollbar on the right with 20 px arrow buttons around its track.
+        AccessScrollViewScript view = Node<AccessScrollViewScript>(gui, "View", n => { n.width = 300; n.height = 200; n.config = AccessScrollViewScript.Config.VERTICAL; });
+        AccessScrollPanelScript panel = Node<AccessScrollPanelScript>(view, "Panel", n => { n.fill = AccessLayoutScript.Fill.ALL; n.addCollider = true; n.scrollYAxis = true; });
+        AccessScrollAreaScript area = Node<AccessScrollAreaScript>(panel, "Area", n => { n.fill = AccessLayoutScript.Fill.X; n.height = 600; });
+        AccessVScrollbarScript bar = Node<AccessVScrollbarScript>(view, "VScrollbar", n => { n.width = 20; n.fill = AccessLayoutScript.Fill.Y; n.alignHorizontal = AccessLayoutScript.AlignHorizontal.RIGHT; });
+        Node<AccessVScrollbarUButtonScript>(bar, "Up", n =>
+        {
+            n.height = 20; n.fill = AccessLayoutScript.Fill.X; n.addCollider = true;
+            n.buttonDownMessageName = MessageName.Access_GUILayout_VScrollbarUButtonDown;
+            n.buttonMessageName = MessageName.Access_GUILayout_VScrollbarUButton;
+            n.buttonUpMessageName = MessageName.Access_GUILayout_VScrollbarUButtonUp;
+        });
+        AccessVScrollbarAreaScript track = Node<AccessVScrollbarAreaScript>(bar, "Track", n => { n.fill = AccessLayoutScript.Fill.ALL; n.paddingTop = 20; n.paddingBottom = 20; n.addCollider = true; });
+        AccessVScrollbarHandleScript handle = Node<AccessVScrollbarHandleScript>(track, "Handle", n => { n.fill = AccessLayoutScript.Fill.X; n.addCollider = true; });
+        Open();
+        Player.Step(1);
+        float ry = gui.ratioScreenToWorld.y;
+        // The area's top meets the panel's; the handle is a third of the 160 px track, at its top.
+        Near(World(140, 500), area.transform.position);
+        Near(World(290, 780 - 80 / 3f), handle.transform.position);
+
+        // Dragged up 100 px, the content follows the pointer, then goes on by itself ...
+        Drag(140, 700, 0, 100, 4);
+        Assert.Equal(World(0, 600).y, area.transform.position.y, 4);
+        Release(140, 800);
+        float released = area.transform.position.y;
+        Player.Step(1);
+        Assert.True(area.transform.position.y > released);
+        // ... and comes back to rest with its bottom on the panel's bottom, the handle at the end.
+        Run(10);
+        Near(World(140, 900), area.transform.position);
+        Near(World(290, 620 + 80 / 3f), handle.transform.position);
+
+        // The handle dragged up 100 px from the bottom puts the area at the matching place.
+        Drag(290, 640, 0, 100, 2);
+        Release(290, 740);
+        float max = 0.5f * (160 - 160 / 3f);
+        float ratio = (100 - max) / max;
+        Assert.Equal(700 + 0.5f * -ratio * 600 + 0.5f * ratio * 200, (area.transform.position.y / ry) + 400, 1);
+
+        // The up arrow moves the area down one step, then again and again while held.
+        float before = area.transform.position.y;
+        Player.SetMouse(290, 790, 0);
+        Player.Step(1);
+        Assert.Equal(before - view.deltaScrollButtons.y, area.transform.position.y, 4);
+        Run(0.5f);
+        Assert.True(area.transform.position.y < before - 3 * view.deltaScrollButtons.y);
+        Player.SetMouse(290, 790);
+        Player.Step(1);
+        float after = area.transform.position.y;
+        Player.Step(5);
+        Assert.Equal(after, area.transform.position.y, 5);
+    }
 }
