@@ -475,7 +475,7 @@ public class AccessSlidePanelScript : AccessLayoutScript
 			_slideArea = _Transform().GetChild(0);
 		}
 		
-		_slideArea.position = new Vector3(-posX * pageSize.x, -posY * pageSize.y, _slideArea.position.z);
+		_slideArea.position = new Vector3(_Transform().position.x + 0.5f * (areaSize.x - pageSize.x) - (posX - posXMin) * pageSize.x, _Transform().position.y + 0.5f * (areaSize.y - pageSize.y) - (posY - posYMin) * pageSize.y, _slideArea.position.z);
 	}
 	
 	public AccessSlidePageScript AddPage(int posX, int posY)

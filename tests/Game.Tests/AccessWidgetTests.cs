@@ -507,4 +507,71 @@ public class AccessWidgetTests : PlayerTest
         Player.Step(5);
         Assert.Equal(after, area.transform.position.y, 5);
     }
+
+    static void Centre(AccessLayoutScript n, float w, float h)
+    {
+        n.width = w; n.height = h; n.addCollider = true;
+        n.alignHorizontal = AccessLayoutScript.AlignHorizontal.CENTER;
+        n.alignVertical = AccessLayoutScript.AlignVertical.CENTER;
+    }
+
+    [Fact]
+    public void SlidePanelSnapsToPagesOnSwipeAndBySwitchPageAndSetPage()
+    {
+        Root();
+        // Three 400 px pages side by side in a panel at the screen's centre: one world unit a page.
+        AccessSlidePanelScript slide = Node<AccessSlidePanelScript>(gui, "Slide", n => { Centre(n, 400, 300); n.posXMax = 2; });
+        AccessSlidePanelAreaScript area = Node<AccessSlidePanelAreaScript>(slide, "Area");
+        for (int i = 0; i < 3; i++)
+            Node<AccessSlidePageScript>(area, "Page", n => { n.fill = AccessLayoutScript.Fill.ALL; n.posX = i; });
+        Open();
+        Player.Step(1);
+        Assert.Equal(0, slide.posX);
+        Assert.Equal(1f, area.transform.position.x, 4);
+
+        // A short swipe to the left (60 px of 400) still goes on to the next page.
+        Drag(600, 400, -60, 0, 3);
+        Release(540, 400);
+        Run(3);
+        Assert.Equal(1, slide.posX);
+        Assert.Equal(0f, area.transform.position.x, 4);
+
+        slide.SwitchPage(2, 0);
+        Run(3);
+        Assert.Equal(2, slide.posX);
+        Assert.Equal(-1f, area.transform.position.x, 4);
+
+        slide.SetPage(1, 0);
+        Assert.Equal(0f, area.transform.position.x, 4);
+        Player.Step(1);
+        Assert.Equal(1, slide.posX);
+
+        // Dragged past the first page, the area follows at half speed (after the first 25 px
+        // step) and springs back.
+        slide.SetPage(0, 0);
+        Drag(600, 400, 100, 0, 4);
+        Assert.Equal(1f + 62.5f * gui.ratioScreenToWorld.x, area.transform.position.x, 3);
+        Release(700, 400);
+        Run(3);
+        Assert.Equal(0, slide.posX);
+        Assert.Equal(1f, area.transform.position.x, 4);
+    }
+
+    [Fact]
+    public void ElasticPanelFollowsTheDragAtHalfSpeedPastItsOriginAndSpringsBack()
+    {
+        Root();
+        AccessElasticPanelScript elastic = Node<AccessElasticPanelScript>(gui, "Elastic", n => Centre(n, 400, 300));
+        AccessElasticPanelAreaScript area = Node<AccessElasticPanelAreaScript>(elastic, "Area");
+        Open();
+        Player.Step(1);
+
+        // The first 25 px move the area in full, the next 75 px by half.
+        Drag(600, 400, 100, 0, 4);
+        float rx = gui.ratioScreenToWorld.x;
+        Assert.Equal(62.5f * rx, area.transform.position.x, 4);
+        Release(700, 400);
+        Run(5);
+        Assert.Equal(0f, area.transform.position.x, 4);
+    }
 }
