@@ -130,6 +130,9 @@ namespace UnityEngine
         /// A text asset with the given text, as an imported text file is.
         public static TextAsset TextAsset(string name, string text) { return new TextAsset(name, text); }
 
+        /// The on-screen keyboard now open (null when none was): the host types into its text.
+        public static TouchScreenKeyboard Keyboard { get { return TouchScreenKeyboard.current; } }
+
         // ---- what the engine keeps ----
 
         internal class Scene { public int index; public string name; public Action build; }

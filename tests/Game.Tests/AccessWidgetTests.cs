@@ -574,4 +574,94 @@ public class AccessWidgetTests : PlayerTest
         Run(5);
         Assert.Equal(0f, area.transform.position.x, 4);
     }
+
+    [Fact]
+    public void JoystickDragGivesPosWithinTheUnitSquareAndADoubleTapSendsItsMessage()
+    {
+        Root();
+        AccessJoystickScript stick = Node<AccessJoystickScript>(gui, "Joystick", n => Centre(n, 200, 200));
+        Open();
+        int taps = 0;
+        Manager.MessageRegister(this, "JoystickDoubleTap", () => taps++);
+        Run(1);
+
+        // sensitivity 0.5 world units = 200 px: 100 px right is half way; 400 px up is clamped.
+        Drag(600, 400, 100, 0, 2);
+        Assert.Equal(0.5f, stick.pos.x, 4);
+        Assert.Equal(0f, stick.pos.y, 4);
+        Player.SetMouse(700, 800, 0);
+        Player.Step(1);
+        Assert.True(stick.pos.magnitude <= 1.0001f && stick.pos.y > 0.9f);
+        Release(700, 800);
+        Assert.Equal(Vector2.zero, stick.pos);
+        Assert.Equal(0, taps);
+
+        // Two presses within 0.3 s make a double tap; a third right after starts a new count.
+        Player.Step(20);
+        Click(600, 400);
+        Click(600, 400);
+        Assert.Equal(1, taps);
+        Click(600, 400);
+        Assert.Equal(1, taps);
+    }
+
+    [Fact]
+    public void ClickFocusesATextFieldAndTheKeyboardTextShowsInItsInput()
+    {
+        var skin = ScriptableObject.CreateInstance<GUISkin>();
+        Texture2D focused = Tex();
+        Styled(skin.textField, 2, Tex(), Tex()).focused.background = focused;
+        Root(skin);
+        AccessTextFieldScript field = Node<AccessTextFieldScript>(gui, "Field", n => Centre(n, 300, 40));
+        AccessTextInputScript input = Node<AccessTextInputScript>(field, "Input", n => { n.usePercents = false; n.size = 20; n.text = "ab"; n.fill = AccessLayoutScript.Fill.ALL; });
+        Open();
+        Player.Step(1);
+        Assert.Null(Player.Keyboard);
+
+        Click(700, 400);
+        Assert.Equal(AccessStyleState.FOCUSED, field.State);
+        Assert.Same(focused, field.GetComponent<MeshRenderer>().material.mainTexture);
+        Assert.Equal(2, input.Cursor);
+        Assert.Equal("ab", Player.Keyboard.text);
+
+        Player.Keyboard.text = "abc";
+        Player.Step(1);
+        Assert.Equal("abc", input.text);
+        Assert.Equal(12, input.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+        Assert.Equal(new Vector2(30, 20), input.TextSize);
+    }
+
+    [Fact]
+    public void LabelMovesItsTextIntoAScrollViewWhenAskedAndBack()
+    {
+        GameObject viewPrefab = Player.Prefab("ScrollView");
+        AccessScrollViewScript view = viewPrefab.AddComponent<AccessScrollViewScript>();
+        view.config = AccessScrollViewScript.Config.NONE;
+        AccessScrollPanelScript panel = Node<AccessScrollPanelScript>(view, "Panel", n => { n.fill = AccessLayoutScript.Fill.ALL; n.addCollider = true; });
+        Node<AccessScrollAreaScript>(panel, "Area");
+        Root();
+        AccessLabelScript label = Node<AccessLabelScript>(gui, "Label", n => { Centre(n, 200, 40); n.addCollider = false; n.isScroll = true; n.scrollViewPrefab = viewPrefab; });
+        AccessTextScript text = Node<AccessTextScript>(label, "Text", n => { n.usePercents = false; n.size = 20; n.text = "a\nb\nc"; });
+        Open();
+        Player.Step(1);
+
+        AccessScrollAreaScript area = text.transform.parent.GetComponent<AccessScrollAreaScript>();
+        Assert.NotNull(area);
+        AccessScrollViewScript made = label.GetComponentInChildren<AccessScrollViewScript>();
+        // One scroll step is one line of the font.
+        Assert.Equal(20 * gui.ratioScreenToWorld.y, made.deltaScrollButtons.y, 5);
+        // The area takes the text's size (10x60 px) and starts at the label's top left.
+        Near(World(505, 420 - 30), area.transform.position);
+
+        // Dragging the label's text up shows its last line.
+        Drag(600, 400, 0, 20, 2);
+        Release(600, 420);
+        Run(5);
+        Near(World(505, 380 + 30), area.transform.position);
+
+        label.isScroll = false;
+        label.Recreate();
+        Assert.Same(label.transform, text.transform.parent);
+        Assert.True(made == null);
+    }
 }
