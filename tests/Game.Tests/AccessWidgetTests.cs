@@ -8,6 +8,10 @@ using ACCESS.Message;
 using AccessBmFont;
 using UnityEngine;
 using Xunit;
+using Fill = AccessLayoutScript.Fill;
+using AlignH = AccessLayoutScript.AlignHorizontal;
+using AlignV = AccessLayoutScript.AlignVertical;
+using Units = AccessLayoutScript.Units;
 
 public class AccessWidgetTests : PlayerTest
 {
@@ -26,7 +30,7 @@ public class AccessWidgetTests : PlayerTest
     static string FontXml()
     {
         var chars = new StringBuilder();
-        foreach (char c in " |abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789")
+        foreach (char c in " |abcd")
             chars.AppendFormat("<char id=\"{0}\" x=\"0\" y=\"0\" width=\"8\" height=\"16\" xoffset=\"1\" yoffset=\"2\" xadvance=\"10\" page=\"0\" chnl=\"15\"/>", (int)c);
         return "<font><info size=\"20\"/><common lineHeight=\"20\" scaleW=\"64\" scaleH=\"64\"/><pages><page id=\"0\" file=\"f.png\"/></pages><chars>"
             + chars + "</chars><kernings/></font>";
@@ -57,7 +61,7 @@ public class AccessWidgetTests : PlayerTest
         gui.skin = skin ?? ScriptableObject.CreateInstance<GUISkin>();
         gui.fonts = fonts;
         gui.guiAtlases = atlases;
-        gui.fill = AccessLayoutScript.Fill.ALL;
+        gui.fill = Fill.ALL;
         gui.material = Mat();
         return go;
     }
@@ -79,7 +83,7 @@ public class AccessWidgetTests : PlayerTest
 
     static void Near(Vector2 expected, Vector3 actual)
     {
-        Assert.True(Mathf.Abs(expected.x - actual.x) < 1e-3f && Mathf.Abs(expected.y - actual.y) < 1e-3f, "expected " + expected + ", was " + actual);
+        Assert.True(Mathf.Abs(expected.x - actual.x) < 1e-3f && Mathf.Abs(expected.y - actual.y) < 1e-3f, expected + " != " + actual);
     }
 
     static GUIStyle Styled(GUIStyle s, int border, params Texture2D[] normalHoverActive)
@@ -99,18 +103,18 @@ public class AccessWidgetTests : PlayerTest
         Root();
         AccessPanelScript a = Node<AccessPanelScript>(gui, "A", n =>
         {
-            n.width = 50; n.widthUnits = AccessLayoutScript.Units.PERCENTS; n.height = 200;
-            n.alignHorizontal = AccessLayoutScript.AlignHorizontal.RIGHT; n.padding = 10; n.addCollider = true;
+            n.width = 50; n.widthUnits = Units.PERCENTS; n.height = 200;
+            n.alignHorizontal = AlignH.RIGHT; n.padding = 10; n.addCollider = true;
         });
         AccessPanelScript b = Node<AccessPanelScript>(a, "B", n =>
         {
-            n.fill = AccessLayoutScript.Fill.X; n.height = 50; n.heightUnits = AccessLayoutScript.Units.PERCENTS;
-            n.alignVertical = AccessLayoutScript.AlignVertical.BOTTOM;
+            n.fill = Fill.X; n.height = 50; n.heightUnits = Units.PERCENTS;
+            n.alignVertical = AlignV.BOTTOM;
         });
         AccessPanelScript c = Node<AccessPanelScript>(gui, "C", n =>
         {
-            n.width = 100; n.height = 100; n.alignHorizontal = AccessLayoutScript.AlignHorizontal.CENTER;
-            n.alignVertical = AccessLayoutScript.AlignVertical.CENTER; n.pivot = new Vector2(-1, -1); n.zOrderInc = 3;
+            n.width = 100; n.height = 100; n.alignHorizontal = AlignH.CENTER;
+            n.alignVertical = AlignV.CENTER; n.pivot = new Vector2(-1, -1); n.zOrderInc = 3;
         });
         Open();
         Player.Step(1);
@@ -198,7 +202,7 @@ public class AccessWidgetTests : PlayerTest
         AccessTextScript wrapped = Node<AccessTextScript>(gui, "Wrapped", t =>
         {
             t.usePercents = false; t.size = 40; t.text = "abc ab"; t.width = 70; t.height = 100;
-            t.isWordWrap = true; t.textAlignHorizontal = AccessLayoutScript.AlignHorizontal.RIGHT;
+            t.isWordWrap = true; t.textAlignHorizontal = AlignH.RIGHT;
         });
         Open();
 
@@ -217,14 +221,6 @@ public class AccessWidgetTests : PlayerTest
         Assert.Equal(40, wrapped.GetLineWidth(1), 3);
     }
 
-    // A 200x100 button or checkbox in the screen's centre, with a collider.
-    void Center(AccessLayoutScript n)
-    {
-        n.width = 200; n.height = 100; n.addCollider = true;
-        n.alignHorizontal = AccessLayoutScript.AlignHorizontal.CENTER;
-        n.alignVertical = AccessLayoutScript.AlignVertical.CENTER;
-    }
-
     [Fact]
     public void ButtonSendsDownHeldAndUpAndShowsNormalHoverActive()
     {
@@ -234,7 +230,7 @@ public class AccessWidgetTests : PlayerTest
         Root(skin);
         AccessButtonScript button = Node<AccessButtonScript>(gui, "Button", n =>
         {
-            Center(n);
+            Centre(n, 200, 100);
             n.buttonDownMessageName = MessageName.Click_FireButton;
             n.buttonMessageName = MessageName.Click_HelpButton;
             n.buttonUpMessageName = MessageName.Click_ShopButton;
@@ -275,8 +271,8 @@ public class AccessWidgetTests : PlayerTest
         Styled(skin.toggle, 2, off).onNormal.background = on;
         skin.toggle.onHover.background = onHover;
         Root(skin);
-        AccessCheckboxScript box = Node<AccessCheckboxScript>(gui, "Checkbox", n => { Center(n); n.checkChangedMessageName = MessageName.Click_HelpButton; });
-        AccessCheckButtonScript check = Node<AccessCheckButtonScript>(box, "Check", n => n.fill = AccessLayoutScript.Fill.ALL);
+        AccessCheckboxScript box = Node<AccessCheckboxScript>(gui, "Checkbox", n => { Centre(n, 200, 100); n.checkChangedMessageName = MessageName.Click_HelpButton; });
+        AccessCheckButtonScript check = Node<AccessCheckButtonScript>(box, "Check", n => n.fill = Fill.ALL);
         Open();
         var sent = new List<bool>();
         Manager.MessageRegister<AccessCheckboxScript>(this, MessageName.Click_HelpButton, c => sent.Add(c.IsChecked));
@@ -321,7 +317,7 @@ public class AccessWidgetTests : PlayerTest
         var itemGo = new GameObject("Item");
         itemGo.transform.parent = rowPrefab.transform;
         AccessListItemScript item = itemGo.AddComponent<AccessListItemScript>();
-        item.fill = AccessLayoutScript.Fill.ALL; item.addCollider = true; item.material = Mat();
+        item.fill = Fill.ALL; item.addCollider = true; item.material = Mat();
         var textGo = new GameObject("Text");
         textGo.transform.parent = itemGo.transform;
         AccessTextScript text = textGo.AddComponent<AccessTextScript>();
@@ -332,10 +328,10 @@ public class AccessWidgetTests : PlayerTest
             n.width = 300; n.numItemsShown = 2; n.items.AddRange(items); n.listRowPrefab = rowPrefab;
             n.selChangedMessageName = MessageName.Click_FireButton; n.selSetMessageName = MessageName.Click_HelpButton;
         });
-        AccessScrollViewScript view = Node<AccessScrollViewScript>(list, "ScrollView", n => { n.fill = AccessLayoutScript.Fill.ALL; n.config = AccessScrollViewScript.Config.NONE; });
-        AccessScrollPanelScript panel = Node<AccessScrollPanelScript>(view, "ScrollPanel", n => { n.fill = AccessLayoutScript.Fill.ALL; n.addCollider = true; n.scrollYAxis = true; });
-        AccessScrollAreaScript area = Node<AccessScrollAreaScript>(panel, "ScrollArea", n => { n.fill = AccessLayoutScript.Fill.X; n.isSizeFromContent = true; });
-        Node<AccessTableScript>(area, "Table", n => n.fill = AccessLayoutScript.Fill.X);
+        AccessScrollViewScript view = Node<AccessScrollViewScript>(list, "ScrollView", n => { n.fill = Fill.ALL; n.config = AccessScrollViewScript.Config.NONE; });
+        AccessScrollPanelScript panel = Node<AccessScrollPanelScript>(view, "ScrollPanel", n => { n.fill = Fill.ALL; n.addCollider = true; n.scrollYAxis = true; });
+        AccessScrollAreaScript area = Node<AccessScrollAreaScript>(panel, "ScrollArea", n => { n.fill = Fill.X; n.isSizeFromContent = true; });
+        Node<AccessTableScript>(area, "Table", n => n.fill = Fill.X);
         return list;
     }
 
@@ -405,10 +401,10 @@ public class AccessWidgetTests : PlayerTest
     {
         Root(ListSkin());
         AccessComboboxScript combo = Node<AccessComboboxScript>(gui, "Combobox", n => { n.width = 300; n.height = 40; n.addCollider = true; });
-        AccessTextInputScript input = Node<AccessTextInputScript>(combo, "Input", n => { n.usePercents = false; n.size = 20; n.fill = AccessLayoutScript.Fill.ALL; });
+        AccessTextInputScript input = Node<AccessTextInputScript>(combo, "Input", n => { n.usePercents = false; n.size = 20; n.fill = Fill.ALL; });
         Node<AccessButtonScript>(combo, "Button", n =>
         {
-            n.width = 40; n.fill = AccessLayoutScript.Fill.Y; n.alignHorizontal = AccessLayoutScript.AlignHorizontal.RIGHT;
+            n.width = 40; n.fill = Fill.Y; n.alignHorizontal = AlignH.RIGHT;
             n.addCollider = true; n.buttonDownMessageName = MessageName.Click_ShopButton;
         });
         AccessListScript list = List(combo, "a", "b", "c");
@@ -456,18 +452,18 @@ public class AccessWidgetTests : PlayerTest
         // A 300x200 view at the top left; a 600 px high area in a 280 px wide panel; a 20 px
         // scrollbar on the right with 20 px arrow buttons around its track.
         AccessScrollViewScript view = Node<AccessScrollViewScript>(gui, "View", n => { n.width = 300; n.height = 200; n.config = AccessScrollViewScript.Config.VERTICAL; });
-        AccessScrollPanelScript panel = Node<AccessScrollPanelScript>(view, "Panel", n => { n.fill = AccessLayoutScript.Fill.ALL; n.addCollider = true; n.scrollYAxis = true; });
-        AccessScrollAreaScript area = Node<AccessScrollAreaScript>(panel, "Area", n => { n.fill = AccessLayoutScript.Fill.X; n.height = 600; });
-        AccessVScrollbarScript bar = Node<AccessVScrollbarScript>(view, "VScrollbar", n => { n.width = 20; n.fill = AccessLayoutScript.Fill.Y; n.alignHorizontal = AccessLayoutScript.AlignHorizontal.RIGHT; });
+        AccessScrollPanelScript panel = Node<AccessScrollPanelScript>(view, "Panel", n => { n.fill = Fill.ALL; n.addCollider = true; n.scrollYAxis = true; });
+        AccessScrollAreaScript area = Node<AccessScrollAreaScript>(panel, "Area", n => { n.fill = Fill.X; n.height = 600; });
+        AccessVScrollbarScript bar = Node<AccessVScrollbarScript>(view, "VScrollbar", n => { n.width = 20; n.fill = Fill.Y; n.alignHorizontal = AlignH.RIGHT; });
         Node<AccessVScrollbarUButtonScript>(bar, "Up", n =>
         {
-            n.height = 20; n.fill = AccessLayoutScript.Fill.X; n.addCollider = true;
+            n.height = 20; n.fill = Fill.X; n.addCollider = true;
             n.buttonDownMessageName = MessageName.Access_GUILayout_VScrollbarUButtonDown;
             n.buttonMessageName = MessageName.Access_GUILayout_VScrollbarUButton;
             n.buttonUpMessageName = MessageName.Access_GUILayout_VScrollbarUButtonUp;
         });
-        AccessVScrollbarAreaScript track = Node<AccessVScrollbarAreaScript>(bar, "Track", n => { n.fill = AccessLayoutScript.Fill.ALL; n.paddingTop = 20; n.paddingBottom = 20; n.addCollider = true; });
-        AccessVScrollbarHandleScript handle = Node<AccessVScrollbarHandleScript>(track, "Handle", n => { n.fill = AccessLayoutScript.Fill.X; n.addCollider = true; });
+        AccessVScrollbarAreaScript track = Node<AccessVScrollbarAreaScript>(bar, "Track", n => { n.fill = Fill.ALL; n.paddingTop = 20; n.paddingBottom = 20; n.addCollider = true; });
+        AccessVScrollbarHandleScript handle = Node<AccessVScrollbarHandleScript>(track, "Handle", n => { n.fill = Fill.X; n.addCollider = true; });
         Open();
         Player.Step(1);
         float ry = gui.ratioScreenToWorld.y;
@@ -508,11 +504,12 @@ public class AccessWidgetTests : PlayerTest
         Assert.Equal(after, area.transform.position.y, 5);
     }
 
+    // w x h px in the screen's centre, with a collider.
     static void Centre(AccessLayoutScript n, float w, float h)
     {
         n.width = w; n.height = h; n.addCollider = true;
-        n.alignHorizontal = AccessLayoutScript.AlignHorizontal.CENTER;
-        n.alignVertical = AccessLayoutScript.AlignVertical.CENTER;
+        n.alignHorizontal = AlignH.CENTER;
+        n.alignVertical = AlignV.CENTER;
     }
 
     [Fact]
@@ -523,7 +520,7 @@ public class AccessWidgetTests : PlayerTest
         AccessSlidePanelScript slide = Node<AccessSlidePanelScript>(gui, "Slide", n => { Centre(n, 400, 300); n.posXMax = 2; });
         AccessSlidePanelAreaScript area = Node<AccessSlidePanelAreaScript>(slide, "Area");
         for (int i = 0; i < 3; i++)
-            Node<AccessSlidePageScript>(area, "Page", n => { n.fill = AccessLayoutScript.Fill.ALL; n.posX = i; });
+            Node<AccessSlidePageScript>(area, "Page", n => { n.fill = Fill.ALL; n.posX = i; });
         Open();
         Player.Step(1);
         Assert.Equal(0, slide.posX);
@@ -613,7 +610,7 @@ public class AccessWidgetTests : PlayerTest
         Styled(skin.textField, 2, Tex(), Tex()).focused.background = focused;
         Root(skin);
         AccessTextFieldScript field = Node<AccessTextFieldScript>(gui, "Field", n => Centre(n, 300, 40));
-        AccessTextInputScript input = Node<AccessTextInputScript>(field, "Input", n => { n.usePercents = false; n.size = 20; n.text = "ab"; n.fill = AccessLayoutScript.Fill.ALL; });
+        AccessTextInputScript input = Node<AccessTextInputScript>(field, "Input", n => { n.usePercents = false; n.size = 20; n.text = "ab"; n.fill = Fill.ALL; });
         Open();
         Player.Step(1);
         Assert.Null(Player.Keyboard);
@@ -637,7 +634,7 @@ public class AccessWidgetTests : PlayerTest
         GameObject viewPrefab = Player.Prefab("ScrollView");
         AccessScrollViewScript view = viewPrefab.AddComponent<AccessScrollViewScript>();
         view.config = AccessScrollViewScript.Config.NONE;
-        AccessScrollPanelScript panel = Node<AccessScrollPanelScript>(view, "Panel", n => { n.fill = AccessLayoutScript.Fill.ALL; n.addCollider = true; });
+        AccessScrollPanelScript panel = Node<AccessScrollPanelScript>(view, "Panel", n => { n.fill = Fill.ALL; n.addCollider = true; });
         Node<AccessScrollAreaScript>(panel, "Area");
         Root();
         AccessLabelScript label = Node<AccessLabelScript>(gui, "Label", n => { Centre(n, 200, 40); n.addCollider = false; n.isScroll = true; n.scrollViewPrefab = viewPrefab; });
