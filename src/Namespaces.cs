@@ -7,7 +7,6 @@ namespace Obvobex.Vizio { }
 namespace ACCESS.Common { }
 namespace ACCESS.Utility { }
 namespace Obvobex.AGUI.Core { }
-namespace Obvobex.AGUI.MonoBehaviours { }
 
 // Vizio
 namespace Obvobex.Vizio.Runtime.Core { }
@@ -16,3 +15,9 @@ namespace ACCESS.VizioRuntimeScripts { }
 namespace ObjectPool { }
 namespace NodeCanvas.Variables { }
 namespace ACCESSUI.Camera { }
+
+// Issue 6 (Obvobex.AGUI handlers and actions)
+namespace Obvobex.AGUI.Utils { }
+namespace Obvobex.AGUI.Trigger { }
+namespace Obvobex.AGUI.Message.BaseTypes { }
+namespace GuiSystem { }

@@ -8,7 +8,7 @@ public class ObvobexGuiActionCheckSoundAndMusicState_1 : ACCESS.Action.AccessAct
 	public override void DoAction (params object[] data)
 	{
 		FSMCore.SetStateOn(UIMessages.AudioSetting.sound
-		                   ? FSMStates.Sound_ON
+		                   ? FSMStates.SOUND_ON
 		                   : (FSMStates)FSM2VisualStudio.SOUND.OFF, handler.gameObject);
 		FSMCore.SetStateOn(UIMessages.AudioSetting.music
 		                   ? FSMStates.MUSIC_ON

@@ -32,7 +32,7 @@ public class ObvobexGuiAction_ScreenLoader_1 : ACCESS.Action.AccessActionBase
 		
 		Obvobex.AGUI.Message.Manager.MessageCall(
 			this, 
-			MessageNamesExtender
+			Obvobex.AGUI.Message.MessageNamesExtender
 				.ConvertToString(Name.LoadMainMenu));
 	}
 	

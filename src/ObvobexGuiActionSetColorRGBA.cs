@@ -1,0 +1,106 @@
+/*
+ * Animates the _Color of a material by filling backData and starting the handler's
+ * DoTimedColorAction coroutine, which receives this action. The colour saved at runtime init is
+ * restored when the message listeners are cleared.
+ */
+using Obvobex.AGUI;
+using Obvobex.AGUI.Action;
+using Obvobex.AGUI.Message;
+using Obvobex.AGUI.MonoBehaviours;
+using UnityEngine;
+
+/// <summary>
+/// Changee Color property of the material.
+/// </summary>
+public class ObvobexGuiActionSetColorRGBA : ObvobexGUIActionBase
+{
+    public AnimationPlayType playType;
+    public Material material;
+    public bool fromCurrent = false;
+    public float time = 1;
+    public Color from;
+    public Color to;
+    public AnimationCurve transformationCurve;
+
+    Color _srcColor;
+    bool _registeredToClear;
+
+    [HideInInspector]
+    public bool playedTo = false;
+
+    public BackData backData = new BackData();
+
+    public override void InitInRuntime(ObvobexGUIEventHandler handler)
+    {
+        base.InitInRuntime(handler);
+
+        if (material && material.HasProperty("_Color"))
+            _srcColor = material.color;
+    }
+
+    public override void DoAction(params object[] data)
+    {
+        if (!material.HasProperty("_Color"))
+            return;
+
+        if (!_registeredToClear)
+        {
+            Manager.OnClearListenersRegister(OnMessageListenersClear);
+            _registeredToClear = true;
+        }
+
+        if (playedTo)
+        {
+            backData.to = material.color;
+            backData.from = from;
+        }
+        else
+        {
+            backData.to = to;
+
+            if (!fromCurrent)
+                backData.from = from;
+            else
+                backData.from = material.color;
+        }
+
+        // While an animation runs, only PingPong reacts: the elapsed time becomes the new duration
+        // and both coroutines are restarted by name.
+        if (inAction)
+        {
+            if (playType == AnimationPlayType.PingPong)
+            {
+                backData.transformationTime = backData.currentTime;
+
+                handler.StopCoroutine("DoTimedColorAction");
+                handler.StopCoroutine("DoTimedColorActionProcessor");
+                handler.StartCoroutine("DoTimedColorAction", this);
+            }
+        }
+        else
+        {
+            backData.transformationTime = time;
+            backData.currentTime = 0;
+
+            handler.StartCoroutine("DoTimedColorAction", this);
+        }
+    }
+
+    void OnMessageListenersClear()
+    {
+        if (material)
+            material.color = _srcColor;
+    }
+
+    /// <summary>
+    /// Per-run values shared with the coroutine: the two end colours, the elapsed time and the
+    /// duration.
+    /// </summary>
+    public class BackData
+    {
+        public Color from;
+        public Color to;
+        public float currentTime = 0.0f;
+        public float transformationTime = 1.0f;
+    }
+}
