@@ -1,0 +1,211 @@
+// Issue 6: Obvobex.AGUI event handlers, actions and their compensators.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Obvobex.AGUI.Action;
+using Obvobex.AGUI.FSM;
+using Obvobex.AGUI.Message;
+using Obvobex.AGUI.MonoBehaviours;
+using Obvobex.AGUI.Serialization;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class ObvobexGuiTests : PlayerTest
+{
+    readonly List<string> log = new List<string>();
+
+    public ObvobexGuiTests()
+    {
+        Manager.ClearListeners();
+        FSMCore.GetActiveFSMStatesList(); // wakes the FSM, so that ClearAllStates has states to clear
+        FSMCore.ClearAllStates();
+        ObvobexGUIEventHandler.TimeScale = 1f;
+    }
+
+    // An orthographic GUI camera: screen (600, 400) is the world origin, one pixel one unit.
+    static void GuiCamera()
+    {
+        var go = new GameObject("GuiCamera");
+        Camera cam = go.AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = 400;
+        go.transform.position = new Vector3(0, 0, -10);
+        go.AddComponent<ObvobexGuiCamera>();
+    }
+
+    // An inactive button, 100 units wide, at the origin.
+    static GameObject Button()
+    {
+        var go = new GameObject("Button");
+        go.SetActive(false);
+        go.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+        go.AddComponent<ObvobexGuiBase>();
+        return go;
+    }
+
+    static T Handler<T>(GameObject go, params ObvobexGUIActionBase[] actions) where T : ObvobexGUIEventHandler
+    {
+        T handler = go.AddComponent<T>();
+        handler.actions.AddRange(actions);
+        return handler;
+    }
+
+    static T Action<T>(Action<T> set = null) where T : ObvobexGUIActionBase
+    {
+        T action = ScriptableObject.CreateInstance<T>();
+        if (set != null)
+            set(action);
+        return action;
+    }
+
+    // A SendMessage action whose message this test logs.
+    ObvobexGuiActionSendMessage Send(Name name)
+    {
+        Manager.MessageRegister(this, name.ToString(), () => log.Add(name.ToString()));
+        return Action<ObvobexGuiActionSendMessage>(a => a.message = name);
+    }
+
+    // One finger down at (x0, y0) and up at (x1, y1); Unity mirrors the touch on mouse button 0.
+    static void Touch(float x0, float y0, float x1, float y1)
+    {
+        Player.SetTouches(Player.Touch(0, x0, y0, TouchPhase.Began));
+        Player.SetMouse(x0, y0, 0);
+        Player.Step();
+        Player.SetTouches(Player.Touch(0, x1, y1, TouchPhase.Ended));
+        Player.SetMouse(x1, y1);
+        Player.Step();
+        Player.SetTouches();
+        Player.Step();
+    }
+
+    const Name Press = Name.Achievement_New, Click = Name.Achievement_None, Release = Name.Achievement_ShowAll;
+
+    [Fact]
+    public void ATouchOnTheButtonRunsPressThenClickAndReleaseWhileTheirStatesAreOn()
+    {
+        GuiCamera();
+        GameObject button = Button();
+        ObvobexGuiOnClick click = Handler<ObvobexGuiOnClick>(button, Send(Click));
+        ObvobexGuiOnPress press = Handler<ObvobexGuiOnPress>(button, Send(Press));
+        Handler<ObvobexGuiOnRelease>(button, Send(Release));
+        button.SetActive(true);
+        Player.Step();
+
+        Touch(100, 100, 100, 100); // elsewhere
+        Touch(100, 100, 600, 400); // ends on the button, began elsewhere: no press, so nothing
+        Assert.Empty(log);
+        Touch(600, 400, 600, 400);
+        Assert.Equal(new[] { "Achievement_New", "Achievement_None", "Achievement_ShowAll" }, log);
+
+        // A handler runs only while one of its states is on, an action only while one of its own is.
+        click.fsmStates = new[] { FSMStates.SOUND_ON };
+        press.actions[0].fsmStates = new[] { FSMStates.MUSIC_ON };
+        FSMCore.SetStateOn(FSMStates.SOUND_OFF, this);
+        FSMCore.SetStateOn(FSMStates.MUSIC_OFF, this);
+        log.Clear();
+        Touch(600, 400, 600, 400);
+        Assert.Equal(new[] { "Achievement_ShowAll" }, log);
+
+        FSMCore.SetStateOn(FSMStates.SOUND_ON, this);
+        FSMCore.SetStateOn(FSMStates.MUSIC_ON, this);
+        log.Clear();
+        Touch(600, 400, 600, 400);
+        Assert.Equal(new[] { "Achievement_New", "Achievement_None", "Achievement_ShowAll" }, log);
+    }
+
+    // ---- Compensators ----
+
+    // A sample value of each field type the actions hold; Unity references point into `target`.
+    static object Sample(Type t, GameObject target, Material material, AnimationClip clip, AudioClip audio)
+    {
+        if (t == typeof(bool)) return true;
+        if (t == typeof(int)) return 3;
+        if (t == typeof(float)) return 2.5f;
+        if (t == typeof(string)) return "text";
+        if (t == typeof(Vector3)) return new Vector3(1, 2, 3);
+        if (t == typeof(Color)) return new Color(0.1f, 0.2f, 0.3f, 0.4f);
+        if (t.IsEnum) return Enum.GetValues(t).Cast<object>().Last();
+        if (t.IsArray)
+        {
+            Array a = Array.CreateInstance(t.GetElementType(), 1);
+            a.SetValue(Sample(t.GetElementType(), target, material, clip, audio), 0);
+            return a;
+        }
+        if (t == typeof(AnimationCurve)) return new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 4));
+        if (t == typeof(Material)) return material;
+        if (t == typeof(AnimationClip)) return clip;
+        if (t == typeof(AudioClip)) return audio;
+        if (t == typeof(GameObject) || t == typeof(Object)) return target;
+        if (typeof(Component).IsAssignableFrom(t)) return target.GetComponent(t);
+        return null;
+    }
+
+    static void AssertSameValue(string what, object expected, object actual)
+    {
+        if (expected is AnimationCurve curve)
+            Assert.True(curve.Evaluate(0.5f) == ((AnimationCurve)actual).Evaluate(0.5f), what);
+        else if (expected is Array a)
+            Assert.True(a.Cast<object>().SequenceEqual(((Array)actual).Cast<object>()), what);
+        else
+            Assert.True(Equals(expected, actual), what + ": " + expected + " != " + actual);
+    }
+
+    [Fact]
+    public void EveryActionKeptInAPrefabThroughItsCompensatorComesBackWithItsFields()
+    {
+        var target = new GameObject("Target");
+        target.AddComponent<Camera>();
+        target.AddComponent<Rigidbody>();
+        target.AddComponent<MeshRenderer>();
+        target.AddComponent<BoxCollider>();
+        target.AddComponent<ObvobexGuiOnPress>();
+        var material = new Material(Shader.Find("Diffuse"));
+        var clip = new AnimationClip();
+        var audio = new AudioClip();
+
+        List<Type> types = typeof(ObvobexGuiBase).Assembly.GetTypes()
+            .Where(t => !t.IsAbstract && t.IsSubclassOf(typeof(ObvobexGUIActionBase))).ToList();
+        Assert.True(types.Count >= 37, "actions in the build: " + types.Count);
+
+        GameObject prefab = Player.Prefab("Button");
+        ObvobexGuiOnClick stored = prefab.AddComponent<ObvobexGuiOnClick>();
+        foreach (Type type in types)
+        {
+            var action = (ObvobexGUIActionBase)ScriptableObject.CreateInstance(type);
+            foreach (FieldInfo f in type.GetFields())
+                if (f.Name != "handler" && !f.FieldType.IsNested)
+                    f.SetValue(action, Sample(f.FieldType, target, material, clip, audio));
+            action.id = UIN.NewUin;
+            stored.actions.Add(action);
+        }
+        stored.SerializeActions();
+
+        var copy = ((GameObject)Object.Instantiate(prefab)).GetComponent<ObvobexGuiOnClick>();
+        Assert.Equal(types.Count, copy.actions.Count);
+        for (int i = 0; i < types.Count; i++)
+        {
+            ObvobexGUIActionBase before = stored.actions[i], after = copy.actions[i];
+            Assert.NotSame(before, after);
+            Assert.Equal(types[i], after.GetType());
+            foreach (FieldInfo f in types[i].GetFields())
+                if (f.Name != "handler" && !f.FieldType.IsNested)
+                    AssertSameValue(types[i].Name + "." + f.Name, f.GetValue(before), f.GetValue(after));
+        }
+
+        // A copy of a button prefab runs its rebuilt actions on a tap.
+        GuiCamera();
+        GameObject buttonPrefab = Player.Prefab("Button");
+        buttonPrefab.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+        buttonPrefab.AddComponent<ObvobexGuiBase>();
+        Handler<ObvobexGuiOnClick>(buttonPrefab, Send(Click),
+            Action<ObvobexGuiActionSetActive>(a => { a.set = ActionOnOff.Off; a.targetsObjects = new[] { target }; }))
+            .SerializeActions();
+        Object.Instantiate(buttonPrefab);
+        Player.Step();
+        Touch(600, 400, 600, 400);
+        Assert.Equal(new[] { "Achievement_None" }, log);
+        Assert.False(target.activeSelf);
+    }
+}
