@@ -208,4 +208,81 @@ public class ObvobexGuiTests : PlayerTest
         Assert.Equal(new[] { "Achievement_None" }, log);
         Assert.False(target.activeSelf);
     }
+    // ---- Actions ----
+
+    // Runs the actions through a handler on go, as its trigger would.
+    static ObvobexGUIEventHandler Run(GameObject go, params ObvobexGUIActionBase[] actions)
+    {
+        ObvobexGuiOnRelease handler = go.GetComponent<ObvobexGuiOnRelease>();
+        if (handler == null)
+            handler = go.AddComponent<ObvobexGuiOnRelease>();
+        handler.actions = actions.ToList();
+        handler.OnEvent();
+        return handler;
+    }
+
+    // The same for the ACCESS variants (the *_1 actions), which are components of go.
+    static void RunAccess(GameObject go, params ACCESS.Action.AccessActionBase[] actions)
+    {
+        AccessEventHandler handler = go.GetComponent<AccessEventHandler>();
+        if (handler == null)
+            handler = go.AddComponent<AccessEventHandler>();
+        handler.actions = actions.ToList();
+        handler.OnEvent();
+    }
+
+    static T Access<T>(GameObject go, Action<T> set) where T : ACCESS.Action.AccessActionBase
+    {
+        T action = go.AddComponent<T>();
+        set(action);
+        return action;
+    }
+
+    public class Receiver : MonoBehaviour
+    {
+        public int calls;
+        void Ping() { calls++; }
+    }
+
+    [Fact]
+    public void ActivationActionsSwitchComponentsObjectsRenderersCollidersCamerasAndLayers()
+    {
+        var go = new GameObject("Obj");
+        var child = new GameObject("Child");
+        child.transform.parent = go.transform;
+        MeshRenderer renderer = go.AddComponent<MeshRenderer>(), childRenderer = child.AddComponent<MeshRenderer>();
+        BoxCollider collider = go.AddComponent<BoxCollider>();
+        Camera cam = go.AddComponent<Camera>();
+        Receiver mb = go.AddComponent<Receiver>();
+        var other = new GameObject("Other");
+        Receiver mb2 = other.AddComponent<Receiver>();
+
+        Run(go,
+            Action<ObvobexGuiActionActivateMonobeh>(a => { a.set = ActionOnOff.PingPong; a.target = mb; a.moreObjects = new MonoBehaviour[] { mb2, null }; }),
+            Action<ObvobexGuiActionSetActive>(a => { a.set = ActionOnOff.Off; a.targetsObjects = new[] { other, null }; }),
+            Action<ObvobexGuiActionSetActivationState>(a => { a.setRenderer = ActionOnOff.Off; a.childrensRenderers = true; a.SetCollider = ActionOnOff.PingPong; }),
+            Action<ObvobexGuiActionSetCameraOn>(a => { a.set = ActionOnOff.Off; a.camera = cam; }),
+            Action<ObvobexGuiActionSetCullingMask>(a => { a.actionCamera = cam; a.cullingMask = 5; }),
+            Action<ObvobexGuiActionSetLayer>(a => { a.target = go; a.Layer = 8; }));
+        Assert.False(mb.enabled || mb2.enabled || other.activeSelf);
+        Assert.False(renderer.enabled || childRenderer.enabled || collider.enabled || cam.enabled);
+        Assert.Equal(5, cam.cullingMask);
+        Assert.Equal(8, child.layer);
+
+        Run(go, Action<ObvobexGuiAction_ActivateComponent>(a => { a.component = mb; a.setEnable = true; }));
+        Assert.True(mb.enabled);
+        RunAccess(go, Access<ObvobexGuiAction_ActivateComponent_1>(go, a => a.component = mb));
+        Assert.False(mb.enabled);
+
+        // A copy placed under its parent, destroyed by the next trigger; destroying a Transform takes its GameObject.
+        var source = new GameObject("Source");
+        var spawn = Action<ObvobexGuiActionInstantiate>(a => { a.source = source; a.parentTo = go.transform; a.localPosition = new Vector3(1, 2, 3); a.destroyByNextEvent = true; });
+        Run(go, spawn);
+        Transform clone = go.transform.Find("Source(Clone)");
+        Assert.Equal(new Vector3(1, 2, 3), clone.localPosition);
+        Run(go, spawn);
+        Run(go, Action<ObvobexGuiActionDestroy>(a => a.target = child.transform));
+        Player.Step();
+        Assert.True(clone == null && child == null);
+    }
 }
