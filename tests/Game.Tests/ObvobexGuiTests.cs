@@ -177,7 +177,7 @@ public class ObvobexGuiTests : PlayerTest
             foreach (FieldInfo f in type.GetFields())
                 if (f.Name != "handler" && !f.FieldType.IsNested)
                     f.SetValue(action, Sample(f.FieldType, target, material, clip, audio));
-            action.id = UIN.NewUin;
+            action.id = "00184ACEEAEA7CB4"; // a UIN as hex, as UIN.NewUin gives
             stored.actions.Add(action);
         }
         stored.SerializeActions();
@@ -284,5 +284,76 @@ public class ObvobexGuiTests : PlayerTest
         Run(go, Action<ObvobexGuiActionDestroy>(a => a.target = child.transform));
         Player.Step();
         Assert.True(clone == null && child == null);
+    }
+    [Fact]
+    public void StateMessageCounterAndControlActionsSetStatesAndReachTheirReceivers()
+    {
+        Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Log) log.Add(text); });
+        var go = new GameObject("Obj");
+        Run(go, Action<ObvobexGuiActionSetFSMState>(a => a.state = FSMStates.SOUND_ON),
+            Action<ObvobexGuiActionSetFSMState>(a => { a.state = FSMStates.MUSIC_ON; a.waitForEndOfFrame = true; }));
+        Assert.True(FSMCore.GetStateCondition(FSMStates.SOUND_ON));
+        Assert.False(FSMCore.GetStateCondition(FSMStates.MUSIC_ON));
+        Player.Step();
+        Assert.True(FSMCore.GetStateCondition(FSMStates.MUSIC_ON));
+
+        // The revolver turns on the next state each time and skips one that is on already.
+        var revolver = Action<ObvobexGuiActionFSMStateRevolver>(a => a.states = new[] { FSMStates.Dialog_OnScreen, FSMStates.Dialog_OffScreen });
+        var seen = new List<bool>();
+        for (int i = 0; i < 3; i++)
+        {
+            Run(go, revolver);
+            seen.Add(FSMCore.GetStateCondition(FSMStates.Dialog_OnScreen));
+        }
+        FSMCore.SetStateOn(FSMStates.Dialog_OffScreen, this);
+        Run(go, revolver); // its turn is Dialog_OffScreen, on already: skipped
+        seen.Add(FSMCore.GetStateCondition(FSMStates.Dialog_OnScreen));
+        Run(go, revolver);
+        seen.Add(FSMCore.GetStateCondition(FSMStates.Dialog_OnScreen));
+        Assert.Equal(new[] { true, false, true, false, true }, seen);
+
+        // Unity messages reach the targets' children only when broadcast.
+        var child = new GameObject("Child");
+        child.transform.parent = go.transform;
+        Receiver receiver = child.AddComponent<Receiver>();
+        Run(go, Action<ObvobexGuiActionSendUnityMessage>(a => { a.message = "Ping"; a.targets = new[] { go }; }),
+            Action<ObvobexGuiActionSendUnityMessage>(a => { a.message = "Ping"; a.targets = new[] { go }; a.messageType = ObvobexGuiActionSendUnityMessage.UnityMessageType.BroadcastMessage; }));
+        Assert.Equal(1, receiver.calls);
+
+        // A counter of order 0 fires its target once; of order 1, on every (count + 1)th trigger.
+        var target = new GameObject("Target");
+        Handler<ObvobexGuiOnRelease>(target, Send(Click));
+        ObvobexGUIEventHandler targetHandler = target.GetComponent<ObvobexGuiOnRelease>();
+        var once = Action<ObvobexGuiActionCounter>(a => a.targetHandler = targetHandler);
+        var third = Action<ObvobexGuiActionCounter>(a => { a.targetHandler = targetHandler; a.count = 2; a.order = 1; });
+        var once1 = Access<ObvobexGuiActionCounter_1>(go, a => a.targetHandler = targetHandler);
+        log.Clear();
+        for (int i = 0; i < 6; i++)
+        {
+            Run(go, once, third);
+            RunAccess(go, once1);
+        }
+        Assert.Equal(4, log.Count(m => m == "Achievement_None"));
+
+        // The anchor drag tells the object's Vizio graph whether the drag left it.
+        var anchor = new GameObject("Anchor");
+        anchor.SetActive(false);
+        anchor.AddComponent<VizioComponent>().graph = "<graph><block id='drag' type='Obvobex.Vizio.UnityEngineBlocks.DebugLogDo'/>"
+            + "<on message='ANCHOR/ON DRAG' to='drag.In' args='drag.messageIn'/></graph>";
+        anchor.SetActive(true);
+        log.Clear();
+        Run(anchor, Action<ObvobexGuiActionAnchorDrag>(a => a.dragExited = true));
+        RunAccess(anchor, Access<ObvobexGuiActionAnchorDrag_1>(anchor, a => a.dragExited = false));
+        Assert.Equal(new[] { "True", "False" }, log.Where(m => !m.StartsWith("Drag ")));
+
+        // Revert control flips its two renderers and the RevertControl state, and keeps it in the prefs.
+        var control = new GameObject("Control");
+        MeshRenderer on = new GameObject("On").AddComponent<MeshRenderer>(), off = new GameObject("Off").AddComponent<MeshRenderer>();
+        Run(control, Action<ObvobexGuiAction_RevertControl>(a => { a.rendererOn = on; a.rendererOff = off; }));
+        Assert.True(on.enabled && !off.enabled && FSMCore.GetStateCondition(FSMStates.RevertControl_ON));
+        Assert.Equal((int)FSMStates.RevertControl_ON, PlayerPrefs.GetInt("shipInverseState"));
+        RunAccess(control, Access<ObvobexGuiAction_RevertControl_1>(control, a => { a.rendererOn = on; a.rendererOff = off; }));
+        Assert.True(!on.enabled && off.enabled && FSMCore.GetStateCondition(FSMStates.RevertControl_OFF));
+        Assert.Equal((int)ACCESS.FSM.FSMStates.RevertControl_OFF, PlayerPrefs.GetInt("shipInverseState"));
     }
 }
