@@ -356,4 +356,48 @@ public class ObvobexGuiTests : PlayerTest
         Assert.True(!on.enabled && off.enabled && FSMCore.GetStateCondition(FSMStates.RevertControl_OFF));
         Assert.Equal((int)ACCESS.FSM.FSMStates.RevertControl_OFF, PlayerPrefs.GetInt("shipInverseState"));
     }
+    [Fact]
+    public void BodyTimeAndApplicationActionsSetTheirValues()
+    {
+        Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Log) log.Add(text); });
+        Physics.solverIterationCount = 6;
+        Application.targetFrameRate = -1;
+        var go = new GameObject("Body");
+        Rigidbody body = go.AddComponent<Rigidbody>();
+        Run(go, Action<ObvobexGuiActionSetIsKinematic>(a => { a.body = body; a.isKinematic = true; }));
+        Assert.True(body.isKinematic);
+        Run(go, Action<ObvobexGuiActionWakeUp>(a => a.rigidbody = body),
+            Action<ObvobexGuiAction_AddForce>(a => { a.body = body; a.force = new Vector3(0, 10, 0); a.forceMode = ForceMode.VelocityChange; }));
+        Player.Step();
+        Assert.False(body.isKinematic || body.useGravity);
+        Assert.Equal(10f, body.velocity.y, 3);
+
+        // The rigidbody's object is the one the editor bound the action to.
+        var other = new GameObject("Other");
+        var addBody = Action<ObvobexGuiAction_AddRigidBody>(a => { a.mass = 3; a.useGravity = true; a.constraints = RigidbodyConstraints.FreezeRotation; });
+        addBody.InitInEditor(other.AddComponent<ObvobexGuiOnRelease>());
+        Run(other, addBody);
+        Assert.True(other.rigidbody.mass == 3 && other.rigidbody.useGravity && other.rigidbody.constraints == RigidbodyConstraints.FreezeRotation);
+
+        Run(go, Action<ObvobexGuiActionSetSolverIterationCount>(a => a.solverIterationCount = 12), Action<ObvobexGuiActionSetTimeScale>(a => a.time = 0.5f),
+            Action<ObvobexGuiActionSetFrameRate>(), Action<ObvobexGuiActionOpenUrl>(), Action<ObvobexGuiActionDebugLog>(a => a.logText = "logged"));
+        Assert.Equal(12, Physics.solverIterationCount);
+        Assert.Equal(0.5f, Time.timeScale);
+        Assert.Equal(30, Application.targetFrameRate);
+        Assert.Equal(new[] { "Application.OpenURL: www.mygame.com", "logged" }, log.TakeLast(2));
+        Application.targetFrameRate = -1;
+        RunAccess(go, Access<ObvobexGuiActionSetSolverIterationCount_1>(go, a => a.solverIterationCount = 4), Access<ObvobexGuiActionSetFrameRate_1>(go, a => { }));
+        Assert.Equal(4, Physics.solverIterationCount);
+        Assert.Equal(30, Application.targetFrameRate);
+
+        // Rotation per second runs in the GUI's time scale.
+        var spin = Action<ObvobexGuiAction_RotatePerSecond>(a => a.angles = new Vector3(0, 90, 0));
+        Run(go, Action<ObvobexGuiActionSet_GUI_TimeScale>(a => a.timeScale = 0f), spin);
+        Assert.Equal(0f, ObvobexGUIEventHandler.TimeScale);
+        Assert.Equal(Quaternion.identity, go.transform.rotation);
+        Run(go, Action<ObvobexGuiActionSet_GUI_TimeScale>(a => a.timeScale = 2f), spin);
+        Assert.Equal(180f * Time.deltaTime, go.transform.eulerAngles.y, 3);
+        Physics.solverIterationCount = 6;
+        Application.targetFrameRate = -1;
+    }
 }
