@@ -400,4 +400,77 @@ public class ObvobexGuiTests : PlayerTest
         Physics.solverIterationCount = 6;
         Application.targetFrameRate = -1;
     }
+    [Fact]
+    public void AnimationColourTransformMaterialAndSoundActionsPlayTheirEffects()
+    {
+        var go = new GameObject("Anim");
+        Animation anim = go.AddComponent<Animation>();
+        var clip = new AnimationClip { name = "run", wrapMode = WrapMode.Loop };
+        anim.clip = clip;
+        var child = new GameObject("Child");
+        child.transform.parent = go.transform;
+        Animation childAnim = child.AddComponent<Animation>();
+        childAnim.AddClip(clip, "run");
+        childAnim.Play("run");
+
+        // Run plays the clip through the handler's coroutine; Pause and Continue keep its time.
+        var run = Action<ObvobexGuiActionAnimation>(a => a.animationClip = clip);
+        Run(go, run);
+        Player.Step(10);
+        Assert.True(anim.IsPlaying("run") && run.inAction);
+        float time = anim["run"].time;
+        Run(go, Action<ObvobexGuiActionAnimation>(a => a.type = ActionAnimationType.Pause));
+        Assert.False(anim.isPlaying);
+        Player.Step(10);
+        Run(go, Action<ObvobexGuiActionAnimation>(a => a.type = ActionAnimationType.Continue));
+        Assert.True(anim.isPlaying);
+        Assert.Equal(time, anim["run"].time, 3);
+        Run(go, Action<ObvobexGuiActionAnimation>(a => a.type = ActionAnimationType.Stop));
+        Assert.False(anim.isPlaying);
+        Run(go, Action<ObvobexGuiActionStopAllAnimations>());
+        Assert.False(childAnim.isPlaying);
+
+        // The colour and the transform go from one end to the other in the given time.
+        var curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        var material = new Material(Shader.Find("Diffuse"));
+        var fade = Action<ObvobexGuiActionSetColorRGBA>(a => { a.material = material; a.from = Color.red; a.to = Color.blue; a.transformationCurve = curve; });
+        BoxCollider collider = go.AddComponent<BoxCollider>();
+        var move = Action<ObvobexGuiActionSetTransformation>(a => { a.to = new Vector3(10, 0, 0); a.transformationCurve = curve; });
+        Run(go, fade, move);
+        Run(0.5f);
+        Assert.True(fade.inAction && material.color.r > 0f && material.color.r < 1f);
+        Assert.False(collider.enabled);
+        Run(1f);
+        Assert.False(fade.inAction || move.inAction);
+        Assert.Equal(Color.blue, material.color);
+        Assert.Equal(new Vector3(10, 0, 0), go.transform.localPosition);
+        Assert.True(collider.enabled);
+        Run(go, Action<ObvobexGuiActionSetTransformation>(a => { a.transformationType = ActionTransformationType.Scale; a.to = new Vector3(2, 2, 2); a.transformationTime = 0f; a.transformationCurve = curve; }));
+        Assert.Equal(new Vector3(2, 2, 2), go.transform.localScale);
+
+        // Materials: every mesh renderer of the scene, or the listed renderers.
+        MeshRenderer r1 = new GameObject("R1").AddComponent<MeshRenderer>(), r2 = new GameObject("R2").AddComponent<MeshRenderer>();
+        Material m1 = new Material(material), m2 = new Material(material);
+        Run(go, Action<ObvobexGuiActionSetMaterial>(a => a.mat = m1));
+        Assert.True(r1.sharedMaterial == m1 && r2.sharedMaterial == m1);
+        RunAccess(go, Access<ObvobexGuiActionSetMaterial_1>(go, a => a.mat = m2));
+        Assert.True(r1.sharedMaterial == m2 && r2.sharedMaterial == m2);
+        Run(go, Action<ObvobexGuiActionSetSharedMaterial>(a => { a.material = m1; a.renderers = new Renderer[] { r1 }; }));
+        RunAccess(go, Access<ObvobexGuiActionSetSharedMaterial_1>(go, a => { a.material = material; a.renderers = new Renderer[] { r2, null }; }));
+        Assert.True(r1.sharedMaterial == m1 && r2.sharedMaterial == material);
+
+        // Sound: play the clip, then toggle and stop.
+        AudioSource audio = go.AddComponent<AudioSource>();
+        audio.loop = true; // the clip is empty
+        var beep = new AudioClip();
+        var toggle = Action<ObvobexGuiAction_Sound>(a => { a.type = ActionSoundType.PingPong; a.audioClip = beep; });
+        Run(go, Action<ObvobexGuiAction_Sound>(a => a.randomSounds = new[] { beep }));
+        Assert.True(audio.clip == beep && audio.isPlaying);
+        Run(go, toggle);
+        Assert.False(audio.isPlaying);
+        Run(go, toggle);
+        Assert.True(audio.isPlaying);
+        Run(go, Action<ObvobexGuiAction_Sound>(a => a.type = ActionSoundType.Stop));
+        Assert.False(audio.isPlaying);
+    }
 }
