@@ -7,7 +7,6 @@ using Obvobex.AGUI.Action;
 using Obvobex.AGUI.FSM;
 using Obvobex.AGUI.Message;
 using Obvobex.AGUI.MonoBehaviours;
-using Obvobex.AGUI.Serialization;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
