@@ -112,6 +112,14 @@ public class ObvobexGuiTests : PlayerTest
         log.Clear();
         Touch(600, 400, 600, 400);
         Assert.Equal(new[] { "Achievement_New", "Achievement_None", "Achievement_ShowAll" }, log);
+
+        // An action runs after its waitBeforeAction.
+        press.actions[0].waitBeforeAction = 0.5f;
+        log.Clear();
+        Touch(600, 400, 600, 400);
+        Assert.Equal(new[] { "Achievement_None", "Achievement_ShowAll" }, log);
+        Run(0.5f);
+        Assert.Equal("Achievement_New", log.Last());
     }
 
     // ---- Compensators ----
