@@ -7,7 +7,6 @@ namespace Obvobex.Vizio { }
 namespace ACCESS.Common { }
 namespace ACCESS.Utility { }
 namespace Obvobex.AGUI.Core { }
-namespace Obvobex.AGUI.MonoBehaviours { }
 
 // Vizio
 namespace Obvobex.Vizio.Runtime.Core { }
@@ -20,3 +19,8 @@ namespace ACCESSUI.Camera { }
 // Issue 4
 namespace Obvobex.AGUI.ScreenData { }
 namespace Obvobex.AGUI.Message.BaseTypes { }
+
+// Issue 6 (Obvobex.AGUI handlers and actions)
+namespace Obvobex.AGUI.Utils { }
+namespace Obvobex.AGUI.Trigger { }
+namespace GuiSystem { }
