@@ -8,7 +8,7 @@ public class InvokeMetod : MonoBehaviour {
 	// Use this for initialization
 	protected void Awake()
 	{
-		MessageRegister( this,Obvobex.AGUI.Message.MessageNamesExtender.ConvertToString(waitEvent) ,InvokeRecreate);	
+		Manager.MessageRegister( this,Obvobex.AGUI.Message.MessageNamesExtender.ConvertToString(waitEvent) ,InvokeRecreate);	
 	}
 
 	void InvokeRecreate(){

@@ -129,7 +129,7 @@ public class JoystickCs : MonoBehaviour {
     public bool isTapBegan {
         get {
             return isFingerDown
-                && Input.GetTouch( lastFingerId ).phase == TouchPhase.Began;
+                && Input.touches.Any( t => t.fingerId == lastFingerId && t.phase == TouchPhase.Began );
         }
     }
 

@@ -384,7 +384,7 @@ public static class UIMessages
                 Manager.MessageUnRegister<int, bool>(objToReg, showScore, metod);
         }
 
-        public static void ShowScoreCall(int scoreCount, bool isPlayerWin)
+        public static void ShowScoreCall(int scoreCount, bool isPlayerWin = false)
         {
             Manager.MessageCall(new object(), showScore, scoreCount, isPlayerWin);
         }
