@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BmFont;
+using AccessBmFont;
 using UnityEngine;
 using Obvobex.AGUI.VisionData;
 

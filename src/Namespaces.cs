@@ -16,3 +16,7 @@ namespace ACCESS.VizioRuntimeScripts { }
 namespace ObjectPool { }
 namespace NodeCanvas.Variables { }
 namespace ACCESSUI.Camera { }
+
+// Issue 7
+namespace Obvobex.AGUI.VisionData { }
+namespace Obvobex.AGUI.Resource { }

@@ -53,6 +53,7 @@ public class RowScript : LayoutScript {
 
   private void ParseCells() {
     foreach (var cell in cells) {
+      cell.guiScript = guiScript;
       cell.Parse(this);
     }
   }

@@ -53,6 +53,7 @@ public class TableScript : StyleScript
 	{
 		foreach (RowScript row in rows)
 		{
+			row.guiScript = guiScript;
 			row.Parse(this);
 		}
 	}
@@ -61,6 +62,7 @@ public class TableScript : StyleScript
 	{
 		foreach (ColumnScript col in cols)
 		{
+			col.guiScript = guiScript;
 			col.Parse(this);
 		}
 	}

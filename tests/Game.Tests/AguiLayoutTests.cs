@@ -1,0 +1,159 @@
+// Issue 7: the Obvobex.AGUI widget set on LayoutScript (waits for issue 6's ObvobexGUIEventHandler;
+// Game.Tests.csproj leaves this file out until then).
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using OManager = Obvobex.AGUI.Message.Manager;
+
+public class AguiLayoutTests : PlayerTest
+{
+    readonly List<string> log = new List<string>();
+    Camera cam;
+    GUIScript gui;
+
+    public AguiLayoutTests()
+    {
+        OManager.ClearListeners();
+    }
+
+    // The GUI root as a scene holds it: an orthographic camera that raycasts touches, and the root
+    // layout, inactive until its tree is built.
+    GameObject Gui(GUISkin skin = null)
+    {
+        var camGo = new GameObject("GuiCamera");
+        cam = camGo.AddComponent<Camera>();
+        cam.orthographic = true;
+        camGo.transform.position = new Vector3(0, 0, -10);
+        camGo.AddComponent<ObvobexGuiCamera>();
+        var root = new GameObject("GUI");
+        root.SetActive(false);
+        gui = root.AddComponent<GUIScript>();
+        gui.guiCamera = cam;
+        gui.skin = skin;
+        return root;
+    }
+
+    static T Add<T>(GameObject parent, string name) where T : LayoutScript
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        T layout = go.AddComponent<T>();
+        layout.material = new Material(Shader.Find("GUI"));
+        return layout;
+    }
+
+    static Texture2D Tex(int w, int h) { return new Texture2D(w, h); }
+
+    static GUIStyle Style(string name)
+    {
+        var style = new GUIStyle { name = name };
+        foreach (GUIStyleState s in new[] { style.normal, style.hover, style.active, style.onNormal, style.onHover, style.onActive })
+            s.background = Tex(16, 16);
+        return style;
+    }
+
+    // The rect a layout's quad covers on screen (its transform is snapped to whole pixels).
+    Rect ScreenRect(LayoutScript l)
+    {
+        Vector3[] v = l.GetComponent<MeshFilter>().sharedMesh.vertices;
+        Vector3 a = cam.WorldToScreenPoint(l.transform.TransformPoint(v[0]));
+        Vector3 b = cam.WorldToScreenPoint(l.transform.TransformPoint(v[2]));
+        return new Rect(Mathf.Round(a.x), Mathf.Round(a.y), Mathf.Round(b.x - a.x), Mathf.Round(b.y - a.y));
+    }
+
+    [Fact]
+    public void LayoutTreePlacesAPanelATableAndAnImage()
+    {
+        GameObject root = Gui();
+        PanelScript panel = Add<PanelScript>(root, "Panel");
+        panel.width = 50; panel.widthUnits = LayoutScript.Units.PERCENTS; panel.height = 400;
+        panel.alignHorizontal = LayoutScript.AlignHorizontal.CENTER;
+        panel.padding = 10;
+        TableScript table = Add<TableScript>(panel.gameObject, "Table");
+        table.rowHeight = 40; table.colWidth = 100; table.colSpacing = 10; table.rowSpacing = 5;
+        var cells = new List<CellScript>();
+        foreach (string row in new[] { "top", "bottom" })
+        {
+            RowScript r = Add<RowScript>(table.gameObject, row);
+            cells.Add(Add<CellScript>(r.gameObject, "a"));
+            cells.Add(Add<CellScript>(r.gameObject, "b"));
+        }
+        ImageScript image = Add<ImageScript>(panel.gameObject, "Image");
+        image.texture = Tex(64, 32);
+        image.alignHorizontal = LayoutScript.AlignHorizontal.RIGHT;
+        image.alignVertical = LayoutScript.AlignVertical.BOTTOM;
+        root.SetActive(true);
+        Player.Step();
+
+        Assert.Equal(new Rect(310, 410, 580, 380), ScreenRect(panel));               // 50% of 1200, centred, top, padded 10
+        Assert.Equal(new Rect(310, 694, 230, 95), ScreenRect(table));                // from 2x100 cells and 5/10 gaps; centre snapped down
+        Assert.Equal(new[] { "Cell11", "Cell12", "Cell21", "Cell22" }, cells.ConvertAll(c => c.name));
+        Assert.Equal(new Rect(320, 700, 100, 40), ScreenRect(cells[2]));
+        Assert.Equal(new Rect(430, 745, 100, 40), ScreenRect(cells[1]));
+        Assert.Equal("Row1", cells[0].transform.parent.name);
+        Assert.Equal(new Rect(826, 410, 64, 32), ScreenRect(image));                 // the texture's size, right, bottom
+        Assert.Same(image.texture, image.renderer.material.mainTexture);
+        Assert.Equal(4, image.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+    }
+
+    [Fact]
+    public void ButtonAndCheckboxChangeStateAndSendTheirMessages()
+    {
+        GUISkin skin = ScriptableObject.CreateInstance<GUISkin>();
+        skin.button = Style("button");
+        skin.toggle = Style("toggle");
+        GameObject root = Gui(skin);
+        ButtonScript button = Add<ButtonScript>(root, "Button");
+        button.width = 200; button.height = 100; button.addCollider = true;
+        button.buttonDownMessageName = "Down"; button.buttonMessageName = "Held"; button.buttonUpMessageName = "Up";
+        CheckboxScript box = Add<CheckboxScript>(root, "Checkbox");
+        box.width = 50; box.height = 50; box.alignVertical = LayoutScript.AlignVertical.BOTTOM; box.addCollider = true;
+        box.checkChangedMessageName = "Checked";
+        CheckButtonScript check = Add<CheckButtonScript>(box.gameObject, "Check");
+        check.fill = LayoutScript.Fill.ALL;
+        root.SetActive(true);
+        OManager.MessageRegister<ButtonBaseScript>(this, "Down", b => log.Add("down"));
+        OManager.MessageRegister<ButtonBaseScript>(this, "Held", b => log.Add("held"));
+        OManager.MessageRegister<ButtonBaseScript>(this, "Up", b => log.Add("up"));
+        OManager.MessageRegister<CheckboxScript>(this, "Checked", c => log.Add("checked " + c.IsChecked));
+        Player.Step();
+        Assert.Same(skin.button.normal, button.State);
+
+        Press(100, 750);
+        Assert.Equal(new[] { "down", "held", "held" }, log);
+        Assert.Same(skin.button.active, button.State);
+        Release(100, 750);
+        Assert.Equal("up", log[3]);
+        Assert.Same(skin.button.normal, button.State);
+
+        Press(300, 750); // not on the button: no message, the button stays normal
+        Release(300, 750);
+        Assert.Equal(4, log.Count);
+
+        Press(25, 25);
+        Assert.Same(skin.toggle.active, check.State);
+        Release(25, 25);
+        Assert.True(box.IsChecked);
+        Assert.Equal("checked True", log[4]);
+        Assert.Same(skin.toggle.onNormal, check.State);
+    }
+
+    // A press as the host gives it: the touch that the GUI camera raycasts and the mouse button.
+    static void Press(float x, float y)
+    {
+        Player.SetTouches(Player.Touch(0, x, y, TouchPhase.Began));
+        Player.SetMouse(x, y, 0);
+        Player.Step();
+        Player.SetTouches(Player.Touch(0, x, y, TouchPhase.Stationary));
+        Player.Step();
+    }
+
+    static void Release(float x, float y)
+    {
+        Player.SetTouches(Player.Touch(0, x, y, TouchPhase.Ended));
+        Player.SetMouse(x, y);
+        Player.Step();
+        Player.SetTouches();
+        Player.Step();
+    }
+}
