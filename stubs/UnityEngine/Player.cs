@@ -127,6 +127,9 @@ namespace UnityEngine
             SetScreen(1024, 768);
         }
 
+        /// A text asset with the given text, as an imported text file gives one.
+        public static TextAsset TextFile(string name, string text) { return new TextAsset(name, text); }
+
         // ---- what the engine keeps ----
 
         internal class Scene { public int index; public string name; public Action build; }

@@ -138,6 +138,88 @@ public class AguiLayoutTests : PlayerTest
         Assert.Same(skin.toggle.onNormal, check.State);
     }
 
+    [Fact]
+    public void ScrollPanelDragsItsAreaAndSpringsBackPastTheEdge()
+    {
+        GameObject root = Gui();
+        ScrollPanelScript panel = Add<ScrollPanelScript>(root, "Scroll");
+        panel.width = 400; panel.height = 300;
+        panel.alignHorizontal = LayoutScript.AlignHorizontal.CENTER; panel.alignVertical = LayoutScript.AlignVertical.CENTER;
+        ScrollAreaScript area = Add<ScrollAreaScript>(panel.gameObject, "Area");
+        area.width = 400; area.height = 900;
+        root.SetActive(true);
+        Player.Step();
+        Assert.Equal(new Rect(400, 250, 400, 300), ScreenRect(panel));
+        Assert.Equal(550, ScreenRect(area).yMax);                 // top-aligned in the panel
+
+        Drag(600, 300, 0, 50, 4);                                   // up 200 px: the content follows the finger
+        Assert.Equal(750, ScreenRect(area).yMax);
+        Player.SetMouse(600, 500);
+        Run(3f);                                                    // inertia, then friction, inside the bounds
+        float top = ScreenRect(area).yMax;
+        Assert.True(top > 750 && ScreenRect(area).yMin <= 250, "top " + top);
+
+        Drag(600, 300, 0, -100, 10);                                // far past the top edge, at half speed
+        Assert.True(ScreenRect(area).yMax < 550 - 100);
+        Player.SetMouse(600, -700);
+        Run(5f);
+        Assert.Equal(550, ScreenRect(area).yMax);                 // sprung back to the panel's top
+    }
+
+    // A mouse drag: press at (x, y), move by (dx, dy) a frame for the given frames, still held.
+    static void Drag(float x, float y, float dx, float dy, int frames)
+    {
+        Player.SetMouse(x, y, 0);
+        Player.Step();
+        for (int i = 1; i <= frames; i++)
+        {
+            Player.SetMouse(x + i * dx, y + i * dy, 0);
+            Player.Step();
+        }
+    }
+
+    // The GUI's bitmap fonts: one font "normal" at size 20 whose capitals are 10x16 and advance 12.
+    static GUITextScript Fonts(Camera cam)
+    {
+        var chars = new System.Text.StringBuilder();
+        for (char c = 'A'; c <= 'Z'; c++)
+            chars.Append("<char id=\"" + (int)c + "\" x=\"" + (c - 'A') * 10 + "\" y=\"0\" width=\"10\" height=\"16\" xoffset=\"0\" yoffset=\"2\" xadvance=\"12\" page=\"0\" chnl=\"0\" />");
+        chars.Append("<char id=\"32\" x=\"0\" y=\"0\" width=\"0\" height=\"0\" xoffset=\"0\" yoffset=\"0\" xadvance=\"6\" page=\"0\" chnl=\"0\" />");
+        string xml = "<font><info size=\"20\" /><common lineHeight=\"20\" scaleW=\"256\" scaleH=\"256\" /><pages /><chars>" + chars + "</chars><kernings /></font>";
+        var go = new GameObject("Fonts");
+        go.SetActive(false);
+        GUITextScript fonts = go.AddComponent<GUITextScript>();
+        fonts.guiCamera = cam;
+        fonts.fontMaterial = new Material(Shader.Find("Font"));
+        fonts.fonts.Add(new AccessBmFont.FontData { name = "normal", texture = Tex(256, 256), infoFile = Player.TextFile("normal", xml) });
+        go.SetActive(true);
+        return fonts;
+    }
+
+    [Fact]
+    public void TextIsLaidOutInGlyphsOfItsBitmapFont()
+    {
+        GameObject root = Gui();
+        cam.orthographicSize = 1;
+        Fonts(cam);
+        TextScript text = Add<TextScript>(root, "Text");
+        text.text = "AB C";
+        text.usePercents = false; text.size = 40;   // twice the font's size
+        text.alignHorizontal = LayoutScript.AlignHorizontal.CENTER; text.alignVertical = LayoutScript.AlignVertical.CENTER;
+        root.SetActive(true);
+        Player.Step();
+
+        Assert.Equal(new Vector2(2 * (12 + 12 + 6 + 12), 40), text.TextSize);
+        Assert.Equal(new Rect(558, 384, 20, 32), ScreenRect(text));   // the first glyph, twice its size, the line centred
+        Mesh mesh = text.GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal(4 * 4, mesh.vertices.Length);             // one quad a character, the space too
+        Assert.Equal(3, text.GetCharAtPos(text.transform.TransformPoint(mesh.vertices[12])));   // the C
+
+        text.SetText("A");
+        Assert.Equal(new Vector2(24, 40), text.TextSize);
+        Assert.Equal(4, text.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+    }
+
     // A press as the host gives it: the touch that the GUI camera raycasts and the mouse button.
     static void Press(float x, float y)
     {
