@@ -130,6 +130,9 @@ namespace UnityEngine
         /// A text asset with the given text, as an imported text file gives one.
         public static TextAsset TextFile(string name, string text) { return new TextAsset(name, text); }
 
+        /// The on-screen keyboard open now (the last TouchScreenKeyboard.Open), for the host to type into.
+        public static TouchScreenKeyboard Keyboard { get { return TouchScreenKeyboard.current; } }
+
         // ---- what the engine keeps ----
 
         internal class Scene { public int index; public string name; public Action build; }

@@ -178,12 +178,14 @@ public class AguiLayoutTests : PlayerTest
         }
     }
 
-    // The GUI's bitmap fonts: one font "normal" at size 20 whose capitals are 10x16 and advance 12.
+    // The GUI's bitmap fonts: one font "normal" at size 20 whose capitals are 10x16 and advance 12,
+    // with a space and the text cursor '|'.
     static GUITextScript Fonts(Camera cam)
     {
         var chars = new System.Text.StringBuilder();
         for (char c = 'A'; c <= 'Z'; c++)
             chars.Append("<char id=\"" + (int)c + "\" x=\"" + (c - 'A') * 10 + "\" y=\"0\" width=\"10\" height=\"16\" xoffset=\"0\" yoffset=\"2\" xadvance=\"12\" page=\"0\" chnl=\"0\" />");
+        chars.Append("<char id=\"124\" x=\"0\" y=\"20\" width=\"2\" height=\"20\" xoffset=\"0\" yoffset=\"0\" xadvance=\"2\" page=\"0\" chnl=\"0\" />");
         chars.Append("<char id=\"32\" x=\"0\" y=\"0\" width=\"0\" height=\"0\" xoffset=\"0\" yoffset=\"0\" xadvance=\"6\" page=\"0\" chnl=\"0\" />");
         string xml = "<font><info size=\"20\" /><common lineHeight=\"20\" scaleW=\"256\" scaleH=\"256\" /><pages /><chars>" + chars + "</chars><kernings /></font>";
         var go = new GameObject("Fonts");
@@ -218,6 +220,36 @@ public class AguiLayoutTests : PlayerTest
         text.SetText("A");
         Assert.Equal(new Vector2(24, 40), text.TextSize);
         Assert.Equal(4, text.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+    }
+
+    [Fact]
+    public void TextFieldTakesFocusOnAClickAndTheKeyboardText()
+    {
+        GUISkin skin = ScriptableObject.CreateInstance<GUISkin>();
+        skin.textField = Style("textfield");
+        skin.textField.focused.background = Tex(16, 16);
+        GameObject root = Gui(skin);
+        Fonts(cam);
+        TextFieldScript field = Add<TextFieldScript>(root, "Field");
+        field.width = 300; field.height = 50;
+        TextInputScript input = Add<TextInputScript>(field.gameObject, "Input");
+        input.text = "AB"; input.usePercents = false; input.size = 20; input.fill = LayoutScript.Fill.ALL;
+        root.SetActive(true);
+        Player.Step();
+        Assert.Same(skin.textField.hover, field.State);             // no collider: input everywhere
+
+        Player.SetMouse(12, 790, 0);                                  // on the B
+        Player.Step();
+        Assert.True(field.isFocused);
+        Assert.Same(skin.textField.focused, field.State);
+        Assert.Equal(1, input.Cursor);
+        Assert.Equal("AB", Player.Keyboard.text);
+
+        Player.Keyboard.text = "ABC";
+        Player.SetMouse(12, 790);
+        Player.Step();
+        Assert.Equal("ABC", input.text);
+        Assert.Equal(3 * 4, input.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
     }
 
     // A press as the host gives it: the touch that the GUI camera raycasts and the mouse button.
