@@ -166,6 +166,46 @@ public class AguiLayoutTests : PlayerTest
         Assert.Equal(550, ScreenRect(area).yMax);                 // sprung back to the panel's top
     }
 
+    [Fact]
+    public void SlidePanelSnapsToThePageItIsDraggedToward()
+    {
+        GameObject root = Gui();
+        SlidePanelScript slider = Add<SlidePanelScript>(root, "Slider");
+        slider.width = 400; slider.height = 300; slider.posXMax = 2;
+        slider.alignHorizontal = LayoutScript.AlignHorizontal.CENTER; slider.alignVertical = LayoutScript.AlignVertical.CENTER;
+        SlidePanelAreaScript area = Add<SlidePanelAreaScript>(slider.gameObject, "Area");
+        var pages = new List<SlidePageScript>();
+        for (int i = 0; i < 3; i++)
+        {
+            SlidePageScript page = Add<SlidePageScript>(area.gameObject, "Page" + i);
+            page.posX = i; page.fill = LayoutScript.Fill.ALL;
+            pages.Add(page);
+        }
+        root.SetActive(true);
+        Player.Step();
+        Assert.Equal(new Rect(400, 250, 400, 300), ScreenRect(pages[0]));
+        Assert.Equal(new Rect(800, 250, 400, 300), ScreenRect(pages[1]));
+
+        Drag(600, 400, -25, 0, 4);                                    // a quarter page to the left
+        Player.SetMouse(500, 400);
+        Run(3f);
+        Assert.Equal(1, slider.posX);
+        Assert.Equal(new Rect(400, 250, 400, 300), ScreenRect(pages[1]));
+
+        Drag(600, 400, 20, 0, 3);                                     // held still before the release: no flick
+        Player.Step(12);
+        Player.SetMouse(660, 400);
+        Run(3f);
+        Assert.Equal(1, slider.posX);
+        Assert.Equal(new Rect(400, 250, 400, 300), ScreenRect(pages[1]));
+
+        Drag(600, 400, -100, 0, 4);                                   // past the last page: springs back
+        Player.SetMouse(200, 400);
+        Run(3f);
+        Assert.Equal(2, slider.posX);
+        Assert.Equal(new Rect(400, 250, 400, 300), ScreenRect(pages[2]));
+    }
+
     // A mouse drag: press at (x, y), move by (dx, dy) a frame for the given frames, still held.
     static void Drag(float x, float y, float dx, float dy, int frames)
     {
