@@ -167,6 +167,41 @@ public class AguiLayoutTests : PlayerTest
     }
 
     [Fact]
+    public void ScrollViewAddsAndDropsItsScrollbarsToFitItsContent()
+    {
+        GameObject hbar = Player.Prefab("HScrollbar");
+        HScrollbarScript h = hbar.AddComponent<HScrollbarScript>();
+        h.height = 20; h.fill = LayoutScript.Fill.X; h.alignVertical = LayoutScript.AlignVertical.BOTTOM;
+        GameObject vbar = Player.Prefab("VScrollbar");
+        VScrollbarScript v = vbar.AddComponent<VScrollbarScript>();
+        v.width = 20; v.fill = LayoutScript.Fill.Y; v.alignHorizontal = LayoutScript.AlignHorizontal.RIGHT;
+        GameObject root = Gui(ScriptableObject.CreateInstance<GUISkin>());
+        ScrollViewScript view = Add<ScrollViewScript>(root, "View");
+        view.width = 400; view.height = 300; view.hscrollbarPrefab = hbar; view.vscrollbarPrefab = vbar;
+        ScrollPanelScript panel = Add<ScrollPanelScript>(view.gameObject, "Panel");
+        panel.fill = LayoutScript.Fill.ALL;
+        ScrollAreaScript area = Add<ScrollAreaScript>(panel.gameObject, "Area");
+        area.width = 390; area.height = 900;
+        root.SetActive(true);
+        Player.Step();
+
+        // 900 is taller than the view: a vertical bar; 390 is then wider than 400 - 20: a horizontal one too
+        VScrollbarScript vertical = view.GetComponentInChildren<VScrollbarScript>();
+        HScrollbarScript horizontal = view.GetComponentInChildren<HScrollbarScript>();
+        Assert.Equal(new Rect(380, 520, 20, 280), ScreenRect(vertical));
+        Assert.Equal(new Rect(0, 500, 380, 20), ScreenRect(horizontal));
+        Assert.Equal(new Rect(0, 520, 380, 280), ScreenRect(panel));
+
+        area.height = 100;
+        area.width = 200;
+        view.Recreate();
+        Player.Step();
+        Assert.Null(view.GetComponentInChildren<VScrollbarScript>());
+        Assert.Null(view.GetComponentInChildren<HScrollbarScript>());
+        Assert.Equal(new Rect(0, 500, 400, 300), ScreenRect(panel));
+    }
+
+    [Fact]
     public void SlidePanelSnapsToThePageItIsDraggedToward()
     {
         GameObject root = Gui();
