@@ -201,6 +201,67 @@ public class AguiLayoutTests : PlayerTest
         Assert.Equal(new Rect(0, 500, 400, 300), ScreenRect(panel));
     }
 
+    // A child made inside a prefab: built inactive, so it wakes only in Instantiated copies.
+    static T PrefabChild<T>(GameObject parent, string name) where T : LayoutScript
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        go.transform.parent = parent.transform;
+        T layout = go.AddComponent<T>();
+        layout.material = new Material(Shader.Find("GUI"));
+        go.SetActive(true);
+        return layout;
+    }
+
+    [Fact]
+    public void ListMakesARowAnItemAndSelectsFromCode()
+    {
+        GUISkin skin = ScriptableObject.CreateInstance<GUISkin>();
+        skin.customStyles = new[] { Style("List"), Style("ListItem") };
+        GameObject rowPrefab = Player.Prefab("ListRow");
+        rowPrefab.AddComponent<RowScript>().height = 30;
+        ListItemScript itemPrefab = PrefabChild<ListItemScript>(rowPrefab, "Item");
+        itemPrefab.fill = LayoutScript.Fill.ALL;
+        TextScript textPrefab = PrefabChild<TextScript>(itemPrefab.gameObject, "Text");
+        textPrefab.usePercents = false; textPrefab.size = 20; textPrefab.fill = LayoutScript.Fill.ALL;
+
+        GameObject root = Gui(skin);
+        Fonts(cam);
+        ListScript list = Add<ListScript>(root, "List");
+        list.width = 200; list.numItemsShown = 2; list.listRowPrefab = rowPrefab;
+        list.items.AddRange(new[] { "ONE", "TWO", "THREE" });
+        list.sel = -1;
+        list.selSetMessageName = "ListSet"; list.selChangedMessageName = "ListChanged";
+        ScrollViewScript view = Add<ScrollViewScript>(list.gameObject, "View");
+        view.fill = LayoutScript.Fill.ALL; view.config = ScrollViewScript.Config.NONE;
+        ScrollPanelScript panel = Add<ScrollPanelScript>(view.gameObject, "Panel");
+        panel.fill = LayoutScript.Fill.ALL;
+        ScrollAreaScript area = Add<ScrollAreaScript>(panel.gameObject, "Area");
+        area.fill = LayoutScript.Fill.X; area.height = 90;
+        TableScript table = Add<TableScript>(area.gameObject, "Table");
+        table.fill = LayoutScript.Fill.ALL;
+        root.SetActive(true);
+        OManager.MessageRegister<ListScript>(this, "ListSet", l => log.Add("set " + l.Selection));
+        Player.Step();
+
+        ListItemScript[] items = table.GetComponentsInChildren<ListItemScript>();
+        Assert.Equal(3, items.Length);
+        Assert.Equal("TWO", items[1].GetComponentInChildren<TextScript>().text);
+        Assert.Equal(new Rect(0, 740, 200, 60), ScreenRect(panel));      // the list shows two rows of 30
+        Assert.Equal(new Rect(0, 770, 200, 30), ScreenRect(items[0].transform.parent.GetComponent<RowScript>()));
+
+        list.Selection = 1;
+        Player.Step();
+        Assert.Equal(new[] { "set 1" }, log);
+        Assert.True(items[1].isOn);
+        Assert.False(items[0].isOn);
+        list.Selection = 3;                                            // no such item: ignored
+        Assert.Equal(1, list.Selection);
+
+        list.AddItem("FOUR");
+        Assert.Equal(4, table.GetComponentsInChildren<ListItemScript>().Length);
+    }
+
     [Fact]
     public void SlidePanelSnapsToThePageItIsDraggedToward()
     {
