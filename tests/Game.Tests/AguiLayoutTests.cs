@@ -302,6 +302,23 @@ public class AguiLayoutTests : PlayerTest
         Assert.Equal(new Rect(400, 250, 400, 300), ScreenRect(pages[2]));
     }
 
+    [Fact]
+    public void ElasticPanelStretchesUnderADragAndSpringsBack()
+    {
+        GameObject root = Gui();
+        ElasticPanelScript elastic = Add<ElasticPanelScript>(root, "Elastic");
+        elastic.width = 400; elastic.height = 300;
+        ElasticPanelAreaScript area = Add<ElasticPanelAreaScript>(elastic.gameObject, "Area");
+        root.SetActive(true);
+        Player.Step();
+
+        Drag(200, 700, 20, 0, 5);
+        Assert.True(ScreenRect(area).x > 0);                          // pulled right (at half speed)
+        Player.SetMouse(300, 700);
+        Run(5f);
+        Assert.Equal(new Rect(0, 500, 400, 300), ScreenRect(area));
+    }
+
     // A mouse drag: press at (x, y), move by (dx, dy) a frame for the given frames, still held.
     static void Drag(float x, float y, float dx, float dy, int frames)
     {
