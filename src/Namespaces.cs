@@ -24,3 +24,8 @@ namespace Obvobex.AGUI.Message.BaseTypes { }
 namespace Obvobex.AGUI.Utils { }
 namespace Obvobex.AGUI.Trigger { }
 namespace GuiSystem { }
+
+// Issue 7
+namespace Obvobex.AGUI.VisionData { }
+namespace Obvobex.AGUI.Resource { }
+namespace Game.GUI.Tool { }

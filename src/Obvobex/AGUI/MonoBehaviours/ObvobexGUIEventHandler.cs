@@ -20,6 +20,7 @@ namespace Obvobex.AGUI.MonoBehaviours
 	public class ObvobexGUIEventHandler : MonoBehaviour
 	{
 		public List<ObvobexGUIActionBase> actions = new List<ObvobexGUIActionBase>();
+		public bool usingFsm = false;
 		public FSMStates[] fsmStates;
 
 		/// <summary>
@@ -44,6 +45,24 @@ namespace Obvobex.AGUI.MonoBehaviours
 		{
 			if (!string.IsNullOrEmpty(serializedActions))
 				DeserializeActions();
+		}
+
+		void OnEnable()
+		{
+			AOnEnable();
+		}
+
+		void OnDisable()
+		{
+			AOnDisable();
+		}
+
+		internal virtual void AOnEnable()
+		{
+		}
+
+		internal virtual void AOnDisable()
+		{
 		}
 
 		#region Actions
