@@ -686,4 +686,80 @@ public class AccessHandlerTests : PlayerTest
         Assert.Equal(600, Screen.height);
         Assert.True(Screen.fullScreen);
     }
+
+    static T Widget<T>(Component parent, string name) where T : AccessLayoutScript
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        T node = go.AddComponent<T>();
+        node.material = new Material(Shader.Find("GUI"));
+        return node;
+    }
+
+    [Fact]
+    public void LayoutLocalizationAndSlidePanelActionsChangeTheirWidgets()
+    {
+        // The widget scene of AccessWidgetTests: GUI camera, fonts and atlases, a GUI root filling
+        // the 1200x800 screen (400 px a world unit) and a 400x300 slide panel of three pages.
+        GuiCamera();
+        GameObject res = Inactive("GuiResources", typeof(AccessFontsScript), typeof(AccessGUIAtlasesScript));
+        var fonts = res.GetComponent<AccessFontsScript>();
+        var atlases = res.GetComponent<AccessGUIAtlasesScript>();
+        fonts.fontMaterial = atlases.atlasMaterial = new Material(Shader.Find("GUI"));
+        res.SetActive(true);
+        GameObject root = Inactive("GUI", typeof(AccessGUIScript));
+        var gui = root.GetComponent<AccessGUIScript>();
+        gui.skin = ScriptableObject.CreateInstance<GUISkin>();
+        gui.fonts = fonts;
+        gui.guiAtlases = atlases;
+        gui.fill = AccessLayoutScript.Fill.ALL;
+        AccessSlidePanelScript slide = Widget<AccessSlidePanelScript>(gui, "Slide");
+        slide.width = 400; slide.height = 300; slide.addCollider = true; slide.posXMax = 2;
+        slide.alignHorizontal = AccessLayoutScript.AlignHorizontal.CENTER;
+        slide.alignVertical = AccessLayoutScript.AlignVertical.CENTER;
+        var area = Widget<AccessSlidePanelAreaScript>(slide, "Area");
+        for (int i = 0; i < 3; i++)
+        {
+            var page = Widget<AccessSlidePageScript>(area, "Page");
+            page.fill = AccessLayoutScript.Fill.ALL;
+            page.posX = i;
+        }
+        root.SetActive(true);
+        var text = new GameObject("Title").AddComponent<AccessTextScript>();
+        text.text = "Play";
+        Player.SetPlatform(RuntimePlatform.WindowsPlayer, SystemLanguage.Russian);
+
+        GameObject go = Inactive("Actions");
+        var h = Handler(go);
+        var size = Act<AccessActionLayoutScriptSet>(h);
+        size.script = slide;
+        size.width = 600;
+        size.height = 200;
+        Act<AccessActionRecreateSlidePanel>(h).script = slide;
+        var localize = Act<AccessActionSetLocalizationText>(h);
+        localize.textComponent = text;
+        localize.serializationData = new[]
+        {
+            new AccessActionSetLocalizationText.SerializationData { language = SystemLanguage.English, text = "Play" },
+            new AccessActionSetLocalizationText.SerializationData { language = SystemLanguage.Russian, text = "Играть" },
+        };
+        var pages = Act<AccessSlidePanelScriptExecutor>(h);
+        Set(pages, "targetAccessSlidePanelScript", slide);
+        Row(pages, -1802525555, true, "MethodArgumentIntposXIntposYItems", "posX", 1, "posY", 0); // SwitchPage
+        Row(pages, -1559849244, true, "MethodArgumentIntposXIntposYItems", "posX", 2, "posY", 0); // SetPage
+        go.SetActive(true);
+        Player.Step();
+        Assert.Equal(1f, area.transform.position.x, 4);
+
+        Fire();
+        // Recreated at 600x200 px: the collider takes the new size, and pages are 1.5 units wide,
+        // so SetPage(2, 0) puts the area's centre 1.5 units left of the panel's at once.
+        Near(new Vector3(1.5f, 0.5f, 0), slide.GetComponent<BoxCollider>().size);
+        Assert.Equal(-1.5f, area.transform.position.x, 4);
+        Assert.Equal("Играть", text.text);
+        // SwitchPage(1, 0) then slides it to the middle page.
+        Run(3);
+        Assert.Equal(1, slide.posX);
+        Assert.Equal(0f, area.transform.position.x, 4);
+    }
 }

@@ -523,4 +523,34 @@ public class VizioTests : PlayerTest
         Assert.Contains("In value is NULL", broken);
         Assert.Contains("InvalidCastException", broken);
     }
+
+    [Fact]
+    public void FsmBlocksFireAsTheStateTurnsOnAndOffAndReportItsCondition()
+    {
+        const string R = "Obvobex.Vizio.Runtime.Blocks.";
+        Obvobex.AGUI.Message.Manager.ClearListeners(); // and the FSM states with them
+        VizioComponent g = Graph(
+              B("changed", R + "UIIOnFSMChanged", "state=AIM_ON", "ENABLED>enabled.In", "DISABLED>disabled.In")
+            + B("enabled", "DebugLogDo", "messageIn=enabled") + B("disabled", "DebugLogDo", "messageIn=disabled")
+            + B("active", R + "UIIOnFSMStateActive", "state=AIM_ON", "ON>on.In", "OFF>off.In")
+            + B("on", "DebugLogDo", "messageIn=on") + B("off", "DebugLogDo", "messageIn=off")
+            + "<on message='CHECK' to='active.CheckState'/>");
+        var aim = new[] { Obvobex.AGUI.FSM.FSMStates.AIM_ON, Obvobex.AGUI.FSM.FSMStates.AIM_OFF };
+
+        Obvobex.AGUI.FSM.FSMCore.SetStateOn(aim[1], this); // before Start: nothing watches yet
+        MessageManager.SendMsg("CHECK");
+        Player.Step();
+        Obvobex.AGUI.FSM.FSMCore.SetStateOn(aim[0], this);
+        MessageManager.SendMsg("CHECK");
+        Obvobex.AGUI.FSM.FSMCore.SetStateOn(aim[1], this);
+        MessageManager.SendMsg("CHECK");
+        Assert.Equal(new[] { "off", "enabled", "on", "disabled", "off" }, log);
+
+        // A destroyed graph no longer watches the state.
+        Object.Destroy(g.gameObject);
+        Player.Step();
+        Obvobex.AGUI.FSM.FSMCore.SetStateOn(aim[0], this);
+        Assert.Equal(5, log.Count);
+        Assert.Empty(BrokenBlocks.Blocks);
+    }
 }

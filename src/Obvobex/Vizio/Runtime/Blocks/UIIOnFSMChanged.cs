@@ -25,7 +25,7 @@ namespace Obvobex.Vizio.Runtime.Blocks
         [MonoBehaviourEvent(MonoBehaviourEventType.OnDestroy)]
         void Unregister(params object[] data)
         {
-            Obvobex.AGUI.FSM.FSMCore.UnRegisterForStateChange(Component.gameObject, OnStateChanged);
+            Obvobex.AGUI.FSM.FSMCore.UnRegisterForStateChange(Component.gameObject, OnStateChanged, new FSMStates[] { (FSMStates)state.Value });
         }
         private void OnStateChanged(bool stateOn)
         {
