@@ -9,7 +9,7 @@ using ACCESS.Message;
 using Obvobex.AGUI.VisualEffects;
 using xmLibrary;
 using Obvobex.AGUI.HTML;
-using CannonBallsSceneController;
+using static CannonBallsSceneController;
 using Obvobex.AGUI.Slots.Items;
 using Obvobex.AGUI.Inventory.Wallet;
 using Slots;

@@ -8,24 +8,24 @@ public class BuyOpenLevelWindow : MonoBehaviour {
 	TypeCampaign currCampaign;
 
 	protected void Awake(){
-		MessageRegister<TypeCampaign>(this,ShopCommand.RequestBuyUnlock.ToString(),RequestBuyUnlock);
-		MessageRegister(this,Name.Shop_ApplayWindow_Buy.ToString(),OnClickToBuyHandler);
-		MessageRegister(this,Name.Shop_ApplayWindow_Restore.ToString(),OnClickToRestoreHandler);
+		Manager.MessageRegister<TypeCampaign>(this,ShopCommand.RequestBuyUnlock.ToString(),RequestBuyUnlock);
+		Manager.MessageRegister(this,Name.Shop_ApplayWindow_Buy.ToString(),OnClickToBuyHandler);
+		Manager.MessageRegister(this,Name.Shop_ApplayWindow_Restore.ToString(),OnClickToRestoreHandler);
 	}
 
 	void RequestBuyUnlock(TypeCampaign typeCampaign){
 		currCampaign = typeCampaign;
-		MessageCall(this,Name.Shop_ApplayWindow_Open.ToString());
+		Manager.MessageCall(this,Name.Shop_ApplayWindow_Open.ToString());
 	}
 
 	void OnClickToBuyHandler(){
 
-		MessageCall(this,ShopCommand.BuyUnlock.ToString(),currCampaign);
-		MessageCall(this,Name.Shop_ApplayWindow_Close.ToString());
+		Manager.MessageCall(this,ShopCommand.BuyUnlock.ToString(),currCampaign);
+		Manager.MessageCall(this,Name.Shop_ApplayWindow_Close.ToString());
 	}
 	void OnClickToRestoreHandler(){
 		InAppBehaviour.Instance.RestoreTransactions ();
-		MessageCall(this,Name.Shop_ApplayWindow_Close.ToString());
+		Manager.MessageCall(this,Name.Shop_ApplayWindow_Close.ToString());
 	}
 
 }

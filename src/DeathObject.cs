@@ -4,6 +4,7 @@ using System.Security.Policy;
 using Obvobex.AGUI;
 using Obvobex.AGUI.FSM;
 using Obvobex.AGUI.Message;
+using Message = Obvobex.AGUI.Message;
 using Pirates;
 using Pirates.Controll;
 using Pirates.Tool;

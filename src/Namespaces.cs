@@ -16,3 +16,22 @@ namespace ACCESS.VizioRuntimeScripts { }
 namespace ObjectPool { }
 namespace NodeCanvas.Variables { }
 namespace ACCESSUI.Camera { }
+
+// Issue 9: the game
+namespace Slots { }
+namespace Extensions { }
+namespace Obvobex.AGUI.GUI { }
+namespace Obvobex.AGUI.Animations { }
+namespace Obvobex.AGUI.SmallAnimations { }
+namespace Obvobex.AGUI.Console { }
+namespace Obvobex.AGUI.VisualEffects { }
+namespace Obvobex.AGUI.HTML { }
+namespace Obvobex.AGUI.Slots.Items { }
+namespace Obvobex.AGUI.Inventory.Wallet { }
+namespace Assets.AGUI.Scripts.AMessages { }
+namespace ACCESS.Message.Events { }
+namespace ACCESS.NetDataRuntimeScript { }
+namespace Pirates.Progress { }
+namespace Pirates.Level { }
+namespace Pirates.Maps { }
+namespace UnityEngine.SocialPlatforms { }

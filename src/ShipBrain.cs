@@ -7,7 +7,7 @@ using Obvobex.AGUI.FSM;
 using Obvobex.AGUI.Message;
 using Obvobex.Vizio.Runtime;
 using Pirates;
-using UIMessages;
+using static UIMessages;
 using UnityEngine;
 using Manager = Obvobex.AGUI.Message.Manager;
 

@@ -13,7 +13,7 @@ public class UnlockAndGold : MonoBehaviour
 
         foreach (Compaign VARIABLE in GameLevelsManager.GetCompaignList())
         {
-            GameToolsFactory.Instanse.LevelScoreManager.SetAllStars(VARIABLE.typeCampaign);
+            ((LevelDataList)GameToolsFactory.Instanse.LevelScoreManager).SetAllStars(VARIABLE.typeCampaign);
         }
         foreach (TypeCampaign VARIABLE in GameLevelsManager.GetAllGeolocation())
         {

@@ -25,12 +25,12 @@ namespace Pirates{
 		protected void Awake(){
 			
 			damageInfoList.Clear();
-			MessageRegister<ObjectDamageInfo>(this,DamageObserverCmd.OnObjectDamage.ToString(),ObjectDamageHandler);
-			MessageRegister<int>(this,ScoreCmd.UpdateRewardCoins.ToString(),delegate(int reward) {
+			Manager.MessageRegister<ObjectDamageInfo>(this,DamageObserverCmd.OnObjectDamage.ToString(),ObjectDamageHandler);
+			Manager.MessageRegister<int>(this,ScoreCmd.UpdateRewardCoins.ToString(),delegate(int reward) {
 				rewardCoins.SetText(reward.ToString());
 			});
-			MessageRegister(this,Name.Show_DefeatWindow2.ConvertToString(),UpdateStatistic);
-			MessageRegister<int>(this,Name.Show_VictoryWindow.ConvertToString(),delegate(int obj0) {
+			Manager.MessageRegister(this,Name.Show_DefeatWindow2.ConvertToString(),UpdateStatistic);
+			Manager.MessageRegister<int>(this,Name.Show_VictoryWindow.ConvertToString(),delegate(int obj0) {
 				UpdateStatistic();
 			});
 		}
@@ -71,7 +71,7 @@ namespace Pirates{
 		public int CountBlocks()
 		{
 			return damageInfoList.FindAll(delegate (ObjectDamageInfo c) {
-				return c.typeObject == DeathObject.ScoreType.isBlock && c.died;
+				return c.typeObject == DeathObject.ScoreType.isObject && c.died;
 			}).Count;
 		}
 

@@ -203,6 +203,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return touchList[index]; }
         public static Vector3 acceleration { get { return accelerationField; } }
         public static bool multiTouchEnabled { get; set; } = true;
+        public static LocationService location { get; } = new LocationService();
     }
 
     public static class PlayerPrefs

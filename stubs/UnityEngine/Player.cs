@@ -123,12 +123,15 @@ namespace UnityEngine
             Application.loadedLevel = -1; Application.loadedLevelName = "";
             Application.platform = RuntimePlatform.WindowsPlayer; Application.systemLanguage = SystemLanguage.English;
             Application.logCallback = null;
-            MediaState.Reset();
+            MediaState.Reset(); LocationService.Reset();
             SetScreen(1024, 768);
         }
 
         /// A text asset with the given text, as an imported text file is.
         public static TextAsset TextAsset(string name, string text) { return new TextAsset(name, text); }
+
+        /// Lets the location service run and report this position.
+        public static void SetLocation(float latitude, float longitude) { LocationService.enabledByUser = true; LocationService.data = new LocationInfo { latitude = latitude, longitude = longitude }; }
 
         // ---- what the engine keeps ----
 

@@ -1,6 +1,6 @@
 using Obvobex.AGUI.FSM;
 using Obvobex.AGUI.Message;
-using UIMessages;
+using static UIMessages;
 using UnityEngine;
 
 namespace  Pirates.BtnHandlers

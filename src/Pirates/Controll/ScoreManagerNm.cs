@@ -23,7 +23,7 @@ namespace Pirates.Controll
 			}
 			set{
 				score = value;
-				MessageCall<int>(this,ScoreCmd.UpdateScore.ToString(),score);
+				Manager.MessageCall<int>(this,ScoreCmd.UpdateScore.ToString(),score);
 			}
 		}
 		int score;
@@ -44,10 +44,10 @@ namespace Pirates.Controll
 		void Awake(){
 			Instance = this;
 			UIMessages.Sight.SightShootReg(this,new AllInOne<int,Vector3,bool>(OnShootEvent),false);
-			MessageRegister(this,Name.Click_SkipWaiter.ConvertToString(),delegate() {
+			Manager.MessageRegister(this,Name.Click_SkipWaiter.ConvertToString(),delegate() {
 				breakWaiter=true;
 			});
-			MessageRegister(this,Name.Shop_PurchaseSuccessful.ConvertToString(),delegate() {
+			Manager.MessageRegister(this,Name.Shop_PurchaseSuccessful.ConvertToString(),delegate() {
 				isUsePowerWraps = true;
 			});
 		}
@@ -129,7 +129,7 @@ namespace Pirates.Controll
 		IEnumerator OnEmptyBalls(float time)
 		{
 			MessageManager.SendMsg("ACHIV/NO MORE BALLS");
-			MessageCall(this,Name.OnEmptyBalls.ConvertToString());
+			Manager.MessageCall(this,Name.OnEmptyBalls.ConvertToString());
 			bool waitfireObject = true;
 			yield return null;	
 			while(waitfireObject){
@@ -166,12 +166,12 @@ namespace Pirates.Controll
 			}else{
 				UIMessages.GameState.GameDone = true;
 				UIMessages.GameState.ShowScoreCall(Score,true);
-				MessageCall(this,Name.Show_VictoryWindow.ConvertToString(),Score);
+				Manager.MessageCall(this,Name.Show_VictoryWindow.ConvertToString(),Score);
 			}
 		}
 		IEnumerator OnDefeat()
 		{
-			MessageCall(this,Name.Show_BeforeDefeat.ConvertToString());
+			Manager.MessageCall(this,Name.Show_BeforeDefeat.ConvertToString());
 			
 			foreach(Rigidbody body in UIMessages.GameState.ActiveBodysGetList()){
 				if(body == null){continue;}
@@ -179,7 +179,7 @@ namespace Pirates.Controll
 			}
 			yield return new WaitForSeconds(6f);
 			UIMessages.GameState.ShowScoreCall(Score);
-			MessageCall(this,Name.Show_DefeatWindow.ConvertToString());
+			Manager.MessageCall(this,Name.Show_DefeatWindow.ConvertToString());
 		}
 
 		void OnKillApPersonage()
@@ -188,7 +188,7 @@ namespace Pirates.Controll
 
 			MessageManager.SendMsg("ACHIV/KILL ALL ENEMY",SceneResourseNm.Instanse.LevelBalls.Count);
 
-			MessageCall (this, Name.enemies_onDeathAll.ConvertToString());
+			Manager.MessageCall (this, Name.enemies_onDeathAll.ConvertToString());
 
 
 			StartCoroutine("AfterAllKillWaiter",0.2f);
@@ -217,7 +217,7 @@ namespace Pirates.Controll
 				StopAllCoroutines();
 				UIMessages.GameState.GameDone = true;
 				UIMessages.GameState.ShowScoreCall(Score, true);
-				MessageCall(this, Name.Show_VictoryWindow.ConvertToString(),Score);
+				Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(),Score);
 			}
 			
 		}
@@ -231,7 +231,7 @@ namespace Pirates.Controll
 			yield return ship.StartCoroutine("АццкиеПляски");
 			StopAllCoroutines();
 			UIMessages.GameState.ShowScoreCall(Score, true);
-			MessageCall(this,Name.Show_VictoryWindow.ConvertToString(),Score);
+			Manager.MessageCall(this,Name.Show_VictoryWindow.ConvertToString(),Score);
 		}
 		
 		

@@ -36,7 +36,7 @@ namespace Pirates.Purchase
 
         void OnLevelWasLoaded()
         {
-            Start();
+            StartCoroutine(Start());
         }
 
         private void ShowCoins(int count)

@@ -12,7 +12,7 @@ namespace Pirates.Tool
 		private GameToolsFactory() 
 		{
 			this.levelScoreManager = new LevelDataList();
-            this.coinManager = new iCloudCoinManager();
+            this.coinManager = new NetServerCoinManager();
 		}
 
 		public static GameToolsFactory Instanse {

@@ -183,7 +183,7 @@ namespace Pirates.Tool
 		}		
 		public override int GetCountStarInCompany (TypeCampaign typeCampaign)
 		{
-			if (typeCampaign == TypeCampaign.GEO) return GetCountStarInGeo ();
+			if (typeCampaign == TypeCampaign.AllGeo) return GetCountStarInGeo ();
 			int count = 0;
 			List<LevelData> list = this.GetCompanyList (typeCampaign);
 			foreach (LevelData levelData in list) {
@@ -193,7 +193,7 @@ namespace Pirates.Tool
 		}		
 		public override int GetCountScoreInCompany (TypeCampaign typeCampaign)
 		{
-			if (typeCampaign == TypeCampaign.GEO) return GetGeoScore ();
+			if (typeCampaign == TypeCampaign.AllGeo) return GetGeoScore ();
 			int count = 0;
 			List<LevelData> list = this.GetCompanyList (typeCampaign);
 			foreach (LevelData levelData in list) {

@@ -6,7 +6,7 @@ using Obvobex.AGUI.FSM;
 using Obvobex.AGUI.Message;
 using UnityEngine;
 using xmLibrary;
-using CannonBallsSceneController;
+using static CannonBallsSceneController;
 using Obvobex.AGUI.SmallAnimations;
 namespace Pirates.Tool
 {
