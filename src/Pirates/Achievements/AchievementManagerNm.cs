@@ -48,6 +48,7 @@ namespace Pirates.Achievements
 		}
         protected IEnumerator Start()
         {
+            StartCoroutine(WaitForInstance());
             yield return new WaitForEndOfFrame();
            this.MakeMeDontDestroy(gameObject);
         }
@@ -56,6 +57,7 @@ namespace Pirates.Achievements
 		{
 			Manager.MessageRegister(this, MessageNamesExtender.ConvertToString(Name.Achievement_ShowAll), ShowAllAchiv);
 			Manager.MessageRegister(this, MessageNamesExtender.ConvertToString(Name.Click_Achievments), ShowAllAchiv);
+			StartCoroutine(WaitForInstance());
 		}
 
         IEnumerator WaitForInstance()

@@ -41,6 +41,8 @@ namespace Pirates.Controll
 
 		public int bonusReward = 0;
 
+		int maxScore;
+
 		void Awake(){
 			Instance = this;
 			UIMessages.Sight.SightShootReg(this,new AllInOne<int,Vector3,bool>(OnShootEvent),false);
@@ -50,6 +52,7 @@ namespace Pirates.Controll
 			Manager.MessageRegister(this,Name.Shop_PurchaseSuccessful.ConvertToString(),delegate() {
 				isUsePowerWraps = true;
 			});
+			Manager.MessageRegister<int>(this,Name.Show_VictoryWindow.ConvertToString(),SaveVictory);
 		}
 
 		void OnDestroy(){
@@ -64,6 +67,7 @@ namespace Pirates.Controll
 			DeathObject[] dead = FindObjectsOfType(typeof(DeathObject)) as DeathObject[];
 			if(dead != null){
 				foreach( var item in dead){
+					maxScore += item.gameScore.score;
 					if(item.personage){
 						personageCount++;
 						personageScoreReward+=item.gameScore.score;
@@ -236,6 +240,20 @@ namespace Pirates.Controll
 		
 		
 		
+		// The won level's result: best score and stars saved (which opens the next level), the level's coins rewarded.
+		void SaveVictory(int victoryScore)
+		{
+			string levelName = SceneManager.GetActiveSceneName();
+			aLevelMemory levelMemory = GameToolsFactory.Instanse.LevelScoreManager;
+			LevelDataInfo saved = levelMemory.GetLevelInfo(levelName);
+			levelMemory.SaveLevelscore(levelName, Mathf.Max(victoryScore, saved.Score));
+			levelMemory.SetCountStars(levelName, Mathf.Max(GetCoutnenableStars(maxScore > 0 ? (float)victoryScore / maxScore : 1f), saved.Stars));
+			int rewardCoins = SceneResourseNm.Instanse.GetRewardCoinsToLevel();
+			GameToolsFactory.GetCoinManager().AddCoins(rewardCoins);
+			Manager.MessageCall<int>(this,ScoreCmd.UpdateRewardCoins.ToString(),rewardCoins);
+			DefeatWindowHanlder.SetNextLevelState(true, this);
+		}
+
 		public static int GetCoutnenableStars(float destroedCoef)
 		{
 			if(Instance.isUsePowerWraps){

@@ -1,0 +1,153 @@
+// Issue 9, the game: a catalogue of two campaigns with three levels each (Level_<n>_<campaign>),
+// scenes built as the game's scenes hold them, loaded through the project's SceneManager.
+using System.Collections.Generic;
+using System.Reflection;
+using Obvobex.AGUI.FSM;
+using Obvobex.AGUI.Message;
+using Pirates.Controll;
+using Pirates.Tool;
+using UnityEngine;
+using Xunit;
+
+public class GameTests : PlayerTest
+{
+    static readonly BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+    public GameTests()
+    {
+        Manager.ClearListeners();
+        Catalogue();
+        Player.RegisterScene(1, "MainScreen_new", () => { });
+        int index = 2;
+        foreach (var level in new[] { "Level_1_1", "Level_2_1", "Level_3_1", "Level_1_2", "Level_2_2", "Level_3_2" })
+        {
+            string name = level;
+            Player.RegisterScene(index++, name, () => LevelScene(name));
+        }
+        var achievement = Player.Prefab("Achievement");
+        achievement.AddComponent<AchievementManager>();
+        Player.RegisterResource("Achievement", achievement);
+        GameToolsFactory.Instanse.LevelScoreManager.ClearAllScore();
+    }
+
+    static void Catalogue()
+    {
+        var catalogue = ScriptableObject.CreateInstance<CannonBallsSceneController>();
+        catalogue.Compaigns = new List<Compaign>
+        {
+            new Compaign { eventToCall = Name.Click_Campaign_1, typeCampaign = TypeCampaign.First, type = TypeCompaignLevel.Compaign },
+            new Compaign { eventToCall = Name.Click_Campaign_2, typeCampaign = TypeCampaign.Second, type = TypeCompaignLevel.Compaign },
+        };
+        var scenes = new List<CannonBallsSceneController.Scene>();
+        for (int campaign = 1; campaign <= 2; campaign++)
+            for (int level = 1; level <= 3; level++)
+                scenes.Add(new CannonBallsSceneController.Scene
+                {
+                    sceneName = "Level_" + level + "_" + campaign,
+                    typeLevel = campaign == 1 ? TypeCampaign.First : TypeCampaign.Second,
+                    ballsPool = new List<CannonBallsSceneController.Ball> { new CannonBallsSceneController.Ball() },
+                    localization = new List<SerializationData>(),
+                    timeBeforeLevelEnd = 1,
+                });
+        typeof(CannonBallsSceneController).GetField("Scenes", Any).SetValue(catalogue, scenes.ToArray());
+        catalogue.soundsByType = new CannonBallsSceneController.SoundsByType[0];
+        catalogue.extraSounds = new List<GameObject>();
+        catalogue.OnTargetSounds = new List<GameObject>();
+        catalogue.OnTargetLaughSounds = new List<GameObject>();
+        catalogue.UnlockLevelPrice = new List<UnlockLevelItem>();
+        catalogue.unlocTextLocalization = new List<SerializationData>();
+        catalogue.shopItems = new List<Item>();
+        Player.RegisterResource("CannonBallsSceneController", catalogue);
+    }
+
+    /// A level as its scene holds it: the MainGUI resources, Game Center, the score manager, the
+    /// shoot controller and one pirate standing on the ground.
+    static void LevelScene(string name)
+    {
+        var gui = new GameObject("MainGUI");
+        gui.SetActive(false);
+        gui.tag = "MainGUI";
+        gui.AddComponent<SceneResourse>().version = "";
+        gui.SetActive(true);
+        new GameObject("GameCenter").AddComponent<GameCenterCore>();
+        new GameObject("ScoreManager").AddComponent<ScoreManager>();
+        new GameObject("ShootController").AddComponent<ShootController>();
+        new GameObject("DefeatWindow").AddComponent<DefeatWindowHanlder>();
+        Pirate(new Vector3(0, 0.5f, 20), 50);
+    }
+
+    static DeathObject Pirate(Vector3 position, float life)
+    {
+        var pirate = new GameObject("Pirate");
+        pirate.SetActive(false);
+        pirate.transform.position = position;
+        pirate.AddComponent<Rigidbody>();
+        pirate.AddComponent<BoxCollider>();
+        pirate.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+        var clip = new AnimationClip { name = "idle" };
+        Animation animation = pirate.AddComponent<Animation>();
+        animation.AddClip(clip, "idle");
+        animation.clip = clip;
+        DeathObject death = pirate.AddComponent<DeathObject>();
+        death.personage = true;
+        death.life = life;
+        death.gameScore = new DeathObject.GameScore { score = 1000 };
+        death.objectType = new DeathObject.ObjectType();
+        death.onDeath = new DeathObject.DeathFx { onReceiveDamageSounds = new List<GameObject>(), variableDeathSounds = new List<GameObject>(), onDeathSoulSounds = new List<GameObject>() };
+        death.onHit = new DeathObject.HitFx { activateToo = new Rigidbody[0] };
+        death.distructionFx = new DeathObject.DistructionFx();
+        death.coinsReward = 5;
+        pirate.SetActive(true);
+        return death;
+    }
+
+    /// A ball flying at the given velocity from 2 m before the target.
+    static GameObject Ball(Vector3 target, Vector3 velocity, float mass)
+    {
+        var ball = new GameObject("Ball");
+        ball.transform.position = target - velocity.normalized * 2f;
+        Rigidbody body = ball.AddComponent<Rigidbody>();
+        body.useGravity = false;
+        body.mass = mass;
+        body.velocity = velocity;
+        ball.AddComponent<SphereCollider>();
+        return ball;
+    }
+
+    static void LoadFromMenu(string level)
+    {
+        Application.LoadLevel("MainScreen_new");
+        Player.Step(2);
+        SceneManager.Instance.LoadLevel(level);
+        Player.Step(3);
+    }
+
+    static void Shoot()
+    {
+        UIMessages.Sight.SightShootCall(0, Vector3.zero, false);
+    }
+
+    [Fact]
+    public void KillingEveryPirateWinsSavesTheResultOpensTheNextLevelAndRewardsCoins()
+    {
+        aLevelMemory levels = GameToolsFactory.Instanse.LevelScoreManager;
+        Assert.False(levels.GetLevelInfo("Level_2_1").IsOpen);
+        int coins = GameToolsFactory.GetCoinManager().GetCountCoins();
+        int victoryScore = -1;
+        LoadFromMenu("Level_1_1");
+        Manager.MessageRegister<int>(this, Name.Show_VictoryWindow.ConvertToString(), s => victoryScore = s);
+
+        Shoot();
+        Ball(new Vector3(0, 0.5f, 20), new Vector3(0, 0, 30), 5);
+        Run(3);
+
+        Assert.Equal(1000, victoryScore);
+        LevelDataInfo won = levels.GetLevelInfo("Level_1_1");
+        Assert.Equal(1000, won.Score);
+        Assert.True(won.IsComplete);
+        Assert.Equal(3, won.Stars);
+        Assert.True(levels.GetLevelInfo("Level_2_1").IsOpen);
+        Assert.False(levels.GetLevelInfo("Level_3_1").IsOpen);
+        Assert.Equal(coins + 12, GameToolsFactory.GetCoinManager().GetCountCoins());
+    }
+}
