@@ -72,8 +72,55 @@ public class GameTests : PlayerTest
         new GameObject("GameCenter").AddComponent<GameCenterCore>();
         new GameObject("ScoreManager").AddComponent<ScoreManager>();
         new GameObject("ShootController").AddComponent<ShootController>();
-        new GameObject("DefeatWindow").AddComponent<DefeatWindowHanlder>();
+        GameObject window = GuiRoot("DefeatWindow");
+        DefeatWindowHanlder defeat = window.AddComponent<DefeatWindowHanlder>();
+        typeof(DefeatWindowHanlder).GetField("countScore", Any).SetValue(defeat, Label(window, "Score"));
+        typeof(DefeatWindowHanlder).GetField("levelNumber", Any).SetValue(defeat, Label(window, "Level"));
+        window.SetActive(true);
         Pirate(new Vector3(0, 0.5f, 20), 50);
+    }
+
+    /// An inactive ACCESS GUI root (camera, one bitmap font) for the game's labels.
+    static GameObject GuiRoot(string name)
+    {
+        var camGo = new GameObject("GuiCamera");
+        Camera cam = camGo.AddComponent<Camera>();
+        cam.orthographic = true;
+        camGo.AddComponent<AccessGuiCamera>();
+        var res = new GameObject("GuiResources");
+        res.SetActive(false);
+        AccessFontsScript fonts = res.AddComponent<AccessFontsScript>();
+        fonts.fontMaterial = new Material(Shader.Find("GUI"));
+        var chars = new System.Text.StringBuilder();
+        foreach (char c in " -0123456789")
+            chars.AppendFormat("<char id=\"{0}\" x=\"0\" y=\"0\" width=\"8\" height=\"16\" xoffset=\"0\" yoffset=\"0\" xadvance=\"10\" page=\"0\" chnl=\"15\"/>", (int)c);
+        string xml = "<font><info size=\"20\"/><common lineHeight=\"20\" scaleW=\"64\" scaleH=\"64\"/><pages><page id=\"0\" file=\"f.png\"/></pages><chars>" + chars + "</chars><kernings/></font>";
+        fonts.fonts.Add(new AccessBmFont.FontData { name = "normal", texture = new Texture2D(64, 64), infoFile = Player.TextAsset("normal", xml) });
+        res.AddComponent<AccessGUIAtlasesScript>().atlasMaterial = new Material(Shader.Find("GUI"));
+        res.SetActive(true);
+        var go = new GameObject(name);
+        go.SetActive(false);
+        AccessGUIScript gui = go.AddComponent<AccessGUIScript>();
+        gui.guiCamera = cam;
+        gui.skin = ScriptableObject.CreateInstance<GUISkin>();
+        gui.fonts = fonts;
+        gui.guiAtlases = res.GetComponent<AccessGUIAtlasesScript>();
+        gui.material = new Material(Shader.Find("GUI"));
+        return go;
+    }
+
+    static AccessTextScript Label(GameObject parent, string name)
+    {
+        var label = new GameObject(name);
+        label.transform.parent = parent.transform;
+        AccessTextScript text = label.AddComponent<AccessTextScript>();
+        text.material = new Material(Shader.Find("GUI"));
+        return text;
+    }
+
+    static string LabelText(string name)
+    {
+        return GameObject.Find(name).GetComponent<AccessTextScript>().text;
     }
 
     static DeathObject Pirate(Vector3 position, float life)
@@ -149,5 +196,38 @@ public class GameTests : PlayerTest
         Assert.True(levels.GetLevelInfo("Level_2_1").IsOpen);
         Assert.False(levels.GetLevelInfo("Level_3_1").IsOpen);
         Assert.Equal(coins + 12, GameToolsFactory.GetCoinManager().GetCountCoins());
+
+        Manager.MessageCall(this, Name.Click_NextLevel.ToString());
+        Player.Step(3);
+        Assert.Equal("Level_2_1", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void NoBallsLeftWithAPirateAliveLosesAndRestartReloadsTheLevel()
+    {
+        LoadFromMenu("Level_1_1");
+        bool defeated = false;
+        Manager.MessageRegister(this, Name.Show_DefeatWindow.ConvertToString(), () => defeated = true);
+
+        Shoot();
+        Run(5);
+        Assert.False(defeated);
+        Run(4);
+
+        Assert.True(defeated);
+        Assert.Equal("0", LabelText("Score"));
+        Assert.Equal("1-1", LabelText("Level"));
+        Assert.False(GameToolsFactory.Instanse.LevelScoreManager.GetLevelInfo("Level_1_1").IsComplete);
+        Assert.False(GameToolsFactory.Instanse.LevelScoreManager.GetLevelInfo("Level_2_1").IsOpen);
+
+        int loads = 0;
+        OnLevelWasLoadedDelegate counter = () => loads++;
+        SceneManager.AddOnLevelWasLoadListner(counter);
+        Manager.MessageCall(this, Name.Click_RestartLevel.ToString());
+        Player.Step(3);
+        SceneManager.RemOnLevelWasLoadListner(counter);
+        Assert.Equal(1, loads);
+        Assert.Equal("Level_1_1", Application.loadedLevelName);
+        Assert.True(FSMCore.GetStateCondition(FSM2VisualStudio.LOADING.OnSceneWasLoaded));
     }
 }
