@@ -67,6 +67,9 @@ public class GameTests : PlayerTest
         var gui = new GameObject("MainGUI");
         gui.SetActive(false);
         gui.tag = "MainGUI";
+        AudioSource music = gui.AddComponent<AudioSource>();
+        music.clip = new AudioClip();
+        music.loop = true;
         gui.AddComponent<SceneResourse>().version = "";
         gui.SetActive(true);
         new GameObject("GameCenter").AddComponent<GameCenterCore>();
@@ -229,5 +232,50 @@ public class GameTests : PlayerTest
         Assert.Equal(1, loads);
         Assert.Equal("Level_1_1", Application.loadedLevelName);
         Assert.True(FSMCore.GetStateCondition(FSM2VisualStudio.LOADING.OnSceneWasLoaded));
+    }
+
+    [Fact]
+    public void CoinsPersistInPlayerPrefsAndTheCoinsBarShowsThem()
+    {
+        Assert.Equal(60, new NetServerCoinManager().GetCountCoins()); // the first use's gift, once
+        Assert.Equal(60, new NetServerCoinManager().GetCountCoins());
+        CoinManager coins = GameToolsFactory.GetCoinManager();
+        coins.CostCoins(coins.GetCountCoins());
+        GameObject gui = GuiRoot("Menu");
+        AccessTextScript label = Label(gui, "Coins");
+        gui.SetActive(true);
+        gui.AddComponent<CoinsBar>().text = label;
+        Player.Step(2);
+        Assert.Equal("0", LabelText("Coins"));
+
+        coins.AddCoins(40);
+        Assert.Equal("40", LabelText("Coins"));
+        Assert.False(coins.CostCoins(41));
+        Assert.True(coins.CostCoins(15));
+        Assert.Equal("25", LabelText("Coins"));
+        Assert.Equal(25, PlayerPrefs.GetInt("CoinsCount"));
+        Assert.Equal(25, new NetServerCoinManager().GetCountCoins());
+    }
+
+    [Fact]
+    public void MusicAndSoundTogglesSetTheirStatesAndPrefs()
+    {
+        LoadFromMenu("Level_1_1");
+        new GameObject("Music").AddComponent<MusicBtn>();
+        new GameObject("Sound").AddComponent<SoundEffBtn>()._name = Name.ClickSoundBtn;
+        Player.Step(3);
+        Assert.True(FSMCore.GetStateCondition(FSMStates.MUSIC_ON));
+        Assert.True(GameObject.Find("MainGUI").audio.isPlaying);
+
+        Manager.MessageCall(this, Name.ClickMusic.ConvertToString());
+        Manager.MessageCall(this, Name.ClickSoundBtn.ConvertToString());
+        Assert.True(FSMCore.GetStateCondition(FSMStates.MUSIC_OFF));
+        Assert.False(GameObject.Find("MainGUI").audio.isPlaying);
+        Assert.Equal(0, PlayerPrefs.GetInt("Musik On", 1));
+        Assert.False(UIMessages.AudioSetting.sound);
+        Assert.Equal(0, PlayerPrefs.GetInt("Sound On", 1));
+
+        Manager.MessageCall(this, Name.ClickSoundBtn.ConvertToString());
+        Assert.True(UIMessages.AudioSetting.sound);
     }
 }
