@@ -278,4 +278,76 @@ public class GameTests : PlayerTest
         Manager.MessageCall(this, Name.ClickSoundBtn.ConvertToString());
         Assert.True(UIMessages.AudioSetting.sound);
     }
+
+    /// The menu's level panel: LevelHUDLoad over three SelectLevel buttons, each with its label,
+    /// three stars and the lock, complete and open planes; the unlock window beside it.
+    static List<SelectLevel> MenuLevelPanel()
+    {
+        new GameObject("GameCenter").AddComponent<GameCenterCore>();
+        new GameObject("UnlockWindow").AddComponent<BuyOpenLevelWindow>();
+        GameObject gui = GuiRoot("LevelPanel");
+        var buttons = new List<SelectLevel>();
+        for (int i = 1; i <= 3; i++)
+        {
+            var button = new GameObject("Button_Level_" + i);
+            button.transform.parent = gui.transform;
+            button.AddComponent<AccessPanelScript>().material = new Material(Shader.Find("GUI"));
+            Label(button, "Label");
+            foreach (string part in new[] { "X_Red_Small_01", "X_Red_Small_02", "X_Red_Small_03", "Button_Level_Lock", "Button_Level_Brown", "Button_Level_Blue" })
+            {
+                var child = new GameObject(part);
+                child.transform.parent = button.transform;
+                child.AddComponent<MeshRenderer>();
+            }
+            buttons.Add(button.AddComponent<SelectLevel>());
+        }
+        gui.AddComponent<LevelHUDLoad>();
+        gui.SetActive(true);
+        return buttons;
+    }
+
+    static bool Shown(SelectLevel button, string part)
+    {
+        return button.transform.FindChild(part).GetComponent<MeshRenderer>().enabled;
+    }
+
+    [Fact]
+    public void ACampaignFillsItsLevelButtonsAndAnOpenLevelLoadsWhileALockedOneAsksToBuy()
+    {
+        List<SelectLevel> buttons = MenuLevelPanel();
+        Player.Step(2);
+        aLevelMemory levels = GameToolsFactory.Instanse.LevelScoreManager;
+        levels.SaveLevelscore("Level_1_1", 900);
+        levels.SetCountStars("Level_1_1", 2);
+
+        Manager.MessageCall(this, Name.Click_Campaign_1.ConvertToString());
+        Assert.Equal(new[] { "1", "2", "" }, buttons.ConvertAll(b => b.GetComponentInChildren<AccessTextScript>().text));
+        Assert.True(Shown(buttons[0], "X_Red_Small_02") && !Shown(buttons[0], "X_Red_Small_03"));
+        Assert.True(Shown(buttons[0], "Button_Level_Brown") && !Shown(buttons[0], "Button_Level_Lock"));
+        Assert.True(Shown(buttons[1], "Button_Level_Blue") && !Shown(buttons[1], "Button_Level_Lock"));
+        Assert.True(Shown(buttons[2], "Button_Level_Lock") && !Shown(buttons[2], "Button_Level_Blue"));
+        Assert.True(FSMCore.GetStateCondition(FSM2VisualStudio.Comix.OFF));
+
+        bool windowOpened = false;
+        TypeCampaign bought = TypeCampaign.none;
+        Manager.MessageRegister(this, Name.Shop_ApplayWindow_Open.ToString(), () => windowOpened = true);
+        Manager.MessageRegister<TypeCampaign>(this, ShopCommand.BuyUnlock.ToString(), t => bought = t);
+        buttons[2].OnSelectLevelHandler();
+        Assert.True(windowOpened);
+        Manager.MessageCall(this, Name.Shop_ApplayWindow_Buy.ToString());
+        Assert.Equal(TypeCampaign.First, bought);
+
+        bool beforeLoad = false, told = false, stale = false;
+        Manager.MessageRegister(this, Name.SceneManager_BeforeLoadNewScene.ConvertToString(), () => beforeLoad = true);
+        Manager.MessageRegister(this, Name.Click_Campaign_2.ConvertToString(), () => stale = true);
+        OnLevelWasLoadedDelegate listener = () => told = FSMCore.GetStateCondition(FSM2VisualStudio.LOADING.OnSceneWasLoaded);
+        SceneManager.AddOnLevelWasLoadListner(listener);
+        buttons[1].OnSelectLevelHandler();
+        Player.Step(3);
+        SceneManager.RemOnLevelWasLoadListner(listener);
+        Manager.MessageCall(this, Name.Click_Campaign_2.ConvertToString());
+        Assert.Equal("Level_2_1", Application.loadedLevelName);
+        Assert.True(beforeLoad && told);
+        Assert.False(stale);
+    }
 }
