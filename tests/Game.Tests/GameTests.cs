@@ -1,6 +1,7 @@
 // Issue 9, the game: a catalogue of two campaigns with three levels each (Level_<n>_<campaign>),
 // scenes built as the game's scenes hold them, loaded through the project's SceneManager.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Obvobex.AGUI.FSM;
 using Obvobex.AGUI.Message;
@@ -128,26 +129,41 @@ public class GameTests : PlayerTest
 
     static DeathObject Pirate(Vector3 position, float life)
     {
-        var pirate = new GameObject("Pirate");
-        pirate.SetActive(false);
-        pirate.transform.position = position;
-        pirate.AddComponent<Rigidbody>();
-        pirate.AddComponent<BoxCollider>();
-        pirate.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
-        var clip = new AnimationClip { name = "idle" };
-        Animation animation = pirate.AddComponent<Animation>();
-        animation.AddClip(clip, "idle");
-        animation.clip = clip;
-        DeathObject death = pirate.AddComponent<DeathObject>();
-        death.personage = true;
+        return Deadly("Pirate", position, life, true);
+    }
+
+    /// A DeathObject as the inspector sets one up: a pirate (animated) or a wooden block.
+    static DeathObject Deadly(string name, Vector3 position, float life, bool personage)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        go.transform.position = position;
+        go.AddComponent<Rigidbody>();
+        go.AddComponent<BoxCollider>();
+        go.AddComponent<MeshFilter>();
+        go.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+        if (personage)
+        {
+            var clip = new AnimationClip { name = "idle" };
+            Animation animation = go.AddComponent<Animation>();
+            animation.AddClip(clip, "idle");
+            animation.clip = clip;
+        }
+        DeathObject death = go.AddComponent<DeathObject>();
+        death.personage = personage;
         death.life = life;
-        death.gameScore = new DeathObject.GameScore { score = 1000 };
-        death.objectType = new DeathObject.ObjectType();
+        death.gameScore = new DeathObject.GameScore { score = personage ? 1000 : 500 };
+        death.objectType = new DeathObject.ObjectType { material = personage ? null : new PhysicMaterial("Wood") };
         death.onDeath = new DeathObject.DeathFx { onReceiveDamageSounds = new List<GameObject>(), variableDeathSounds = new List<GameObject>(), onDeathSoulSounds = new List<GameObject>() };
         death.onHit = new DeathObject.HitFx { activateToo = new Rigidbody[0] };
-        death.distructionFx = new DeathObject.DistructionFx();
+        death.distructionFx = new DeathObject.DistructionFx
+        {
+            corruptedMaterial = new Material(Shader.Find("Diffuse")) { name = "75" },
+            corruptedMaterial1 = new Material(Shader.Find("Diffuse")) { name = "50" },
+            corruptedMaterial2 = new Material(Shader.Find("Diffuse")) { name = "25" },
+        };
         death.coinsReward = 5;
-        pirate.SetActive(true);
+        go.SetActive(true);
         return death;
     }
 
@@ -349,5 +365,36 @@ public class GameTests : PlayerTest
         Assert.Equal("Level_2_1", Application.loadedLevelName);
         Assert.True(beforeLoad && told);
         Assert.False(stale);
+    }
+
+    [Fact]
+    public void ABallsImpactLowersABlocksLifeSwapsItsMaterialScoresAndAtZeroRewardsAndDestroys()
+    {
+        LoadFromMenu("Level_1_1");
+        Vector3 at = new Vector3(6, 0.5f, 20);
+        DeathObject block = Deadly("Block", at, 100, false);
+        var damages = new List<int>();
+        int rewarded = 0;
+        Manager.MessageRegister<Pirates.ObjectDamageInfo>(this, Pirates.DamageObserverCmd.OnObjectDamage.ToString(), d => damages.Add(d.score));
+        Manager.MessageRegister<CoinInfo>(this, CoinsCommand.RewardCoins.ToString(), c => rewarded = c.count);
+        Player.Step(2);
+
+        Object.Destroy(Ball(at, new Vector3(0, 0, 30), 1), 0.2f);
+        Run(0.2f);
+        Assert.Equal(70f, block.Life, 1);
+        Assert.Equal("75", block.renderer.sharedMaterial.name);
+        Assert.Equal(new[] { 150 }, damages);
+
+        Object.Destroy(Ball(block.transform.position, new Vector3(0, 0, 40), 1), 0.2f);
+        Run(0.2f);
+        Assert.Equal(30f, block.Life, 1);
+        Assert.Equal("50", block.renderer.sharedMaterial.name);
+
+        Ball(block.transform.position, new Vector3(0, 0, 80), 1);
+        Run(1);
+        Assert.Equal(new[] { 150, 200 }, damages.GetRange(0, 2));
+        Assert.Equal(5, rewarded);
+        Assert.True(block == null);
+        Assert.Equal(damages.Sum(), ScoreManagerNm.Instance.Score);
     }
 }
