@@ -18,7 +18,7 @@ public class GameTests : PlayerTest
     {
         Manager.ClearListeners();
         Catalogue();
-        Player.RegisterScene(1, "MainScreen_new", () => { });
+        Player.RegisterScene(1, "MainScreen_new", () => { MainGui(); new GameObject("GameCenter").AddComponent<GameCenterCore>(); });
         int index = 2;
         foreach (var level in new[] { "Level_1_1", "Level_2_1", "Level_3_1", "Level_1_2", "Level_2_2", "Level_3_2" })
         {
@@ -65,14 +65,7 @@ public class GameTests : PlayerTest
     /// shoot controller and one pirate standing on the ground.
     static void LevelScene(string name)
     {
-        var gui = new GameObject("MainGUI");
-        gui.SetActive(false);
-        gui.tag = "MainGUI";
-        AudioSource music = gui.AddComponent<AudioSource>();
-        music.clip = new AudioClip();
-        music.loop = true;
-        gui.AddComponent<SceneResourse>().version = "";
-        gui.SetActive(true);
+        MainGui();
         new GameObject("GameCenter").AddComponent<GameCenterCore>();
         new GameObject("ScoreManager").AddComponent<ScoreManager>();
         new GameObject("ShootController").AddComponent<ShootController>();
@@ -82,6 +75,19 @@ public class GameTests : PlayerTest
         typeof(DefeatWindowHanlder).GetField("levelNumber", Any).SetValue(defeat, Label(window, "Level"));
         window.SetActive(true);
         Pirate(new Vector3(0, 0.5f, 20), 50);
+    }
+
+    /// The scene's MainGUI object: the scene resources and the scene's music.
+    static void MainGui()
+    {
+        var gui = new GameObject("MainGUI");
+        gui.SetActive(false);
+        gui.tag = "MainGUI";
+        AudioSource music = gui.AddComponent<AudioSource>();
+        music.clip = new AudioClip();
+        music.loop = true;
+        gui.AddComponent<SceneResourse>().version = "";
+        gui.SetActive(true);
     }
 
     /// An inactive ACCESS GUI root (camera, one bitmap font) for the game's labels.
@@ -396,5 +402,67 @@ public class GameTests : PlayerTest
         Assert.Equal(5, rewarded);
         Assert.True(block == null);
         Assert.Equal(damages.Sum(), ScoreManagerNm.Instance.Score);
+    }
+
+    [Fact]
+    public void AStreakRaisesTheCannoneerStageRewardsAndPostsItAndTheProgressSurvivesALoad()
+    {
+        var prefab = Player.Prefab("Achievement");
+        prefab.AddComponent<AchievementManager>();
+        prefab.AddComponent<CannoneerAchievement>().countToGetStage = new List<Pirates.Achievements.GameAchievementInfo>
+        {
+            new Pirates.Achievements.GameAchievementInfo(Name.Achievement_Cannoneer_1, 1),
+            new Pirates.Achievements.GameAchievementInfo(Name.Achievement_Cannoneer_2, 2),
+            new Pirates.Achievements.GameAchievementInfo(Name.Achievement_Cannoneer_3, 3),
+        };
+        Player.RegisterResource("Achievement", prefab);
+        LoadFromMenu("Level_1_1");
+        var shown = new List<Name>();
+        foreach (Name stage in new[] { Name.Achievement_Cannoneer_1, Name.Achievement_Cannoneer_2 })
+        {
+            Name s = stage;
+            Manager.MessageRegister(this, s.ConvertToString(), () => shown.Add(s));
+        }
+
+        Manager.MessageCall(this, Name.OnSaveBalls.ConvertToString());
+        Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(), 1000);
+        Run(1.5f);
+        Assert.Equal(new[] { Name.Achievement_Cannoneer_1 }, shown);
+        Assert.True(Posted("First_Cannoneer_1"));
+        Assert.NotEqual("", PlayerPrefs.GetString("FirstCannoneer", ""));
+
+        SceneManager.Instance.LoadLevel("Level_2_1");
+        Player.Step(3);
+        foreach (Name stage in new[] { Name.Achievement_Cannoneer_1, Name.Achievement_Cannoneer_2 })
+        {
+            Name s = stage;
+            Manager.MessageRegister(this, s.ConvertToString(), () => shown.Add(s));
+        }
+        Manager.MessageCall(this, Name.OnSaveBalls.ConvertToString());
+        Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(), 1000);
+        Run(1.5f);
+        Assert.Equal(new[] { Name.Achievement_Cannoneer_1, Name.Achievement_Cannoneer_2 }, shown);
+        Assert.True(Posted("First_Cannoneer_2"));
+
+        Manager.MessageCall(this, Name.Click_RestartLevel.ConvertToString());
+        Manager.MessageCall(this, Name.OnSaveBalls.ConvertToString());
+        Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(), 1000);
+        Run(1.5f);
+        Assert.Equal(2, shown.Count);
+
+        // A new session: a fresh manager loads the stored stage, so the same streak earns nothing.
+        Object.DestroyImmediate(Pirates.Achievements.AchievementManagerNm.GetInstanse().gameObject);
+        LoadFromMenu("Level_1_1");
+        Manager.MessageRegister(this, Name.Achievement_Cannoneer_2.ConvertToString(), () => shown.Add(Name.Achievement_Cannoneer_2));
+        Manager.MessageCall(this, Name.OnSaveBalls.ConvertToString());
+        Manager.MessageCall(this, Name.OnSaveBalls.ConvertToString());
+        Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(), 1000);
+        Run(1.5f);
+        Assert.Equal(2, shown.Count);
+    }
+
+    static bool Posted(string achievement)
+    {
+        return GameCenter.Service.achievements.Contains(achievement) || GameCenterCore.Instance.achievmentsForPost.Contains(achievement);
     }
 }
