@@ -31,7 +31,7 @@ public class GameTests : PlayerTest
         GameToolsFactory.Instanse.LevelScoreManager.ClearAllScore();
     }
 
-    static void Catalogue()
+    static void Catalogue(bool withGeo = false)
     {
         var catalogue = ScriptableObject.CreateInstance<CannonBallsSceneController>();
         catalogue.Compaigns = new List<Compaign>
@@ -50,6 +50,12 @@ public class GameTests : PlayerTest
                     localization = new List<SerializationData>(),
                     timeBeforeLevelEnd = 1,
                 });
+        if (withGeo)
+        {
+            catalogue.Compaigns.Add(new Compaign { eventToCall = Name.Click_Campaign_GEO, typeCampaign = TypeCampaign.Europe, type = TypeCompaignLevel.GEO });
+            foreach (TypeCampaign point in new[] { TypeCampaign.Coliseum, TypeCampaign.none })
+                scenes.Add(new CannonBallsSceneController.Scene { sceneName = "Level_" + (scenes.Count - 5) + "_3", typeLevel = TypeCampaign.Europe, typeGeoPoint = point, ballsPool = new List<CannonBallsSceneController.Ball>() });
+        }
         typeof(CannonBallsSceneController).GetField("Scenes", Any).SetValue(catalogue, scenes.ToArray());
         catalogue.soundsByType = new CannonBallsSceneController.SoundsByType[0];
         catalogue.extraSounds = new List<GameObject>();
@@ -464,5 +470,46 @@ public class GameTests : PlayerTest
     static bool Posted(string achievement)
     {
         return GameCenter.Service.achievements.Contains(achievement) || GameCenterCore.Instance.achievmentsForPost.Contains(achievement);
+    }
+
+    [Fact]
+    public void AFoundLocationOpensItsPlacesAndItsWorldPartsGeoLevels()
+    {
+        Catalogue(true);
+        aLevelMemory levels = GameToolsFactory.Instanse.LevelScoreManager;
+        levels.ClearAllScore();
+        var finder = new GameObject("Geolocation");
+        finder.SetActive(false);
+        Location location = finder.AddComponent<Location>();
+        LocationFinder find = finder.AddComponent<LocationFinder>();
+        foreach (var part in new[] { ("Europe", WorldPart.Type.Europe, new Rect(-10, 35, 50, 35)), ("Coliseum", WorldPart.Type.None, new Rect(12, 41.5f, 1, 1)) })
+        {
+            var area = new GameObject(part.Item1);
+            area.transform.parent = finder.transform;
+            WorldPart worldPart = area.AddComponent<WorldPart>();
+            worldPart.type = part.Item2;
+            worldPart.area = part.Item3;
+        }
+        var geo = finder.AddComponent<GeolocationAchievement>();
+        geo.GeoLocation = location;
+        geo.GeoLocationFinder = find;
+        finder.SetActive(true);
+        bool refreshed = false;
+        Manager.MessageRegister(this, Name.Shop_PurcharaseOpetLevelsDone.ConvertToString(), () => refreshed = true);
+        Player.Step(2);
+
+        FSMCore.SetStateOn(FSMStates.Game_InDebriefing, this); // the location service is off
+        Player.Step(2);
+        Assert.False(levels.GetLevelInfo("Level_1_3").IsOpen || levels.GetLevelInfo("Level_2_3").IsOpen);
+
+        Player.SetLocation(41.89f, 12.49f);
+        FSMCore.SetStateOn(FSMStates.Game_InPlay, this);
+        FSMCore.SetStateOn(FSMStates.Game_InDebriefing, this);
+        Player.Step(2);
+        Assert.True(levels.GetLevelInfo("Level_1_3").IsOpen && levels.GetLevelInfo("Level_2_3").IsOpen);
+        Assert.Equal("Coliseum", find.curLoc.name);
+        Assert.True(geo.IsOpenLocation(TypeCampaign.Coliseum) && geo.IsOpenLocation(TypeCampaign.Europe));
+        Assert.True(refreshed);
+        Assert.False(levels.GetLevelInfo("Level_1_1").IsOpen && levels.GetLevelInfo("Level_2_1").IsOpen);
     }
 }
