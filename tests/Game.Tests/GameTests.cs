@@ -512,4 +512,39 @@ public class GameTests : PlayerTest
         Assert.True(refreshed);
         Assert.False(levels.GetLevelInfo("Level_1_1").IsOpen && levels.GetLevelInfo("Level_2_1").IsOpen);
     }
+
+    [Fact]
+    public void TheFireButtonTurnsTheSightOnThenShootsAtItsHitPointAndTheJoystickSteersIt()
+    {
+        LoadFromMenu("Level_1_1");
+        Camera around = new GameObject("GameCamera").AddComponent<Camera>();
+        around.tag = "GUI_CameraAround";
+        Camera sight = new GameObject("SightCamera").AddComponent<Camera>();
+        sight.tag = "Game_SightCamera";
+        sight.transform.position = new Vector3(0, 0.5f, 0);
+        var aim = new GameObject("Sight");
+        aim.SetActive(false);
+        aim.AddComponent<AdvancedSight>().freedomJoystic = new Vector2(30, 30);
+        aim.SetActive(true);
+        Run(1.1f); // the fire button waits 1 s between presses
+        var shots = new List<Vector3>();
+        UIMessages.Sight.SightShootReg(this, (int ball, Vector3 at, bool bonus) => shots.Add(at), false);
+
+        Manager.MessageCall(this, Name.Click_FireButton.ConvertToString());
+        Player.Step(1);
+        Assert.True(sight.enabled && !around.enabled);
+        Run(1.1f);
+        Manager.MessageCall(this, Name.Click_FireButton.ConvertToString());
+        Assert.Single(shots);
+        Assert.Equal(19.5f, shots[0].z, 1);
+        Assert.InRange(shots[0].x, -0.5f, 0.5f); // on the pirate, the sight swaying
+        Assert.False(sight.enabled);
+        Assert.True(SceneResourse.Instanse.IsEmptyBalls);
+
+        Run(1.1f);
+        Manager.MessageCall(this, Name.Click_FireButton.ConvertToString());
+        UIMessages.Sight.ChangeSightJoysticCall(this, new Vector2(0.5f, 0));
+        Run(0.2f);
+        Assert.True(sight.transform.localEulerAngles.y > 5);
+    }
 }
