@@ -547,4 +547,30 @@ public class GameTests : PlayerTest
         Run(0.2f);
         Assert.True(sight.transform.localEulerAngles.y > 5);
     }
+
+    [Fact]
+    public void FootprintsStampEveryEnabledFootprintComponentOnTheGround()
+    {
+        var ground = new GameObject("Ground");
+        ground.SetActive(false);
+        ground.AddComponent<Camera>();
+        ground.AddComponent<BoxCollider>().size = new Vector3(10, 1, 10);
+        ground.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
+        ground.AddComponent<Footprints>().footprintsShader = Shader.Find("Footprints");
+        ground.SetActive(true);
+        var foot = new GameObject("Foot");
+        foot.transform.position = new Vector3(1, 3, 1);
+        FootprintComponent print = foot.AddComponent<FootprintComponent>();
+        print.printTexture = new Texture2D(64, 64);
+
+        Player.Step(1);
+        RenderTexture stamped = ground.camera.targetTexture;
+        Player.Step(1);
+        Assert.NotNull(stamped);
+        Assert.NotSame(stamped, ground.camera.targetTexture); // each stamp swaps the buffers
+        print.enabled = false;
+        stamped = ground.camera.targetTexture;
+        Player.Step(2);
+        Assert.Same(stamped, ground.camera.targetTexture);
+    }
 }
