@@ -145,7 +145,7 @@ public class GameTests : PlayerTest
     }
 
     /// A DeathObject as the inspector sets one up: a pirate (animated) or a wooden block.
-    static DeathObject Deadly(string name, Vector3 position, float life, bool personage)
+    static DeathObject Deadly(string name, Vector3 position, float life, bool personage, bool burns = false)
     {
         var go = new GameObject(name);
         go.SetActive(false);
@@ -175,6 +175,7 @@ public class GameTests : PlayerTest
             corruptedMaterial2 = new Material(Shader.Find("Diffuse")) { name = "25" },
         };
         death.coinsReward = 5;
+        if (burns) go.AddComponent<FiredObject>();
         go.SetActive(true);
         return death;
     }
@@ -572,5 +573,25 @@ public class GameTests : PlayerTest
         stamped = ground.camera.targetTexture;
         Player.Step(2);
         Assert.Same(stamped, ground.camera.targetTexture);
+    }
+
+    [Fact]
+    public void AFireBallSetsABlockBurningWhichLosesLifeOverTimeUntilDestroyed()
+    {
+        Player.RegisterResource("FX/blocks_fire", new Material(Shader.Find("Fire")) { name = "fire" });
+        LoadFromMenu("Level_1_1");
+        Vector3 at = new Vector3(6, 0.5f, 20);
+        DeathObject block = Deadly("Block", at, 10, false, true);
+        Player.Step(1);
+        Ball(at, new Vector3(0, 0, 2), 0.1f).AddComponent<FireBallController>().firePower = 5;
+        Run(1.2f);
+
+        Assert.True(block.GetComponent<FiredObject>().isOnFire);
+        Assert.StartsWith("fire", block.renderer.sharedMaterial.name);
+        float life = block.Life;
+        Run(0.4f);
+        Assert.InRange(life - block.Life, 1.8f, 2.2f); // 5 a second
+        Run(2);
+        Assert.True(block == null);
     }
 }
