@@ -331,6 +331,8 @@ public class GameTests : PlayerTest
             buttons.Add(button.AddComponent<SelectLevel>());
         }
         gui.AddComponent<LevelHUDLoad>();
+        Label(gui, "Stars");
+        Label(gui, "CampaignScore");
         gui.SetActive(true);
         return buttons;
     }
@@ -348,6 +350,13 @@ public class GameTests : PlayerTest
         aLevelMemory levels = GameToolsFactory.Instanse.LevelScoreManager;
         levels.SaveLevelscore("Level_1_1", 900);
         levels.SetCountStars("Level_1_1", 2);
+        var info = new GameObject("CampaignInfo").AddComponent<CampainInfo>();
+        info.typeCampaign = TypeCampaign.First;
+        info.StarsLabel = GameObject.Find("Stars").GetComponent<AccessTextScript>();
+        info.ScoreLabel = GameObject.Find("CampaignScore").GetComponent<AccessTextScript>();
+        Player.Step(1);
+        Assert.Equal("2", LabelText("Stars"));
+        Assert.Equal("900", LabelText("CampaignScore"));
 
         Manager.MessageCall(this, Name.Click_Campaign_1.ConvertToString());
         Assert.Equal(new[] { "1", "2", "" }, buttons.ConvertAll(b => b.GetComponentInChildren<AccessTextScript>().text));
