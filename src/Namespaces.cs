@@ -29,3 +29,28 @@ namespace GuiSystem { }
 namespace Obvobex.AGUI.VisionData { }
 namespace Obvobex.AGUI.Resource { }
 namespace Game.GUI.Tool { }
+
+// Issue 9: the game
+namespace Slots { }
+namespace Extensions { }
+namespace Obvobex.AGUI.GUI { }
+namespace Obvobex.AGUI.Animations { }
+namespace Obvobex.AGUI.SmallAnimations { }
+namespace Obvobex.AGUI.Console { }
+namespace Obvobex.AGUI.VisualEffects { }
+namespace Obvobex.AGUI.HTML { }
+namespace Obvobex.AGUI.Slots.Items { }
+namespace Obvobex.AGUI.Inventory.Wallet { }
+namespace Assets.AGUI.Scripts.AMessages { }
+namespace ACCESS.Message.Events { }
+namespace ACCESS.NetDataRuntimeScript { }
+namespace Pirates.Progress { }
+namespace Pirates.Level { }
+namespace Pirates.Maps { }
+namespace UnityEngine.SocialPlatforms { }
+
+// Issue 10
+namespace Obvobex.n_Social { }
+namespace Obvobex.n_Vk.Message.Data { }
+namespace SocialNetwork.API { }
+namespace ACCESS.Data.Json { }

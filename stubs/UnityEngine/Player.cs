@@ -123,7 +123,7 @@ namespace UnityEngine
             Application.loadedLevel = -1; Application.loadedLevelName = "";
             Application.platform = RuntimePlatform.WindowsPlayer; Application.systemLanguage = SystemLanguage.English;
             Application.logCallback = null;
-            MediaState.Reset();
+            MediaState.Reset(); LocationService.Reset();
             SetScreen(1024, 768);
         }
 
@@ -132,6 +132,9 @@ namespace UnityEngine
 
         /// The on-screen keyboard now open (null when none was): the host types into its text.
         public static TouchScreenKeyboard Keyboard { get { return TouchScreenKeyboard.current; } }
+
+        /// Lets the location service run and report this position.
+        public static void SetLocation(float latitude, float longitude) { LocationService.enabledByUser = true; LocationService.data = new LocationInfo { latitude = latitude, longitude = longitude }; }
 
         // ---- what the engine keeps ----
 

@@ -23,7 +23,7 @@ namespace Pirates.Controll
 			}
 			set{
 				score = value;
-				MessageCall<int>(this,ScoreCmd.UpdateScore.ToString(),score);
+				Manager.MessageCall<int>(this,ScoreCmd.UpdateScore.ToString(),score);
 			}
 		}
 		int score;
@@ -41,15 +41,18 @@ namespace Pirates.Controll
 
 		public int bonusReward = 0;
 
+		int maxScore;
+
 		void Awake(){
 			Instance = this;
 			UIMessages.Sight.SightShootReg(this,new AllInOne<int,Vector3,bool>(OnShootEvent),false);
-			MessageRegister(this,Name.Click_SkipWaiter.ConvertToString(),delegate() {
+			Manager.MessageRegister(this,Name.Click_SkipWaiter.ConvertToString(),delegate() {
 				breakWaiter=true;
 			});
-			MessageRegister(this,Name.Shop_PurchaseSuccessful.ConvertToString(),delegate() {
+			Manager.MessageRegister(this,Name.Shop_PurchaseSuccessful.ConvertToString(),delegate() {
 				isUsePowerWraps = true;
 			});
+			Manager.MessageRegister<int>(this,Name.Show_VictoryWindow.ConvertToString(),SaveVictory);
 		}
 
 		void OnDestroy(){
@@ -64,6 +67,7 @@ namespace Pirates.Controll
 			DeathObject[] dead = FindObjectsOfType(typeof(DeathObject)) as DeathObject[];
 			if(dead != null){
 				foreach( var item in dead){
+					maxScore += item.gameScore.score;
 					if(item.personage){
 						personageCount++;
 						personageScoreReward+=item.gameScore.score;
@@ -129,7 +133,7 @@ namespace Pirates.Controll
 		IEnumerator OnEmptyBalls(float time)
 		{
 			MessageManager.SendMsg("ACHIV/NO MORE BALLS");
-			MessageCall(this,Name.OnEmptyBalls.ConvertToString());
+			Manager.MessageCall(this,Name.OnEmptyBalls.ConvertToString());
 			bool waitfireObject = true;
 			yield return null;	
 			while(waitfireObject){
@@ -166,12 +170,12 @@ namespace Pirates.Controll
 			}else{
 				UIMessages.GameState.GameDone = true;
 				UIMessages.GameState.ShowScoreCall(Score,true);
-				MessageCall(this,Name.Show_VictoryWindow.ConvertToString(),Score);
+				Manager.MessageCall(this,Name.Show_VictoryWindow.ConvertToString(),Score);
 			}
 		}
 		IEnumerator OnDefeat()
 		{
-			MessageCall(this,Name.Show_BeforeDefeat.ConvertToString());
+			Manager.MessageCall(this,Name.Show_BeforeDefeat.ConvertToString());
 			
 			foreach(Rigidbody body in UIMessages.GameState.ActiveBodysGetList()){
 				if(body == null){continue;}
@@ -179,7 +183,7 @@ namespace Pirates.Controll
 			}
 			yield return new WaitForSeconds(6f);
 			UIMessages.GameState.ShowScoreCall(Score);
-			MessageCall(this,Name.Show_DefeatWindow.ConvertToString());
+			Manager.MessageCall(this,Name.Show_DefeatWindow.ConvertToString());
 		}
 
 		void OnKillApPersonage()
@@ -188,7 +192,7 @@ namespace Pirates.Controll
 
 			MessageManager.SendMsg("ACHIV/KILL ALL ENEMY",SceneResourseNm.Instanse.LevelBalls.Count);
 
-			MessageCall (this, Name.enemies_onDeathAll.ConvertToString());
+			Manager.MessageCall (this, Name.enemies_onDeathAll.ConvertToString());
 
 
 			StartCoroutine("AfterAllKillWaiter",0.2f);
@@ -217,7 +221,7 @@ namespace Pirates.Controll
 				StopAllCoroutines();
 				UIMessages.GameState.GameDone = true;
 				UIMessages.GameState.ShowScoreCall(Score, true);
-				MessageCall(this, Name.Show_VictoryWindow.ConvertToString(),Score);
+				Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(),Score);
 			}
 			
 		}
@@ -231,11 +235,25 @@ namespace Pirates.Controll
 			yield return ship.StartCoroutine("АццкиеПляски");
 			StopAllCoroutines();
 			UIMessages.GameState.ShowScoreCall(Score, true);
-			MessageCall(this,Name.Show_VictoryWindow.ConvertToString(),Score);
+			Manager.MessageCall(this,Name.Show_VictoryWindow.ConvertToString(),Score);
 		}
 		
 		
 		
+		// The won level's result: best score and stars saved (which opens the next level), the level's coins rewarded.
+		void SaveVictory(int victoryScore)
+		{
+			string levelName = SceneManager.GetActiveSceneName();
+			aLevelMemory levelMemory = GameToolsFactory.Instanse.LevelScoreManager;
+			LevelDataInfo saved = levelMemory.GetLevelInfo(levelName);
+			levelMemory.SaveLevelscore(levelName, Mathf.Max(victoryScore, saved.Score));
+			levelMemory.SetCountStars(levelName, Mathf.Max(GetCoutnenableStars(maxScore > 0 ? (float)victoryScore / maxScore : 1f), saved.Stars));
+			int rewardCoins = SceneResourseNm.Instanse.GetRewardCoinsToLevel();
+			GameToolsFactory.GetCoinManager().AddCoins(rewardCoins);
+			Manager.MessageCall<int>(this,ScoreCmd.UpdateRewardCoins.ToString(),rewardCoins);
+			DefeatWindowHanlder.SetNextLevelState(true, this);
+		}
+
 		public static int GetCoutnenableStars(float destroedCoef)
 		{
 			if(Instance.isUsePowerWraps){
