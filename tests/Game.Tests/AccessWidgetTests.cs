@@ -555,6 +555,24 @@ public class AccessWidgetTests : PlayerTest
     }
 
     [Fact]
+    public void InvokeMetodRecreatesItsSlidePanelOnItsMessage()
+    {
+        Root();
+        AccessSlidePanelScript slide = Node<AccessSlidePanelScript>(gui, "Slide", n => { Centre(n, 400, 300); n.posXMax = 2; });
+        slide.gameObject.AddComponent<InvokeMetod>().waitEvent = Obvobex.AGUI.Message.Name.Achievement_New;
+        AccessSlidePanelAreaScript area = Node<AccessSlidePanelAreaScript>(slide, "Area");
+        Open();
+        Player.Step(1);
+        Assert.Equal(1f, area.transform.position.x, 4);
+
+        slide.width = 200;                    // half-width pages: the area's centre moves in once rebuilt
+        Player.Step(1);
+        Assert.Equal(1f, area.transform.position.x, 4);
+        Obvobex.AGUI.Message.Manager.MessageCall(this, "Achievement_New");
+        Assert.Equal(0.5f, area.transform.position.x, 4);
+    }
+
+    [Fact]
     public void ElasticPanelFollowsTheDragAtHalfSpeedPastItsOriginAndSpringsBack()
     {
         Root();

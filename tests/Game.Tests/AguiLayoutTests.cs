@@ -1,5 +1,4 @@
-// Issue 7: the Obvobex.AGUI widget set on LayoutScript (waits for issue 6's ObvobexGUIEventHandler;
-// Game.Tests.csproj leaves this file out until then).
+// Issue 7: the Obvobex.AGUI widget set on LayoutScript, on issue 6's ObvobexGUIEventHandler.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -213,34 +212,49 @@ public class AguiLayoutTests : PlayerTest
         return layout;
     }
 
-    [Fact]
-    public void ListMakesARowAnItemAndSelectsFromCode()
+    // A list as a scene holds it: rows of 30 from a row prefab (an item with a collider and its
+    // text), in a scroll view whose panel takes the clicks, showing two rows.
+    static ListScript List(GameObject parent, params string[] items)
     {
-        GUISkin skin = ScriptableObject.CreateInstance<GUISkin>();
-        skin.customStyles = new[] { Style("List"), Style("ListItem") };
         GameObject rowPrefab = Player.Prefab("ListRow");
         rowPrefab.AddComponent<RowScript>().height = 30;
         ListItemScript itemPrefab = PrefabChild<ListItemScript>(rowPrefab, "Item");
-        itemPrefab.fill = LayoutScript.Fill.ALL;
+        itemPrefab.fill = LayoutScript.Fill.ALL; itemPrefab.addCollider = true;
         TextScript textPrefab = PrefabChild<TextScript>(itemPrefab.gameObject, "Text");
         textPrefab.usePercents = false; textPrefab.size = 20; textPrefab.fill = LayoutScript.Fill.ALL;
 
-        GameObject root = Gui(skin);
-        Fonts(cam);
-        ListScript list = Add<ListScript>(root, "List");
+        ListScript list = Add<ListScript>(parent, "List");
         list.width = 200; list.numItemsShown = 2; list.listRowPrefab = rowPrefab;
-        list.items.AddRange(new[] { "ONE", "TWO", "THREE" });
-        list.sel = -1;
+        list.items.AddRange(items);
         list.selSetMessageName = "ListSet"; list.selChangedMessageName = "ListChanged";
         ScrollViewScript view = Add<ScrollViewScript>(list.gameObject, "View");
         view.fill = LayoutScript.Fill.ALL; view.config = ScrollViewScript.Config.NONE;
         ScrollPanelScript panel = Add<ScrollPanelScript>(view.gameObject, "Panel");
-        panel.fill = LayoutScript.Fill.ALL;
+        panel.fill = LayoutScript.Fill.ALL; panel.addCollider = true;
         ScrollAreaScript area = Add<ScrollAreaScript>(panel.gameObject, "Area");
-        area.fill = LayoutScript.Fill.X; area.height = 90;
-        TableScript table = Add<TableScript>(area.gameObject, "Table");
-        table.fill = LayoutScript.Fill.ALL;
+        area.fill = LayoutScript.Fill.X; area.height = 30 * items.Length;
+        Add<TableScript>(area.gameObject, "Table").fill = LayoutScript.Fill.ALL;
+        return list;
+    }
+
+    static GUISkin ListSkin()
+    {
+        GUISkin skin = ScriptableObject.CreateInstance<GUISkin>();
+        skin.customStyles = new[] { Style("List"), Style("ListItem"), Style("Combobox") };
+        skin.button = Style("button");
+        return skin;
+    }
+
+    [Fact]
+    public void ListMakesARowAnItemAndSelectsFromCode()
+    {
+        GameObject root = Gui(ListSkin());
+        Fonts(cam);
+        ListScript list = List(root, "ONE", "TWO", "THREE");
+        list.sel = -1;
         root.SetActive(true);
+        ScrollPanelScript panel = list.GetComponentInChildren<ScrollPanelScript>();
+        TableScript table = list.GetComponentInChildren<TableScript>();
         OManager.MessageRegister<ListScript>(this, "ListSet", l => log.Add("set " + l.Selection));
         Player.Step();
 
@@ -260,6 +274,36 @@ public class AguiLayoutTests : PlayerTest
 
         list.AddItem("FOUR");
         Assert.Equal(4, table.GetComponentsInChildren<ListItemScript>().Length);
+    }
+
+    [Fact]
+    public void ComboboxOpensItsListOnItsButtonAndTakesTheClickedItem()
+    {
+        GameObject root = Gui(ListSkin());
+        Fonts(cam);
+        ComboboxScript combo = Add<ComboboxScript>(root, "Combo");
+        combo.width = 200; combo.height = 30; combo.addCollider = true;
+        TextInputScript text = Add<TextInputScript>(combo.gameObject, "Text");
+        text.usePercents = false; text.size = 20; text.fill = LayoutScript.Fill.ALL;
+        ButtonScript button = Add<ButtonScript>(combo.gameObject, "Button");
+        button.width = 30; button.fill = LayoutScript.Fill.Y; button.alignHorizontal = LayoutScript.AlignHorizontal.RIGHT;
+        button.addCollider = true; button.buttonDownMessageName = "Open";
+        ListScript list = List(combo.gameObject, "ONE", "TWO", "THREE");
+        root.SetActive(true);
+        Player.Step();
+        Assert.Equal("ONE", text.text);                                // the selected item, 0
+        Assert.False(list.gameObject.activeSelf);
+
+        Press(185, 785);
+        Release(185, 785);
+        Assert.True(list.gameObject.activeSelf);
+        Assert.Equal(new Rect(0, 710, 200, 60), ScreenRect(list.GetComponentInChildren<ScrollPanelScript>())); // under the box
+
+        Press(100, 725);                                               // the second row
+        Release(100, 725);
+        Assert.Equal(1, list.Selection);
+        Assert.Equal("TWO", text.text);
+        Assert.False(list.gameObject.activeSelf);
     }
 
     [Fact]

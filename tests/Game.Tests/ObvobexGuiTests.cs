@@ -480,4 +480,44 @@ public class ObvobexGuiTests : PlayerTest
         Run(go, Action<ObvobexGuiAction_Sound>(a => a.type = ActionSoundType.Stop));
         Assert.False(audio.isPlaying);
     }
+
+    [Fact]
+    public void SoundActionsShowTheAudioSettingsAsStatesAndTheSoundButtonTogglesThem()
+    {
+        var go = new GameObject("Sound");
+        UIMessages.AudioSetting.OnSoundOn(false);
+        UIMessages.AudioSetting.OnMusicOn(true);
+        Run(go, Action<ObvobexGuiActionCheckSoundAndMusicState>());
+        Assert.True(FSMCore.GetStateCondition(FSMStates.SOUND_OFF) && FSMCore.GetStateCondition(FSMStates.MUSIC_ON));
+        UIMessages.AudioSetting.OnSoundOn(true);
+        UIMessages.AudioSetting.OnMusicOn(false);
+        RunAccess(go, Access<ObvobexGuiActionCheckSoundAndMusicState_1>(go, a => { }));
+        Assert.True(FSMCore.GetStateCondition(FSMStates.SOUND_ON) && FSMCore.GetStateCondition(FSMStates.MUSIC_OFF));
+
+        // With sound off the button first hides its "on" renderer, so the first tap turns sound on;
+        // each tap flips the renderers, the setting and the state and sends the button's message.
+        MeshRenderer on = new GameObject("On").AddComponent<MeshRenderer>(), off = new GameObject("Off").AddComponent<MeshRenderer>();
+        UIMessages.AudioSetting.OnSoundOn(false);
+        var button = Action<ObvobexGuiAction_SoundButton>(a => { a.rendererOn = on; a.rendererOff = off; a.soundMessage = Click; });
+        Send(Click);
+        Run(go, button);
+        Assert.True(on.enabled && !off.enabled && UIMessages.AudioSetting.sound && FSMCore.GetStateCondition(FSMStates.SOUND_ON));
+        Run(go, button);
+        Assert.True(!on.enabled && off.enabled && !UIMessages.AudioSetting.sound && FSMCore.GetStateCondition(FSMStates.SOUND_OFF));
+        Assert.Equal(0, PlayerPrefs.GetInt("Sound On", 1));
+        Assert.Equal(new[] { "Achievement_None", "Achievement_None" }, log);
+
+        // At the end of the frame of its first run the button sets the state the setting holds then.
+        Player.Step();
+        on.enabled = true;
+        off.enabled = false;
+        UIMessages.AudioSetting.OnSoundOn(true);
+        var go1 = new GameObject("Sound1");
+        RunAccess(go1, Access<ObvobexGuiAction_SoundButton_1>(go1, a => { a.rendererOn = on; a.rendererOff = off; a.soundMessage = Click; }));
+        Assert.True(!on.enabled && off.enabled && !UIMessages.AudioSetting.sound && FSMCore.GetStateCondition(FSMStates.SOUND_OFF));
+        Assert.Equal(3, log.Count);
+        UIMessages.AudioSetting.OnSoundOn(true); // set elsewhere in the same frame
+        Player.Step();
+        Assert.True(FSMCore.GetStateCondition(FSMStates.SOUND_ON));
+    }
 }
