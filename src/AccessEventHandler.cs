@@ -2,7 +2,8 @@
  * Base of every ACCESS event handler. When a subclass's trigger fires it calls OnEvent, which runs
  * the actions of this handler in order: each action runs only while one of its fsmStates is active
  * (or it has none), after its waitBeforeAction, and an action may stop the rest of the chain with
- * BreakActionsChain. Actions are bound to the handler (InitInRuntime) before their first run. The
+ * BreakActionsChain. Each action gets the event's data as one argument: its DoAction(params object[])
+ * finds OnEvent's array in data[0]. Actions are bound to the handler (InitInRuntime) before their first run. The
  * handler also hosts the coroutines that the actions start on it by name.
  */
 using System.Collections;
@@ -117,7 +118,7 @@ public class AccessEventHandler : MonoBehaviour
 			if (action.waitBeforeAction > 0f)
 				yield return new WaitForSeconds(action.waitBeforeAction);
 
-			action.DoAction(data);
+			action.DoAction((object)data);
 
 			if (_breakFrom != null)
 			{

@@ -70,7 +70,7 @@ public class VkGetAdvancedUserInfoAction : AccessActionBase
         users = users.Replace("<response>", string.Empty);
         users = users.Replace("</response>", string.Empty);
 
-        var link = users.Split(('\n'));
+        var link = users.Split('\r', '\n');
 
         foreach (var usr in link)
         {

@@ -93,7 +93,7 @@ public class VkGetAdvancedUsetInfoAction : AccessActionBase
       users = users.Replace("<response>", string.Empty);
       users = users.Replace("</response>", string.Empty);
     
-      string[] userInfoData = users.Split('\n');
+      string[] userInfoData = users.Split('\r', '\n');
       foreach(string user in userInfoData)
       {
          if(string.IsNullOrEmpty(user))

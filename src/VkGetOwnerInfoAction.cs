@@ -66,9 +66,11 @@ public class VkGetOwnerInfoAction : AccessActionBase
    #region - API -
    public override void DoAction(params object[] inputData)
    {
-      if (SocialMessages.IsMyMessage(SocialMsg.Request_GetOwnerInfo, inputData))
+      object[] messageData = (object[])inputData[0];
+
+      if (SocialMessages.IsMyMessage(SocialMsg.Request_GetOwnerInfo, messageData))
       {
-         GetOwnerDataAction(inputData[1]);
+         GetOwnerDataAction(messageData[1]);
       }
    }
 
@@ -101,6 +103,7 @@ public class VkGetOwnerInfoAction : AccessActionBase
       if(newOwnerInfo.Count > 0)
       {
          newOwnerInfo[0].authKey =  ownerInfo.authKey;
+         newOwnerInfo[0].socialId = ownerInfo.socialId;
          ownerInfo   =  newOwnerInfo[0];
       }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): immediate-mode GUI (GUI, GUILayout, GUIStyle,
-// GUISkin, GUIContent) and the on-screen keyboard; nothing is drawn and no control is clicked.
+// GUISkin, GUIContent) and the on-screen keyboard; nothing is drawn, and a button reports a click
+// only when the host pressed it by its text (Player.PressButton).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -124,6 +125,11 @@ namespace UnityEngine
     {
         static GUISkin skinField, defaultSkin;
 
+        // Button texts the host pressed; the next button drawn with one of them reports the click, once.
+        internal static readonly List<string> pressed = new List<string>();
+
+        internal static bool Clicked(string text) { return text != null && pressed.Remove(text); }
+
         public static Color color { get; set; } = Color.white;
         public static Color backgroundColor { get; set; } = Color.white;
         public static Color contentColor { get; set; } = Color.white;
@@ -144,7 +150,7 @@ namespace UnityEngine
 
         public static void Label(Rect position, string text) { }
         public static void Box(Rect position, string text) { }
-        public static bool Button(Rect position, string text) { return false; }
+        public static bool Button(Rect position, string text) { return Clicked(text); }
         public static bool Toggle(Rect position, bool value, string text) { return value; }
         public static string TextField(Rect position, string text) { return text; }
         public static void DrawTexture(Rect position, Texture image) { }
@@ -177,9 +183,9 @@ namespace UnityEngine
         public static void Space(float pixels) { }
 
         public static void Label(string text, params GUILayoutOption[] options) { }
-        public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
-        public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return false; }
+        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Clicked(text); }
+        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Clicked(text); }
+        public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return GUI.Clicked(content?.text); }
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
     }
 

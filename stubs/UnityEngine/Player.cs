@@ -76,6 +76,10 @@ namespace UnityEngine
 
         public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
 
+        /// Presses an IMGUI button: the next GUI.Button or GUILayout.Button drawn with this text
+        /// returns true, once, as after a click on it.
+        public static void PressButton(string text) { GUI.pressed.Add(text); }
+
         public static void SetAcceleration(Vector3 acceleration) { Input.accelerationField = acceleration; }
 
         public static void SetTouches(params Touch[] touches) { Input.touchList = touches; }
@@ -116,7 +120,7 @@ namespace UnityEngine
             all.Clear(); scripts.Clear(); pendingDestroys.Clear(); timedDestroys.Clear();
             scenes.Clear(); resources.Clear(); PlayerPrefs.DeleteAll(); Input.Reset();
             pendingLoad = null; quitRequested = quitSent = false; page = null; java = null;
-            urls.Clear(); lock (outside) outside.Clear();
+            urls.Clear(); GUI.pressed.Clear(); lock (outside) outside.Clear();
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.fixedTime = Time.realtimeSinceStartup = 0f;
             Time.frameCount++; Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; FrameTime = 0.02f;
             fixedAccumulator = 0f; levelLoadTime = 0f;

@@ -102,6 +102,7 @@ namespace Social.VK
 
             var owner = fullInfoWait.GetData().usersInfo[0];
             owner.authKey = ownerInfo.authKey;
+            owner.socialId = ownerInfo.socialId;
 
             var resp = new cmdRespOwnerInfo
             {

@@ -1,0 +1,178 @@
+// Issue 10: the social jobs whose whole path is in the build. The VK scene object "Communicator"
+// holds VKCommunicator and the handlers with their actions, wired as the editor leaves them; the
+// page stand-ins answer from their tables. Consumers are the first commit's own waiters.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using ACCESS.Action;
+using ACCESS.Command;
+using ACCESS.Message;
+using Game.Tool;
+using Social;
+using UnityEngine;
+using WebPage;
+using Xunit;
+using MsgUser = Game.Social.Data.BaseSocialUser;
+
+public class SocialTests : PlayerTest
+{
+    static readonly FieldInfo HandlerField = typeof(AccessActionBase).GetField("handler", BindingFlags.NonPublic | BindingFlags.Instance);
+
+    public SocialTests()
+    {
+        Obvobex.AGUI.Message.Manager.ClearListeners(); // clears both buses
+    }
+
+    static void Act<T>(AccessEventHandler handler) where T : AccessActionBase
+    {
+        HandlerField.SetValue(handler.gameObject.AddComponent<T>(), handler);
+    }
+
+    static VkPage VkTable()
+    {
+        var page = new VkPage { viewerId = "1001" };
+        page.Add("1001", "Ivan", "Petrov", "2", "1.2.1990", "http://cs.vk.example/1001.jpg", "1002", "1003");
+        page.Add("1002", "Anna", "Orlova", "1", "5.6.1991", "http://cs.vk.example/1002.jpg");
+        page.Add("1003", "Oleg", "Sidorov", "2", "7.8.1992", "http://cs.vk.example/1003.jpg");
+        page.Open();
+        return page;
+    }
+
+    /// The "Communicator" object: the message stack's handler with its three actions, and the command
+    /// stack's two actions on a handler that stands where OnVkCommandHandler goes (it waits for
+    /// SceneManager, issue 9) and, as it does, hands each request command to its actions.
+    static GameObject Communicator()
+    {
+        var go = new GameObject("Communicator");
+        go.SetActive(false);
+        go.AddComponent<VKCommunicator>();
+        var social = go.AddComponent<OnSocialNetworkHandler>();
+        Act<VkGetOwnerInfoAction>(social);
+        Act<VkGetAdvancedUsetInfoAction>(social);
+        Act<VkGetFrendListAction>(social);
+        var commands = go.AddComponent<AccessEventHandler>();
+        Act<Social.VK.VkGetOwnerInfoAction>(commands);
+        Act<VkGetAdvancedUserInfoAction>(commands);
+        BaseCommand<cmdReqGetOwnerInfo>.AddListener(commands, c => commands.OnEvent(c));
+        BaseCommand<cmdReqGetUsersInfo>.AddListener(commands, c => commands.OnEvent(c));
+        go.SetActive(true);
+        return go;
+    }
+
+    static void RunWhile(System.Func<bool> inProgress, float seconds = 5f)
+    {
+        for (int i = 0; inProgress() && i < seconds / Player.FrameTime; i++)
+            Player.Step();
+        Assert.False(inProgress(), "no answer in " + seconds + " s");
+    }
+
+    static string Row(MsgUser u) { return string.Join("|", u.socialId, u.firstName, u.secondName, u.sex, u.bdate, u.photoUrl); }
+    static string Row(BaseSocialUser u) { return string.Join("|", u.socialId, u.firstName, u.secondName, u.sex, u.bdate, u.photoUrl); }
+
+    [Fact]
+    public void VkOwnerAndProfilesComeBackThroughBothStacks()
+    {
+        VkPage page = VkTable();
+        Communicator();
+        Run(1.1f); // the owner actions ask the page for the start params after a second
+
+        // Message stack: Request_GetOwnerInfo answered by Responce_OwnerInfo.
+        var owners = new List<MsgUser>();
+        Manager.MessageRegister<MsgUser>(this, "Responce_OwnerInfo", owners.Add);
+        Manager.MessageCall<object>(this, "Request_GetOwnerInfo", this);
+        RunWhile(() => owners.Count == 0);
+        Assert.Equal("1001|Ivan|Petrov|2|1.2.1990|http://cs.vk.example/1001.jpg", Row(owners[0]));
+        Assert.Equal(page.AuthKey, owners[0].authKey);
+
+        var users = new DataWaiter<List<string>, List<MsgUser>>("Request_GetUsersInfo", new List<string> { "1003", "1002" }, "Responce_UsersInfo");
+        RunWhile(users.InProgres);
+        Assert.Equal(new[] { "|Oleg|Sidorov|2|7.8.1992|http://cs.vk.example/1003.jpg", "|Anna|Orlova|1|5.6.1991|http://cs.vk.example/1002.jpg" },
+            users.GetData().Select(Row));
+
+        // Command stack: each waiter gets the answer to its own request.
+        var owner = new CommandWaiter<cmdReqGetOwnerInfo, cmdRespOwnerInfo>(new cmdReqGetOwnerInfo());
+        RunWhile(owner.InProgress);
+        Assert.Equal("1001|Ivan|Petrov|2|1.2.1990|http://cs.vk.example/1001.jpg", Row(owner.GetData().ownerInfo));
+        Assert.Equal(page.AuthKey, owner.GetData().ownerInfo.authKey);
+
+        var profiles = new CommandWaiter<cmdReqGetUsersInfo, cmdRespUsersInfo>(new cmdReqGetUsersInfo(new[] { "1002", "1003" }));
+        RunWhile(profiles.InProgress);
+        Assert.Equal(new[] { "|Anna|Orlova|1|5.6.1991|http://cs.vk.example/1002.jpg", "|Oleg|Sidorov|2|7.8.1992|http://cs.vk.example/1003.jpg" },
+            profiles.GetData().usersInfo.Select(Row));
+    }
+
+    [Fact]
+    public void VkFriendListComesBackWithProfiles()
+    {
+        VkTable();
+        Communicator();
+        Player.Step();
+
+        // As TestFriendFoto asks for it.
+        var friends = new DataWaiter<List<MsgUser>>("Request_GetFrendList", "Responce_FrendList");
+        RunWhile(friends.InProgres);
+        Assert.False(friends.IsError);
+        Assert.Equal(new[] { "|Anna|Orlova|1|5.6.1991|http://cs.vk.example/1002.jpg", "|Oleg|Sidorov|2|7.8.1992|http://cs.vk.example/1003.jpg" },
+            friends.GetData().Select(Row));
+    }
+
+    [Fact]
+    public void TextureLoadsFromAUrlForItsRequester()
+    {
+        Player.RegisterUrl("http://cs.vk.example/a.png", new Texture2D(2, 3).EncodeToPNG());
+        Player.RegisterUrl("http://cs.vk.example/b.png", new Texture2D(4, 1).EncodeToPNG());
+        var go = new GameObject("Communicator");
+        go.SetActive(false);
+        Act<LoadTextureForUrlAction>(go.AddComponent<OnAppToolHandler>());
+        go.SetActive(true);
+        Player.Step();
+
+        var a = new DataWaiter<string, Texture>("Texture_RequestGetForUrl", "http://cs.vk.example/a.png", "Texture_ResponceForUrl");
+        var b = new DataWaiter<string, Texture>("Texture_RequestGetForUrl", "http://cs.vk.example/b.png", "Texture_ResponceForUrl");
+        RunWhile(() => a.InProgres() || b.InProgres());
+        Assert.Equal((2, 3), (a.GetData().width, a.GetData().height));
+        Assert.Equal((4, 1), (b.GetData().width, b.GetData().height));
+    }
+
+    static FacebookPage FacebookTable()
+    {
+        var page = new FacebookPage { me = "100" };
+        page.Add("100", "Mark", "Lee", "male", "https://graph.example/100.jpg", "101");
+        page.Add("101", "Sara", "Kim", "female", "https://graph.example/101.jpg");
+        page.Open();
+        return page;
+    }
+
+    [Fact]
+    public void FacebookInitsLogsInAndGivesTheOwnerWithPhoto()
+    {
+        FacebookPage page = FacebookTable();
+        var manager = new GameObject("FacebookManager").AddComponent<FacebookManager>();
+        manager.ApplicationId = "4242";
+        Player.Step(5);
+        Assert.Equal("4242", page.appId);
+        Assert.True(manager.GraphInit);
+        Assert.True(manager.MyUserLogin);
+
+        var owner = new CommandWaiter<cmdReqGetOwnerInfo, cmdRespOwnerInfo>(new cmdReqGetOwnerInfo());
+        RunWhile(owner.InProgress);
+        Assert.Equal("100|Mark|Lee|male||https://graph.example/100.jpg", Row(owner.GetData().ownerInfo));
+    }
+
+    [Fact]
+    public void FacebookTestPanelLogsTheOwnerAndThePayOutcome()
+    {
+        FacebookPage page = FacebookTable();
+        new GameObject("FacebookManager").AddComponent<FacebookManager>();
+        new GameObject("FacebookTest").AddComponent<FacebookTest>();
+        Player.Step(5);
+
+        Player.PressButton("GetOwnerInfo");
+        Player.Step(10);
+        Assert.Contains("SocialUser: socialId = 100, authKey = , firstName = Mark, secondName = Lee, bdate = , sex = male, photoUrl = https://graph.example/100.jpg", page.console);
+
+        Player.PressButton("PayDialog");
+        Player.Step(5);
+        Assert.Equal("canceled", page.console.Last());
+    }
+}
