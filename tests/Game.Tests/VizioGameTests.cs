@@ -146,6 +146,7 @@ public class VizioGameTests : PlayerTest
         Manager.MessageRegister(this, Name.Click_BonusShoot_TripleDone.ConvertToString(), () => heard.Add("triple done"));
         UIMessages.Sight.SightChangeStateReg(this, on => heard.Add("sight " + on + " aim " + FSMCore.GetStateCondition(FSMStates.AIM_ON)));
         JoystickCs stick = Joystick();
+        FSMCore.SetStateOn(FSMStates.AIM_OFF, this);
 
         VizioComponent g = Graph(new GameObject("graph"),
               B("shoot", R + "UIIMessageBonusShoot", "Index=2", "TargetPoint=1,2,3", "Sent>sent.In", "custom0>sentCustom.In")
@@ -178,5 +179,117 @@ public class VizioGameTests : PlayerTest
         Assert.Equal(new[] { "(0.8, 0.0)", "1" }, log);
         Assert.Equal(new object[] { true, false }, new[] { Pin(g, "stick.isFingerDownOut"), Pin(g, "stick.isTapBeganOut") });
         Assert.Equal("In value is NULL", string.Join("|", BrokenBlocks.Blocks.Select(b => b.Value)));
+    }
+
+    [Fact]
+    public void GameCodeSendsItsAchievementAndCameraMessagesIntoTheGraphsWithTheirArguments()
+    {
+        // The game's levels, as GameTests registers them; a level loaded from the menu.
+        new GameTests();
+        Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Log) log.Add(text); });
+        typeof(GameTests).GetMethod("LoadFromMenu", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "Level_1_1" });
+        VizioComponent g = Graph(new GameObject("achievements"),
+              B("noBalls", "DebugLogDo", "messageIn=no more balls") + B("killed", "DebugLogDo") + B("limit", "DebugLogDo", "messageIn=limit")
+            + B("far", R + "TransformGetPosRot", "Done>farAt.In") + Log("farAt", "far.positionOut")
+            + "<on message='ACHIV/NO MORE BALLS' to='noBalls.In'/><on message='ACHIV/KILL ALL ENEMY' to='killed.In' args='killed.messageIn'/>"
+            + "<on message='CAMERA/LIMIT REACHED' to='limit.In'/><on message='CAMERA/SET FAR POINT' to='far.Get' args='far.variableIn'/>");
+
+        // The last ball shot, and it kills the only pirate.
+        UIMessages.Sight.SightShootCall(0, Vector3.zero, false);
+        var ball = new GameObject("Ball");
+        ball.transform.position = new Vector3(0, 0.5f, 18);
+        Rigidbody body = ball.AddComponent<Rigidbody>();
+        body.useGravity = false;
+        body.mass = 5;
+        body.velocity = new Vector3(0, 0, 30);
+        ball.AddComponent<SphereCollider>();
+        Run(3);
+        Assert.Equal(new[] { "no more balls", "0" }, log); // the balls left: none
+
+        // The zoom camera sends its far point, the first point of the ship's camera curve.
+        log.Clear();
+        var holder = new GameObject("CurveHolder");
+        holder.AddComponent<ObvobexBezierCurve>();
+        var player = new GameObject("PlayerShip") { tag = "Player" };
+        player.transform.parent = holder.transform;
+        for (int i = 0; i < 4; i++)
+        {
+            var point = new GameObject("CurvePoint" + i);
+            point.transform.parent = holder.transform;
+            point.transform.position = new Vector3(0, 5, -10 + 3 * i);
+        }
+        GameObject zoom = new GameObject("ZoomCamera");
+        zoom.SetActive(false);
+        zoom.AddComponent<Camera>();
+        zoom.AddComponent<TwoFingersZoom>();
+        zoom.SetActive(true);
+        Player.Step();
+        Assert.Equal(new[] { "(0.0, 5.0, -10.0)" }, log);
+
+        // The ship moving with a limit wall (layer 10) within its limit distance ahead.
+        var wall = new GameObject("Limit") { layer = 10 };
+        wall.transform.position = new Vector3(0, 1, 3);
+        wall.AddComponent<BoxCollider>().size = new Vector3(20, 20, 1);
+        var ship = new GameObject("Ship");
+        ship.SetActive(false);
+        var anchor = new GameObject("RayAnchor");
+        anchor.transform.parent = ship.transform;
+        ship.AddComponent<ShipBrain>().rayAnchor = anchor.transform;
+        ship.SetActive(true);
+        Player.Step(2);
+        log.Clear();
+        anchor.transform.position = new Vector3(0, 0, 0.5f);
+        Player.Step();
+        Assert.Equal(new[] { "limit" }, log);
+        Assert.Empty(BrokenBlocks.Blocks);
+    }
+
+    [Fact]
+    public void AnchorHandlersSendTheirClickAndDragMessagesIntoTheObjectsGraph()
+    {
+        var camGo = new GameObject("GuiCamera") { tag = "MainCamera" };
+        Camera cam = camGo.AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = 400;
+        camGo.transform.position = new Vector3(0, 0, -10);
+        camGo.AddComponent<AccessGuiCamera>();
+
+        // The click handler's action tells the handler object's graph; the anchor tells its own.
+        var clicks = new GameObject("ClickHandler");
+        clicks.SetActive(false);
+        Graph(clicks, B("click", "DebugLogDo", "Exit>clicked.In") + Log("clicked", "clicked")
+            + "<on message='ANCHOR/ON DRAG' to='click.In' args='click.messageIn'/>");
+        clicks.SetActive(false);
+        AccessOnClick onClick = clicks.AddComponent<AccessOnClick>();
+        var drag = clicks.AddComponent<ObvobexGuiActionAnchorDrag_1>();
+        typeof(ACCESS.Action.AccessActionBase).GetField("handler", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(drag, onClick);
+        drag.dragExited = true;
+        onClick.actions.Add(drag);
+        clicks.SetActive(true);
+
+        var anchor = new GameObject("Anchor");
+        anchor.SetActive(false);
+        anchor.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+        Graph(anchor, B("drag", "DebugLogDo") + "<on message='ANCHOR/ON DRAG' to='drag.In' args='drag.messageIn'/>");
+        anchor.SetActive(false);
+        anchor.AddComponent<ObvobexGuiOnClickSpecial>().onClickHandler = onClick;
+        anchor.AddComponent<ObvobexGui_OnAnchorDrag>();
+        anchor.SetActive(true);
+
+        Player.SetMouse(600, 400, 0);
+        Player.Step();
+        Player.Step();
+        Player.SetMouse(600, 400);
+        Player.Step();
+        Player.Step();
+        Assert.Equal(new[] { "True", "clicked", "False", "False", "True" }, log.Where(m => !m.StartsWith("Drag ")));
+
+        // Off the anchor, nothing.
+        log.Clear();
+        Player.SetMouse(100, 100, 0);
+        Player.Step();
+        Player.SetMouse(100, 100);
+        Player.Step();
+        Assert.Empty(log);
     }
 }
