@@ -369,6 +369,59 @@ public class GameScreensTests : PlayerTest
         Assert.Equal(20f, death.Life);
     }
 
+    [Fact]
+    public void SelectGeolocationAsksToBuyALockedPlaceAndSendsItsMessagesForAnOpenOne()
+    {
+        GameObject achievement = Player.Prefab("Achievement");
+        achievement.AddComponent<AchievementManager>();
+        achievement.AddComponent<GeolocationAchievement>();
+        Player.RegisterResource("Achievement", achievement);
+        Load("MainScreen_new");
+        AccessGUIScript gui = GuiRoot();
+        var places = new List<GameObject>();
+        foreach (int i in new[] { 0, 1 })
+        {
+            var place = new GameObject("Place");
+            place.transform.parent = gui.transform;
+            place.AddComponent<AccessPanelScript>().material = new Material(Shader.Find("GUI"));
+            place.AddComponent<BoxCollider>();
+            foreach (string part in new[] { "Button_Buy", "Lock", "X_Red_Small", "TextScore_3" })
+            {
+                var child = new GameObject(part);
+                child.transform.parent = place.transform;
+                child.AddComponent<MeshRenderer>();
+            }
+            foreach (string label in new[] { "TextScore_1", "TextScore_2" })
+            {
+                var child = new GameObject(label);
+                child.transform.parent = place.transform;
+                child.AddComponent<AccessTextScript>().material = new Material(Shader.Find("GUI"));
+            }
+            places.Add(place);
+        }
+        gui.gameObject.SetActive(true);
+        Player.Step(1);
+        var bought = new List<TypeCampaign>();
+        Manager.MessageRegister<TypeCampaign>(this, ShopCommand.BuyUnlock.ToString(), bought.Add);
+        Listen(Name.Click_GEO_Other);
+        Listen(Name.Click_Campaign_GEO);
+        var action = Action<ObvobexGuiAction_SelectGeolocation>(a => { a.typeCampaign = TypeCampaign.Coliseum; a.typeClickEvent = Name.Click_Campaign_GEO; });
+        var access = Access<ObvobexGuiAction_SelectGeolocation_1>(places[1], a => { a.typeCampaign = TypeCampaign.Europe; a.typeClickEvent = Name.Click_Campaign_GEO; });
+        Run(places[0], action);
+        RunAccess(places[1], access);
+        Player.Step(1);
+        Assert.Equal(new[] { TypeCampaign.Coliseum, TypeCampaign.Europe }, bought);
+        Assert.Empty(log);
+        Assert.True(places[0].transform.FindChild("Button_Buy").GetComponent<MeshRenderer>().enabled);
+
+        Manager.MessageCall(this, ShopCommand.OpenGeolocation.ToString(), TypeCampaign.Coliseum);
+        Manager.MessageCall(this, ShopCommand.OpenGeolocation.ToString(), TypeCampaign.Europe);
+        Run(places[0], action);
+        RunAccess(places[1], access);
+        Assert.Equal(new[] { "Click_GEO_Other", "Click_Campaign_GEO", "Click_GEO_Other", "Click_Campaign_GEO" }, log);
+        Assert.Equal(2, bought.Count);
+    }
+
     static void Set(object o, string field, object value)
     {
         o.GetType().GetField(field, Any).SetValue(o, value);
