@@ -5,6 +5,8 @@ using System.Reflection;
 using System.Text;
 using Obvobex.AGUI.FSM;
 using Obvobex.AGUI.Message;
+using Pirates.Controll;
+using Pirates.Tool;
 using UnityEngine;
 using Xunit;
 
@@ -55,6 +57,33 @@ public class GameEffectsTests : PlayerTest
         resources.version = version;
         gui.SetActive(true);
         return resources;
+    }
+
+    /// An inactive ACCESS GUI root (camera, one bitmap font), as GameTests builds it.
+    static GameObject GuiRoot(string name)
+    {
+        Camera cam = TaggedCamera("GuiCamera", Vector3.zero, true);
+        cam.gameObject.AddComponent<AccessGuiCamera>();
+        var res = new GameObject("GuiResources");
+        res.SetActive(false);
+        AccessFontsScript fonts = res.AddComponent<AccessFontsScript>();
+        fonts.fontMaterial = new Material(Shader.Find("GUI"));
+        var chars = new StringBuilder();
+        foreach (char c in "0123456789")
+            chars.AppendFormat("<char id=\"{0}\" x=\"0\" y=\"0\" width=\"8\" height=\"16\" xoffset=\"0\" yoffset=\"0\" xadvance=\"10\" page=\"0\" chnl=\"15\"/>", (int)c);
+        string xml = "<font><info size=\"20\"/><common lineHeight=\"20\" scaleW=\"64\" scaleH=\"64\"/><pages><page id=\"0\" file=\"f.png\"/></pages><chars>" + chars + "</chars><kernings/></font>";
+        fonts.fonts.Add(new AccessBmFont.FontData { name = "normal", texture = new Texture2D(64, 64), infoFile = Player.TextAsset("normal", xml) });
+        res.AddComponent<AccessGUIAtlasesScript>().atlasMaterial = new Material(Shader.Find("GUI"));
+        res.SetActive(true);
+        var go = new GameObject(name);
+        go.SetActive(false);
+        AccessGUIScript gui = go.AddComponent<AccessGUIScript>();
+        gui.guiCamera = cam;
+        gui.skin = ScriptableObject.CreateInstance<GUISkin>();
+        gui.fonts = fonts;
+        gui.guiAtlases = res.GetComponent<AccessGUIAtlasesScript>();
+        gui.material = new Material(Shader.Find("GUI"));
+        return go;
     }
 
     static Camera TaggedCamera(string tag, Vector3 position, bool orthographic)
@@ -152,5 +181,142 @@ public class GameEffectsTests : PlayerTest
         Assert.True(label.transform.position.y > first.y, scores[0] + " " + first + " " + label.transform.position);
         Run(1.2f);
         Assert.False(label.activeSelf);
+    }
+
+    [Fact]
+    public void TheFrameRateIsCappedAndShownOnSettingsAndANewVersionWipesThePrefsOnce()
+    {
+        new GameObject("FrameRate").AddComponent<SetFrameRate>();
+        GameObject gui = GuiRoot("Settings");
+        var shown = new GameObject("FrameRateLabel");
+        shown.transform.parent = gui.transform;
+        shown.AddComponent<AccessTextScript>().material = new Material(Shader.Find("GUI"));
+        shown.AddComponent<ShowFrameRate>();
+        gui.SetActive(true);
+        Manager.MessageCall(this, Name.Click_Settings.ConvertToString());
+        Assert.Equal(40, Application.targetFrameRate);
+        Assert.Equal("40", shown.GetComponent<AccessTextScript>().text);
+
+        PlayerPrefs.SetInt("CoinsCount", 25);
+        MainGui("1.1");
+        Player.Step(2);
+        Assert.False(PlayerPrefs.HasKey("CoinsCount"));
+        Assert.Equal("1.1", PlayerPrefs.GetString("versoin"));
+        PlayerPrefs.SetInt("CoinsCount", 25);
+        Object.Destroy(GameObject.Find("MainGUI"));
+        Player.Step(1);
+        MainGui("1.1");
+        Player.Step(2);
+        Assert.Equal(25, PlayerPrefs.GetInt("CoinsCount"));
+    }
+
+    static bool Shown(GameObject button, string part) { return button.transform.FindChild(part).renderer.enabled; }
+
+    [Fact]
+    public void AGeoLocationButtonShowsLockedAndAsksToBuyThenOnceOpenedShowsOpenAndSendsItsClick()
+    {
+        var prefab = Player.Prefab("Achievement");
+        prefab.AddComponent<AchievementManager>();
+        prefab.AddComponent<GeolocationAchievement>();
+        Player.RegisterResource("Achievement", prefab);
+        MainGui("");
+        var button = new GameObject("Coliseum");
+        button.AddComponent<MeshRenderer>().material = new Material(Shader.Find("GUI"));
+        button.AddComponent<BoxCollider>();
+        foreach (string part in new[] { "Button_Buy", "Lock", "X_Red_Small", "TextScore_1", "TextScore_2", "TextScore_3" })
+        {
+            var child = new GameObject(part);
+            child.transform.parent = button.transform;
+            child.AddComponent<MeshRenderer>();
+            if (part.StartsWith("TextScore_")) child.AddComponent<AccessTextScript>();
+        }
+        SelectGeoLocation location = button.AddComponent<SelectGeoLocation>();
+        Player.Step(2);
+        location.StartInit(TypeCampaign.Coliseum);
+        Player.Step(1);
+        Assert.True(Shown(button, "Button_Buy") && Shown(button, "Lock"));
+        Assert.False(Shown(button, "X_Red_Small") || Shown(button, "TextScore_1") || button.collider.enabled);
+        Assert.Equal(0.85f, button.renderer.material.GetFloat("_desaturate"));
+        TypeCampaign bought = TypeCampaign.none;
+        Manager.MessageRegister<TypeCampaign>(this, ShopCommand.BuyUnlock.ToString(), t => bought = t);
+        location.OnClickLocationHandler(Name.Click_GEO_Other, Name.Click_Campaign_1);
+        Assert.Equal(TypeCampaign.Coliseum, bought);
+
+        Manager.MessageCall(this, ShopCommand.OpenGeolocation.ToString(), TypeCampaign.Coliseum);
+        Player.Step(1);
+        Assert.True(Shown(button, "X_Red_Small") && Shown(button, "TextScore_1") && Shown(button, "TextScore_3") && button.collider.enabled);
+        Assert.False(Shown(button, "Button_Buy") || Shown(button, "Lock"));
+        Assert.Equal(0f, button.renderer.material.GetFloat("_desaturate"));
+        var clicks = new List<Name>();
+        foreach (Name n in new[] { Name.Click_GEO_Other, Name.Click_Campaign_1 })
+        {
+            Name name = n;
+            Manager.MessageRegister(this, name.ConvertToString(), () => clicks.Add(name));
+        }
+        location.OnClickLocationHandler(Name.Click_GEO_Other, Name.Click_Campaign_1);
+        Assert.Equal(new[] { Name.Click_GEO_Other, Name.Click_Campaign_1 }, clicks);
+    }
+
+    static object ShaderGlobal(string name)
+    {
+        var globals = (IDictionary<string, object>)typeof(Shader).GetField("globals", Any).GetValue(null);
+        return globals.TryGetValue(name, out object value) ? value : null;
+    }
+
+    [Fact]
+    public void TheWaterFollowsTheShipStampsRainAndStepsItsBuffersWhileShaderLodAndAccelerationReachTheShaders()
+    {
+        Camera view = TaggedCamera("GUI_CameraAround", new Vector3(0, 10, -10), false);
+        var ship = new GameObject("Ship") { tag = "Player" };
+        var water = new GameObject("Water");
+        water.AddComponent<BoxCollider>().size = new Vector3(100, 0.1f, 100);
+        var sim = new GameObject("WaterSimulation");
+        sim.SetActive(false);
+        Camera simCamera = sim.AddComponent<Camera>();
+        WaterSimulation simulation = sim.AddComponent<WaterSimulation>();
+        simulation.thisCamera = simCamera;
+        simulation.waterObject = water;
+        simulation.waterSimulationMaterial = new Material(Shader.Find("WaterSimulation"));
+        simulation.splashTexture = new Texture2D(32, 32);
+        simulation.rain = true;
+        simulation.rainDensity = 1;
+        sim.SetActive(true);
+
+        Player.Step(5);
+        Assert.False(simCamera.enabled);
+        Player.Step(8);
+        Assert.True(simCamera.enabled);
+        ship.transform.position = new Vector3(0.1f, 0, 3);
+        Player.Step(1);
+        Material material = simulation.waterSimulationMaterial;
+        Assert.NotNull(material.GetTexture("_waterSimulationTexture")); // the step reads one buffer, writes the other
+        Assert.NotSame(simCamera.targetTexture, material.GetTexture("_waterSimulationTexture"));
+        Color gmc = material.GetColor("_gmc");
+        Assert.Equal(-0.24f, gmc.r, 3);
+        Assert.Equal(new Vector3(0.1f, 0, 3), water.transform.position);
+        Assert.NotNull(material.GetTexture("_Splash"));
+        Assert.Equal(4f, material.GetTextureScale("_Splash").x, 3);
+        Assert.Equal(0.2f, material.GetFloat("_pull"));
+        Assert.True(material.GetColor("_view").b == 0.5f && material.GetColor("_view").g < 0);
+
+        var lod = new GameObject("Lod");
+        lod.SetActive(false);
+        SetLODToShader setLod = lod.AddComponent<SetLODToShader>();
+        setLod.shader1 = Shader.Find("Water");
+        setLod.shader2 = Shader.Find("Ship");
+        setLod.shaderLodLevel = SetLODToShader.ShaderLod.Good;
+        lod.SetActive(true);
+        Player.Step(1);
+        Assert.Equal(300, Shader.Find("Water").maximumLOD);
+        setLod.SetLodLevel(SetLODToShader.ShaderLod.Fastest);
+        Assert.Equal(100, Shader.Find("Ship").maximumLOD);
+
+        new GameObject("Accelerometer").AddComponent<gui_acselerometr_script>();
+        Player.SetAcceleration(new Vector3(0, -1, -1));
+        Player.Step(1);
+        Player.Step(1);
+        Vector4 accel = (Vector4)ShaderGlobal("_InputAccel");
+        Assert.Equal(-0.19f, accel.y, 3); // 10 % of each reading: 0.1, then 0.19
+        Assert.Equal(0.19f - 0.5f, accel.x, 3);
     }
 }
