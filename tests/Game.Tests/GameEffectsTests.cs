@@ -319,4 +319,75 @@ public class GameEffectsTests : PlayerTest
         Assert.Equal(-0.19f, accel.y, 3); // 10 % of each reading: 0.1, then 0.19
         Assert.Equal(0.19f - 0.5f, accel.x, 3);
     }
+
+    [Fact]
+    public void TheWhirlpoolDrawsTheShipInWhileDynamicsSleepAndGunPivotsAndDestroySoundsFollowTheScene()
+    {
+        var ship = new GameObject("Ship") { tag = "Player _ship" };
+        ship.transform.position = new Vector3(4, 1, 0);
+        new GameObject("Whirlpool").AddComponent<WhirlPool>();
+        bool sunk = false;
+        Manager.MessageRegister(this, Name.Ship_IsDeath.ConvertToString(), () => sunk = true);
+        Player.Step(1);
+        Assert.True(sunk);
+        Run(1);
+        Assert.InRange(ship.transform.position.x, 0.1f, 3.9f);
+        Assert.Equal(1f, ship.transform.position.y);
+
+        var dynamics = new GameObject("Dynamics");
+        dynamics.SetActive(false);
+        Rigidbody plank = dynamics.AddComponent<Rigidbody>();
+        dynamics.AddComponent<SceneDynamics>().sleepVelocity = 0.5f;
+        dynamics.SetActive(true);
+        Assert.True(plank.IsSleeping());
+        Assert.Equal(0.5f, plank.sleepVelocity);
+
+        TaggedCamera("GUI_CameraAround", new Vector3(10, 0, 0), false);
+        var pivots = new GameObject("Pivots");
+        pivots.SetActive(false);
+        foreach (float x in new[] { -5f, 8f })
+        {
+            var set = new GameObject("Gun" + x);
+            set.transform.parent = pivots.transform;
+            set.transform.position = new Vector3(x, 0, 0);
+            set.AddComponent<ShipGunPivotSet>();
+        }
+        pivots.AddComponent<ShipGunPivots>();
+        pivots.SetActive(true);
+        Assert.Equal("Gun8", ShipGunPivots.Instance.GetNearestGunSet.name);
+
+        var sound = Player.Prefab("Crash");
+        sound.AddComponent<AudioSource>().clip = new AudioClip();
+        sound.AddComponent<Heard>();
+        Heard.count = 0;
+        var blocks = new List<Rigidbody>();
+        foreach (float y in new[] { 1f, 2f })
+        {
+            var block = new GameObject("Block" + y);
+            block.transform.position = new Vector3(0, y, 20);
+            blocks.Add(block.AddComponent<Rigidbody>());
+            block.GetComponent<Rigidbody>().useGravity = false;
+        }
+        var building = new GameObject("Building");
+        building.SetActive(false);
+        building.transform.position = new Vector3(0, 0, 20);
+        SoundOfDestroyBuilding watcher = building.AddComponent<SoundOfDestroyBuilding>();
+        watcher.destroyedObjects = new List<Rigidbody>(blocks);
+        watcher.soundsPrefabs = new[] { sound };
+        building.SetActive(true);
+        FSMCore.SetStateOn(FSM2VisualStudio.LOADING.OnSceneWasLoaded, this);
+        Player.Step(2);
+        Assert.True(building != null);
+        foreach (Rigidbody block in blocks) block.transform.position -= new Vector3(0, 1.5f, 0);
+        Player.Step(2);
+        Assert.True(building == null);
+        Assert.Equal(1, Heard.count); // the crash sound was made (and, its clip empty, removed at once)
+    }
+
+    /// Counts the crash sounds made from the prefab.
+    class Heard : MonoBehaviour
+    {
+        public static int count;
+        void Awake() { count++; }
+    }
 }
