@@ -52,7 +52,7 @@ public class SocialServer : MonoBehaviour
 
     void Connector()
     {
-        client.Connect("203.0.113.10", 8808);
+        client.Connect(ServerAddress.Host, ServerAddress.Port);
     }
 
     void SybscribeToMsg()
@@ -109,7 +109,7 @@ public class SocialServer : MonoBehaviour
     void OnDestroy()
     {
         client.Close();
-        connector.Abort();
+        connector.Join(1000);
     }
 
     IEnumerator AuthAndLogin()
@@ -123,6 +123,7 @@ public class SocialServer : MonoBehaviour
         }
         BaseSocialUser owner = waitOwnerInfo.GetData().ownerInfo;
         Debug.LogWarning("AuthAndLogin receive data: " + owner.socialId);
+        playerId = owner.socialId;
         client.SendCommand(new ComGetPlayerDataRequest() { PlayerId = owner.socialId, PlayerPwd = owner.authKey });
     }
 

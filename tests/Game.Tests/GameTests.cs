@@ -31,7 +31,7 @@ public class GameTests : PlayerTest
         GameToolsFactory.Instanse.LevelScoreManager.ClearAllScore();
     }
 
-    static void Catalogue(bool withGeo = false)
+    internal static void Catalogue(bool withGeo = false)
     {
         var catalogue = ScriptableObject.CreateInstance<CannonBallsSceneController>();
         catalogue.Compaigns = new List<Compaign>

@@ -39,8 +39,7 @@ public class SocialTests : PlayerTest
     }
 
     /// The "Communicator" object: the message stack's handler with its three actions, and the command
-    /// stack's two actions on a handler that stands where OnVkCommandHandler goes (it waits for
-    /// SceneManager, issue 9) and, as it does, hands each request command to its actions.
+    /// stack's OnVkCommandHandler with its two actions.
     static GameObject Communicator()
     {
         var go = new GameObject("Communicator");
@@ -50,11 +49,9 @@ public class SocialTests : PlayerTest
         Act<VkGetOwnerInfoAction>(social);
         Act<VkGetAdvancedUsetInfoAction>(social);
         Act<VkGetFrendListAction>(social);
-        var commands = go.AddComponent<AccessEventHandler>();
+        var commands = go.AddComponent<Social.VK.OnVkCommandHandler>();
         Act<Social.VK.VkGetOwnerInfoAction>(commands);
         Act<VkGetAdvancedUserInfoAction>(commands);
-        BaseCommand<cmdReqGetOwnerInfo>.AddListener(commands, c => commands.OnEvent(c));
-        BaseCommand<cmdReqGetUsersInfo>.AddListener(commands, c => commands.OnEvent(c));
         go.SetActive(true);
         return go;
     }
@@ -174,5 +171,43 @@ public class SocialTests : PlayerTest
         Player.PressButton("PayDialog");
         Player.Step(5);
         Assert.Equal("canceled", page.console.Last());
+    }
+
+    /// Steps frames until done() or the wall-clock timeout: the game server answers on other threads.
+    static void RunUntil(System.Func<bool> done, int milliseconds = 5000)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.ElapsedMilliseconds < milliseconds)
+        {
+            Player.Step();
+            System.Threading.Thread.Sleep(1);
+        }
+        Assert.True(done(), "not done in " + milliseconds + " ms");
+    }
+
+    [Fact]
+    public void GameServerLogsInWithTheVkOwnerGivesItsCoinsAndSavesEachChange()
+    {
+        GServer.ServerAddress.Port = 0; // a free port on this machine
+        GServer.GameServer.Start();
+        try
+        {
+            GameTests.Catalogue();
+            GServer.GameServer.SetMoney("1001", 250);
+            VkTable();
+            Communicator();
+            var server = new GameObject("SocialServer").AddComponent<SocialServer>();
+            Pirates.Tool.CoinManager coins = Pirates.Tool.GameToolsFactory.GetCoinManager();
+            RunUntil(() => coins.GetCountCoins() == 250);
+
+            coins.AddCoins(5);
+            RunUntil(() => GServer.GameServer.Money("1001") == 255);
+            coins.CostCoins(100);
+            RunUntil(() => GServer.GameServer.Money("1001") == 155);
+
+            Object.Destroy(server.gameObject);
+            Player.Step(); // closes the connection without throwing
+        }
+        finally { GServer.GameServer.Stop(); }
     }
 }
