@@ -13,6 +13,10 @@ using UnityEngine;
 using WebPage;
 using Xunit;
 using MsgUser = Game.Social.Data.BaseSocialUser;
+using Name = Obvobex.AGUI.Message.Name;
+using OManager = Obvobex.AGUI.Message.Manager;
+using Obvobex.AGUI.FSM;
+using Pirates.Tool;
 
 public class SocialTests : PlayerTest
 {
@@ -209,5 +213,67 @@ public class SocialTests : PlayerTest
             Player.Step(); // closes the connection without throwing
         }
         finally { GServer.GameServer.Stop(); }
+    }
+
+    static string N(Name name) { return Obvobex.AGUI.Message.MessageNamesExtender.ConvertToString(name); }
+
+    /// Records, in order, each of the given no-argument messages of the game's bus that is sent.
+    List<string> Hear(params string[] names)
+    {
+        var heard = new List<string>();
+        foreach (string name in names)
+        {
+            string n = name;
+            OManager.MessageRegister(this, n, () => heard.Add(n));
+        }
+        return heard;
+    }
+
+    [Fact]
+    public void InAppPurchasesAnsweredUnpaidChangeNothingAndPaidOnesOpenTheCampaignAndAddCoins()
+    {
+        AndroidBilling.Clear();
+        GameTests.Catalogue();
+        FSMCore.SetStateOn(FSMStates.ShopState_ShopWebAvailable_No, this);
+        aLevelMemory levels = GameToolsFactory.Instanse.LevelScoreManager;
+        levels.ClearAllScore();
+        CoinManager coins = GameToolsFactory.GetCoinManager();
+        int coinsBefore = coins.GetCountCoins();
+        List<string> heard = Hear(N(Name.Shop_Reset_CoinsState), N(Name.Purchases_PayGoldSuccess), N(Name.Shop_ShowCoinsBar),
+            N(Name.Store_Restore_Empty), N(Name.Store_Restore_Campaign2), N(Name.Store_Restore_Geo), ShopCommand.BuyAllGeolocation.ToString());
+        OManager.MessageRegister<int>(this, ShopCommand.RefrechGold.ToString(), c => heard.Add("RefrechGold " + c));
+        var shop = new GameObject("InAppBilling").AddComponent<InAppBehaviour>();
+        Player.Step(2);
+        Assert.True(FSMCore.GetStateCondition(FSMStates.ShopState_ShopWebAvailable_Yes));
+        Assert.True(FSMCore.GetStateCondition(FSM2VisualStudio.PURCHASES.AVAILABLE));
+
+        System.Action buyCampaign = () => OManager.MessageCall(this, ShopCommand.BuyCampaign.ToString(), TypeCampaign.Second);
+        System.Action buyGeo = () => OManager.MessageCall(this, N(Name.Store_BuyAll_Geolocation));
+        // No message buys coins here: a scene's button would call the method by name.
+        System.Action buyCoins = () => shop.SendMessage("purchaseProduct", "com.zalrizo.potshotpirates.coins500");
+        System.Func<System.Action, string[]> outcome = act => { heard.Clear(); act(); Player.Step(3); return heard.ToArray(); };
+
+        // Unpaid (the store stand-in's answer): nothing opens, no coins, the shop resets.
+        Assert.Equal(new[] { N(Name.Shop_Reset_CoinsState) }, outcome(buyCampaign));
+        Assert.Equal(new[] { N(Name.Shop_Reset_CoinsState) }, outcome(buyGeo));
+        Assert.Equal(new[] { N(Name.Shop_Reset_CoinsState) }, outcome(buyCoins));
+        Assert.Equal(new[] { N(Name.Store_Restore_Empty) }, outcome(shop.RestoreTransactions));
+        Assert.False(levels.GetLevelInfo("Level_3_2").IsOpen);
+        Assert.Equal(coinsBefore, coins.GetCountCoins());
+
+        // Paid, as a test sets it.
+        AndroidBilling.paid = true;
+        Assert.Empty(outcome(buyCampaign));
+        Assert.True(levels.GetLevelInfo("Level_3_2").IsOpen);
+        Assert.False(levels.GetLevelInfo("Level_3_1").IsOpen);
+        Assert.Equal(new[] { ShopCommand.BuyAllGeolocation.ToString() }, outcome(buyGeo));
+        Assert.Equal(new[] { N(Name.Purchases_PayGoldSuccess), N(Name.Shop_Reset_CoinsState), "RefrechGold 500", N(Name.Shop_ShowCoinsBar) }, outcome(buyCoins));
+        Assert.Equal(coinsBefore + 500, coins.GetCountCoins());
+
+        // Restore: what is owned comes back (the coins were consumed).
+        levels.ClearAllScore();
+        Assert.Equal(new[] { N(Name.Store_Restore_Campaign2), ShopCommand.BuyAllGeolocation.ToString(), N(Name.Store_Restore_Geo) }, outcome(shop.RestoreTransactions));
+        Assert.True(levels.GetLevelInfo("Level_3_2").IsOpen);
+        AndroidBilling.Clear();
     }
 }
