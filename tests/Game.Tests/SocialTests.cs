@@ -276,4 +276,40 @@ public class SocialTests : PlayerTest
         Assert.True(levels.GetLevelInfo("Level_3_2").IsOpen);
         AndroidBilling.Clear();
     }
+
+    [Fact]
+    public void VkBuyRequestOpensTheOrderBoxAndItsOutcomeReachesTheBus()
+    {
+        VkPage page = VkTable();
+        Communicator();
+        new GameObject("Shop").AddComponent<Social.VK.VkPurchaseAction>();
+        Player.Step(2);
+        var heard = new List<string>();
+        foreach (MessageName name in new[] { MessageName.Purchases_PayGoldSuccess, MessageName.Shop_Reset_CoinsState, MessageName.Shop_ShowCoinsBar })
+        {
+            MessageName n = name;
+            Manager.MessageRegister(this, MessageNamesExtender.ConvertToString(n), () => heard.Add(n.ToString()));
+        }
+
+        foreach (var (outcome, paid, messages) in new[]
+        {
+            (VkPage.OrderOutcome.Cancel, false, "Shop_Reset_CoinsState"),
+            (VkPage.OrderOutcome.Fail, false, "Shop_Reset_CoinsState"),
+            (VkPage.OrderOutcome.Success, true, "Purchases_PayGoldSuccess Shop_Reset_CoinsState Shop_ShowCoinsBar"),
+        })
+        {
+            page.order = outcome;
+            heard.Clear();
+            var buy = new CommandWaiter<Purchase.cmdReqBuyItem, Purchase.cmdRespBuyItem>(
+                new Purchase.cmdReqBuyItem { purcaseItem = new Purchase.BasePurcaseItem(25, "25 coins") });
+            Assert.Equal((820, 1), (page.width, page.height)); // the app window makes room for the box
+            RunWhile(buy.InProgress);
+            Assert.Equal("25", page.orders.Last());
+            Assert.Equal(paid, buy.GetData().isSuccessful);
+            Assert.Equal(25, buy.GetData().purcaseItem.itemId);
+            Assert.Equal(messages, string.Join(" ", heard));
+            Run(1.1f);
+            Assert.Equal((820, 735), (page.width, page.height));
+        }
+    }
 }

@@ -116,7 +116,7 @@ namespace Social.VK
             //set state
             FSMCore.SetStateActive(PURCHASES.AVAILABLE, this);
 
-            SendMessage(ACCESS.Message.MessageNamesExtender.ConvertToString(ACCESS.Message.MessageName.Shop_Reset_CoinsState));
+            this.MessageCall(ACCESS.Message.MessageNamesExtender.ConvertToString(ACCESS.Message.MessageName.Shop_Reset_CoinsState));
             Debug.Log("onOrderCancel: "+responce);
         }
 
@@ -131,9 +131,9 @@ namespace Social.VK
             resp.Call(this, resp);
 
             Debug.Log("onOrderSuccess: "+responce);
-            SendMessage(ACCESS.Message.MessageNamesExtender.ConvertToString(ACCESS.Message.MessageName.Purchases_PayGoldSuccess));
-            SendMessage(ACCESS.Message.MessageNamesExtender.ConvertToString(ACCESS.Message.MessageName.Shop_Reset_CoinsState));
-            SendMessage(ACCESS.Message.MessageNamesExtender.ConvertToString(ACCESS.Message.MessageName.Shop_ShowCoinsBar));
+            this.MessageCall(ACCESS.Message.MessageNamesExtender.ConvertToString(ACCESS.Message.MessageName.Purchases_PayGoldSuccess));
+            this.MessageCall(ACCESS.Message.MessageNamesExtender.ConvertToString(ACCESS.Message.MessageName.Shop_Reset_CoinsState));
+            this.MessageCall(ACCESS.Message.MessageNamesExtender.ConvertToString(ACCESS.Message.MessageName.Shop_ShowCoinsBar));
         }
 
         private void onOrderFail(string responce)
@@ -149,7 +149,7 @@ namespace Social.VK
             //set state
             FSMCore.SetStateActive(PURCHASES.AVAILABLE, this);
 
-            SendMessage(ACCESS.Message.MessageNamesExtender.ConvertToString(ACCESS.Message.MessageName.Shop_Reset_CoinsState));
+            this.MessageCall(ACCESS.Message.MessageNamesExtender.ConvertToString(ACCESS.Message.MessageName.Shop_Reset_CoinsState));
         }
 
         #endregion
