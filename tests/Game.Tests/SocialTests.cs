@@ -312,4 +312,47 @@ public class SocialTests : PlayerTest
             Assert.Equal((820, 735), (page.width, page.height));
         }
     }
+
+    /// A new launch of the game as far as Game Center goes: the component registers with the service
+    /// again, and the service forgets the handlers of the last launch.
+    static GameCenterCore LaunchGameCenter()
+    {
+        typeof(GameCenterCore).GetField("IsRegistered", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        foreach (string e in new[] { "ConnectionState", "ResponseScoresSuccess" })
+            typeof(GameCenter.Service).GetField(e, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        var core = new GameObject("GameCenter").AddComponent<GameCenterCore>();
+        Player.Step(2);
+        return core;
+    }
+
+    [Fact]
+    public void GameCenterReportsOrQueuesAchievementsInPlayerPrefsUntilSignedIn()
+    {
+        GameCenter.Service.Clear();
+        GameCenter.Service.signedIn = false;
+        GameCenterCore core = LaunchGameCenter();
+        Assert.False(GameCenter.Service.IsAuthenticated);
+        core.PostAchievment("Achievement_Cannoneer_1");
+        core.PostAchievment("Achievement_Corsair_1");
+        core.PostAchievment("Achievement_Cannoneer_1");
+        Assert.Empty(GameCenter.Service.achievements);
+
+        Application.Quit(); // the queue is saved on quit
+        Player.Step();
+        string saved = PlayerPrefs.GetString("GameCenterCore_data");
+        Assert.NotEmpty(saved);
+
+        // The next launch, signed in: the saved queue is sent, then reports go straight out.
+        Player.Reset();
+        PlayerPrefs.SetString("GameCenterCore_data", saved);
+        GameCenter.Service.signedIn = true;
+        core = LaunchGameCenter();
+        Assert.Equal(new[] { "Achievement_Cannoneer_1", "Achievement_Corsair_1" }, GameCenter.Service.achievements);
+        Assert.Empty(core.achievmentsForPost);
+        core.PostAchievment("Achievement_Cannoneer_2");
+        core.PostScores(1200);
+        Assert.Equal("Achievement_Cannoneer_2", GameCenter.Service.achievements.Last());
+        Assert.Equal(new[] { new KeyValuePair<string, long>("All_Score", 1200) }, GameCenter.Service.scores);
+        GameCenter.Service.Clear();
+    }
 }
