@@ -84,7 +84,7 @@ public class GameTests : PlayerTest
     }
 
     /// The scene's MainGUI object: the scene resources and the scene's music.
-    static void MainGui()
+    internal static void MainGui()
     {
         var gui = new GameObject("MainGUI");
         gui.SetActive(false);

@@ -355,4 +355,79 @@ public class SocialTests : PlayerTest
         Assert.Equal(new[] { new KeyValuePair<string, long>("All_Score", 1200) }, GameCenter.Service.scores);
         GameCenter.Service.Clear();
     }
+
+    /// An event as Flurry got it: name, "*" if timed, "~" once ended, then its parameters but the times
+    /// and the ones left empty (a restart never fills ShotsLeft).
+    static string Ev(FlurryAndroid.Event e)
+    {
+        return e.name + (e.timed ? "*" : "") + (e.ended ? "~" : "") + " " +
+            string.Join(",", e.parameters.Where(p => !p.Key.EndsWith("Time") && p.Value != "").OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value));
+    }
+
+    [Fact]
+    public void GameMessagesBecomeFlurryEventsInTheirSession()
+    {
+        FlurryAndroid.Clear();
+        typeof(FlurryPotshotPirates).GetField("ActiveScene", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "");
+        GameTests.Catalogue();
+        Player.RegisterScene(2, "Level_1_1", GameTests.MainGui);
+        new GameObject("FlurryAndroidManager").AddComponent<FlurryAndroidManager>();
+        new GameObject("prime[31]");
+        var flurry = new GameObject("Flurry").AddComponent<FlurryPotshotPiratesBehaviour>();
+        Player.Step(2);
+        Assert.True(FlurryAndroid.sessionOpen);
+        Assert.Equal(new[] { "GameSession* ", "FirstLaunch DeviceModel=PC,DeviceName=" + SystemInfo.deviceName + ",DeviceType=" + SystemInfo.deviceType +
+            ",DeviceUniqueIdentifier=" + SystemInfo.deviceUniqueIdentifier + ",OperatingSystem=" + SystemInfo.operatingSystem }, FlurryAndroid.events.Select(Ev));
+
+        System.Func<System.Action, string[]> logged = act =>
+        {
+            int before = FlurryAndroid.events.Count;
+            act();
+            Player.Step();
+            return FlurryAndroid.events.Skip(before).Select(Ev).ToArray();
+        };
+        Assert.Equal(new[] { "LevelPlayed* IsReplayedInThisSession=False,LevelName=Level_1_1" }, logged(() => SceneManager.Instance.LoadLevel("Level_1_1")));
+        Run(3f);
+        Assert.Equal(new[] { "LevelVictory LevelName=Level_1_1,Score=900,ShotsLeft=1" }, logged(() => OManager.MessageCall(this, N(Name.Show_VictoryWindow), 900)));
+        Assert.True(FlurryAndroid.events.Single(e => e.name == "LevelPlayed").ended);
+        Assert.InRange(float.Parse(FlurryAndroid.events.Last().parameters["LevelPlayTime"], System.Globalization.CultureInfo.CurrentCulture), 2.9f, 3.2f);
+        Assert.Equal(new[] { "LevelPlayed* IsReplayedInThisSession=True,LevelName=Level_1_1" }, logged(() => SceneManager.Instance.LoadLevel("Level_1_1")));
+        Assert.Equal(new[] { "LevelDefeat LevelName=Level_1_1,ShotsLeft=1" }, logged(() => OManager.MessageCall(this, N(Name.Show_DefeatWindow))));
+        Assert.Equal(new[] { "LevelRestart LevelName=Level_1_1" }, logged(() => OManager.MessageCall(this, N(Name.Click_RestartLevel))));
+        Assert.Equal(new[] { "BuyPowerUp LevelName=Level_1_1,PowerUpName=Triple,ShotsLeft=1" }, logged(() => OManager.MessageCall(this, N(Name.Click_BonusShoot_Triple))));
+        Assert.Equal(new[] { "AchievementAquired AchievementName=Achievement_Flint_1,LevelName=Level_1_1" }, logged(() => OManager.MessageCall(this, N(Name.Achievement_Flint_1))));
+
+        // A purchase: what was bought, then its success; the first one marks a paying user, once.
+        OManager.MessageCall(this, ShopCommand.BuyAllGeolocation.ToString());
+        Assert.Equal(new[] { "InAppPurchase PurchaseType=AllGeolocations", "UniquePayingUser LevelName=Level_1_1,PurchaseType=AllGeolocations" },
+            logged(() => OManager.MessageCall(this, N(Name.Shop_PurchaseSuccessful))));
+        OManager.MessageCall(this, ShopCommand.BuyUnlock.ToString(), TypeCampaign.Second);
+        Assert.Equal(new[] { "InAppPurchase PurchaseType=Second" }, logged(() => OManager.MessageCall(this, N(Name.Shop_PurchaseSuccessful))));
+
+        flurry.SendMessage("OnApplicationFocus", false);
+        Assert.False(FlurryAndroid.sessionOpen);
+        Assert.True(FlurryAndroid.events.First(e => e.name == "GameSession").ended);
+    }
+
+    [Fact]
+    public void AdActionsShowAndHideTheTopBannerWhileAdsAreEnabled()
+    {
+        FlurryAndroid.Clear();
+        var go = new GameObject("Ads");
+        var show = go.AddComponent<FlurryShowCommonTopAdBanner>();
+        var hide = go.AddComponent<FlurryHideCommonTopAdBanner>();
+        go.AddComponent<FlurryEnableAds>().DoAction();
+        show.DoAction();
+        Assert.Equal(new[] { "COMMON_TOP_BANNER_ADSPACE" }, FlurryAndroid.shownAds);
+        hide.DoAction();
+        Assert.Empty(FlurryAndroid.shownAds);
+
+        go.AddComponent<FlurryDisableAds>().DoAction();
+        show.DoAction();
+        Assert.Empty(FlurryAndroid.shownAds);
+        go.GetComponent<FlurryEnableAds>().DoAction();
+        show.DoAction();
+        Assert.Equal(new[] { "COMMON_TOP_BANNER_ADSPACE" }, FlurryAndroid.shownAds);
+        FlurryAndroid.Clear();
+    }
 }
