@@ -430,4 +430,33 @@ public class SocialTests : PlayerTest
         Assert.Equal(new[] { "COMMON_TOP_BANNER_ADSPACE" }, FlurryAndroid.shownAds);
         FlurryAndroid.Clear();
     }
+
+    [Fact]
+    public void RateAppPromptAppearsAfterItsPlayTimeAndRemembersTheAnswer()
+    {
+        Player.RegisterScene(2, "Level_1_1", () => FSMCore.SetStateOn(FSMStates.Game_InPlay, this));
+        FSMCore.SetStateOn(FSMStates.Game_InPlay, this);
+        var vote = new GameObject("Vote").AddComponent<OnVoteHandler>();
+        vote.widgetPrefab = Player.Prefab("VoteWidget");
+        vote.widgetPrefabLight = Player.Prefab("VoteWidgetLight");
+        System.Func<int> widgets = () => Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("VoteWidget") && t.gameObject.activeInHierarchy);
+        System.Action nextLevel = () => { SceneManager.Instance.LoadLevel("Level_1_1"); Player.Step(2); };
+
+        Run(290f);
+        nextLevel();
+        Assert.Equal(0, widgets()); // not yet: 300 s of play first
+        Run(15f);
+        nextLevel();
+        Assert.Equal(1, widgets()); // the full version's widget, at the first load after its time
+        List<string> heard = Hear(N(Name.Vote_RewardPlayer));
+        vote.SendMessage("OnApplicationPause", false); // back in the game after voting
+        Assert.Equal(new[] { N(Name.Vote_RewardPlayer) }, heard);
+
+        OManager.MessageCall(this, N(Name.Vote_Button_Confirm));
+        Assert.Equal(1, PlayerPrefs.GetInt("voteCanceled", -1));
+        nextLevel();
+        Run(310f);
+        nextLevel();
+        Assert.Equal(0, widgets()); // answered: the old one went with its level, no new one comes
+    }
 }
