@@ -209,8 +209,11 @@ public class SocialTests : PlayerTest
             coins.CostCoins(100);
             RunUntil(() => GServer.GameServer.Money("1001") == 155);
 
+            var exceptions = new List<string>();
+            Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); });
             Object.Destroy(server.gameObject);
-            Player.Step(); // closes the connection without throwing
+            Player.Step();
+            Assert.Empty(exceptions); // the connection closes without throwing
         }
         finally { GServer.GameServer.Stop(); }
     }
