@@ -32,8 +32,8 @@ namespace UnityEngine
 
         public static Camera mainCamera { get { return main; } }
 
-        /// The camera being rendered: none, since the stand-in renders nothing.
-        public static Camera current { get { return null; } }
+        /// The camera whose render messages are being sent; null outside them.
+        public static Camera current { get; internal set; }
 
         /// The enabled cameras on active objects, by depth.
         public static Camera[] allCameras
@@ -105,7 +105,8 @@ namespace UnityEngine
         public int pixelWidth { get { return Mathf.RoundToInt(pixelRect.width); } }
         public int pixelHeight { get { return Mathf.RoundToInt(pixelRect.height); } }
 
-        public void Render() { }
+        /// Draws nothing; sends the camera's scripts their render messages, as Unity's does.
+        public void Render() { Player.RenderMessages(this); }
 
         public void DoClear() { }
 

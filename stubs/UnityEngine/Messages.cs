@@ -64,6 +64,26 @@ namespace UnityEngine
 
         internal static bool Send(Object target, string name, object arg) { return Send(target, name, arg, true); }
 
+        /// Calls a message of two parameters (OnRenderImage); true if the object has it.
+        internal static bool SendTwo(Object target, string name, object first, object second)
+        {
+            MethodInfo m;
+            lock (cache)
+            {
+                if (!cache.TryGetValue((target.GetType(), name + "/2"), out m))
+                {
+                    for (Type t = target.GetType(); m == null && t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                        m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                            .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 2 && !x.IsGenericMethodDefinition);
+                    cache[(target.GetType(), name + "/2")] = m;
+                }
+            }
+            if (m == null) return false;
+            try { m.Invoke(target, new[] { first, second }); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            return true;
+        }
+
         /// SendMessage to every script of a GameObject, enabled or not.
         internal static bool SendToObject(GameObject go, string name, object arg)
         {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity's code): the player loop on simulated time, scenes, and
-// the few host-only members (register a scene or a resource, make a prefab, set screen and input,
+// each enabled camera's render messages, and the few host-only members (register a scene or a resource, make a prefab, set screen and input,
 // step frames, reset) through which a host or a test does Unity's part.
 using System;
 using System.Collections.Generic;
@@ -123,7 +123,7 @@ namespace UnityEngine
             urls.Clear(); GUI.pressed.Clear(); lock (outside) outside.Clear();
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.fixedTime = Time.realtimeSinceStartup = 0f;
             Time.frameCount++; Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; FrameTime = 0.02f;
-            fixedAccumulator = 0f; levelLoadTime = 0f;
+            fixedAccumulator = 0f; levelLoadTime = 0f; renderSource = renderDestination = null; Camera.current = null;
             Application.loadedLevel = -1; Application.loadedLevelName = "";
             Application.platform = RuntimePlatform.WindowsPlayer; Application.systemLanguage = SystemLanguage.English;
             Application.logCallback = null;
@@ -250,6 +250,7 @@ namespace UnityEngine
             Resume(Coroutine.Wait.Frame);
             Call("LateUpdate");
             Renderer.UpdateVisibility();
+            foreach (Camera cam in Camera.allCameras) RenderMessages(cam);
             Call("OnGUI");
             Resume(Coroutine.Wait.EndOfFrame);
 
@@ -296,6 +297,40 @@ namespace UnityEngine
             s.build?.Invoke();
             foreach (MonoBehaviour mb in Live())
                 Messages.Send(mb, "OnLevelWasLoaded", s.index, true);
+        }
+
+        // ---- render messages: nothing is drawn ----
+
+        static RenderTexture renderSource, renderDestination;
+
+        /// Sends the live scripts on the camera's GameObject OnPreRender, OnPostRender, then
+        /// OnRenderImage (source, destination) for each image effect, in Unity's order. The images are
+        /// two screen-sized RenderTextures kept here; each effect's destination is the next one's source.
+        internal static void RenderMessages(Camera cam)
+        {
+            if (Camera.current != null) return; // a camera does not render from inside another's messages
+            if (renderSource == null || renderSource.width != Screen.width || renderSource.height != Screen.height)
+            {
+                renderSource = new RenderTexture(Screen.width, Screen.height, 24);
+                renderDestination = new RenderTexture(Screen.width, Screen.height, 24);
+            }
+            Camera.current = cam;
+            try
+            {
+                List<MonoBehaviour> receivers = cam.gameObject.components.OfType<MonoBehaviour>().ToList();
+                foreach (MonoBehaviour mb in receivers)
+                    if (mb.IsLive && mb.started) Messages.Send(mb, "OnPreRender", null, false);
+                foreach (MonoBehaviour mb in receivers)
+                    if (mb.IsLive && mb.started) Messages.Send(mb, "OnPostRender", null, false);
+                foreach (MonoBehaviour mb in receivers)
+                    if (mb.IsLive && mb.started && Messages.SendTwo(mb, "OnRenderImage", renderSource, renderDestination))
+                    {
+                        RenderTexture done = renderDestination;
+                        renderDestination = renderSource;
+                        renderSource = done;
+                    }
+            }
+            finally { Camera.current = null; }
         }
 
         // ---- OnMouse* messages: the collider under the mouse, seen through the main camera ----

@@ -1,7 +1,8 @@
 /*
- * A curve through the child transforms of its GameObject (CurvePoint0, CurvePoint1 ...), in child
- * order: one cubic Bezier segment between each two points. With autoSmooth the segment handles are
- * set from the neighbouring points so the curve passes smoothly through every point; without it the
+ * A curve through the child transforms of its GameObject named CurvePoint0, CurvePoint1 ..., in
+ * child order (other children, such as the ship the holder carries, are not points): one cubic
+ * Bezier segment between each two points. With autoSmooth the segment handles are set from the
+ * neighbouring points so the curve passes smoothly through every point; without it the
  * segments are straight. Init reads the points and measures the curve; points are then found by
  * distance along it.
  */
@@ -26,7 +27,8 @@ namespace Obvobex.Vizio.Runtime
         {
             List<Vector3> p = new List<Vector3>();
             foreach (Transform child in transform)
-                p.Add(child.position);
+                if (child.name.StartsWith("CurvePoint"))
+                    p.Add(child.position);
             samples.Clear();
             distances.Clear();
             Length = 0f;
