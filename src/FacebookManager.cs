@@ -97,10 +97,34 @@ public class FacebookManager : MonoBehaviour
     
     void OnGetUsersInfo (cmdReqGetUsersInfo cmd)
     {
+        cmdRespUsersInfo call = new cmdRespUsersInfo();
+        call.requester        = cmd.requester;
+        foreach (string id in cmd.usersIdList)
+            AsyncGraphCall(new GetUser()
+                           {
+                                Id = id,
+                                OnGetUser = (user) =>
+                                {
+                                    call.usersInfo.Add(new BaseSocialUser() { firstName = user.FirstName, secondName = user.LastName, sex = user.Gender, socialId = user.Id });
+                                    if (call.usersInfo.Count == cmd.usersIdList.Count)
+                                        call.Call(this, call);
+                                }
+                           });
     }
 
     void OnGetFriendList(cmdReqGetFrendList cmd)
     {
+        AsyncGraphCall(new GetMyFriends()
+                       {
+                            OnGetMyFriends = (list) =>
+                            {
+                                cmdRespFrendList call = new cmdRespFrendList();
+                                call.requester        = cmd.requester;
+                                foreach (Friend friend in list)
+                                    call.frendListUsers.Add(new BaseSocialUser() { firstName = friend.Name, socialId = friend.Id });
+                                call.Call(this, call);
+                            }
+                       });
     }
 
     void OnGetOwnerInfo(cmdReqGetOwnerInfo cmd)
