@@ -72,7 +72,7 @@ public class OnVoteHandler : AccessEventHandler
         }        
 
         float lateTime = PlayerPrefs.GetFloat(late, 0);
-        if (lateTime > Time.time)
+        if (lateTime > (float)(System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds)
             return;
         
         StartCoroutine(WaitBeforeShow());
@@ -119,6 +119,6 @@ public class OnVoteHandler : AccessEventHandler
 
     void OnVoteLast()
     {
-        PlayerPrefs.SetFloat(late, Time.time + 60*60*24); //day
+        PlayerPrefs.SetFloat(late, (float)(System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds + 60*60*24); //day
     }
 }

@@ -177,6 +177,41 @@ public class SocialTests : PlayerTest
         Assert.Equal("canceled", page.console.Last());
     }
 
+    [Fact]
+    public void FacebookTestPanelLogsTheFriendsOfTheLoggedInUser()
+    {
+        FacebookPage page = FacebookTable();
+        page.Add("102", "Tom", "Ray", "male", null);
+        page.users["100"].friends.Add("102");
+        new GameObject("FacebookManager").AddComponent<FacebookManager>();
+        new GameObject("FacebookTest").AddComponent<FacebookTest>();
+        Player.Step(5);
+        page.console.Clear();
+
+        Player.PressButton("GetfriendList");
+        Player.Step(5);
+        Assert.Equal(new[] { "Firend list:",
+            "SocialUser: socialId = 101, authKey = , firstName = Sara Kim, secondName = , bdate = , sex = , photoUrl = ",
+            "SocialUser: socialId = 102, authKey = , firstName = Tom Ray, secondName = , bdate = , sex = , photoUrl = " }, page.console);
+    }
+
+    [Fact]
+    public void FacebookUsersInfoAnswersEachIdWithWhatThePageReturns()
+    {
+        FacebookTable();
+        new GameObject("FacebookManager").AddComponent<FacebookManager>();
+        Player.Step(5);
+
+        var users = new CommandWaiter<cmdReqGetUsersInfo, cmdRespUsersInfo>(new cmdReqGetUsersInfo(new[] { "101", "100" }));
+        RunWhile(users.InProgress);
+        Assert.Equal(new[] { "101|Sara|Kim|female||", "100|Mark|Lee|male||" }, users.GetData().usersInfo.Select(Row));
+
+        // An id the page does not know: its script sends each field undefined.
+        var unknown = new CommandWaiter<cmdReqGetUsersInfo, cmdRespUsersInfo>(new cmdReqGetUsersInfo("999"));
+        RunWhile(unknown.InProgress);
+        Assert.Equal(new[] { "undefined|undefined|undefined|undefined||" }, unknown.GetData().usersInfo.Select(Row));
+    }
+
     /// Steps frames until done() or the wall-clock timeout: the game server answers on other threads.
     static void RunUntil(System.Func<bool> done, int milliseconds = 5000)
     {
@@ -461,5 +496,44 @@ public class SocialTests : PlayerTest
         Run(310f);
         nextLevel();
         Assert.Equal(0, widgets()); // answered: the old one went with its level, no new one comes
+    }
+
+    /// A session of the game in play with the rate-app handler as its scene holds it; gives the count of prompts shown.
+    System.Func<int> VoteSession()
+    {
+        Player.RegisterScene(2, "Level_1_1", () => FSMCore.SetStateOn(FSMStates.Game_InPlay, this));
+        FSMCore.SetStateOn(FSMStates.Game_InPlay, this);
+        var vote = new GameObject("Vote").AddComponent<OnVoteHandler>();
+        vote.widgetPrefab = Player.Prefab("VoteWidget");
+        vote.widgetPrefabLight = Player.Prefab("VoteWidgetLight");
+        return () => Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("VoteWidget") && t.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void RateAppLaterHoldsThePromptBackForADayAcrossSessions()
+    {
+        System.Action nextLevel = () => { SceneManager.Instance.LoadLevel("Level_1_1"); Player.Step(2); };
+        System.Func<int> widgets = VoteSession();
+        Run(301f);
+        nextLevel();
+        Assert.Equal(1, widgets());
+        OManager.MessageCall(this, N(Name.Vote_Button_Late));
+        float later = PlayerPrefs.GetFloat("voteLate");
+
+        // A new session within the day: no prompt after its play time.
+        Player.Reset();
+        PlayerPrefs.SetFloat("voteLate", later);
+        widgets = VoteSession();
+        Run(310f);
+        nextLevel();
+        Assert.Equal(0, widgets());
+
+        // A new session that starts a day and three minutes after "Later": the prompt is back after its play time.
+        Player.Reset();
+        PlayerPrefs.SetFloat("voteLate", later - (60 * 60 * 24 + 180));
+        widgets = VoteSession();
+        Run(310f);
+        nextLevel();
+        Assert.Equal(1, widgets());
     }
 }
