@@ -127,7 +127,7 @@ public class ShipBrain : MonoBehaviour
 		_lastPos = _transform.position;
 		
 		RaycastHit hit;
-		if (Physics.Raycast(_transform.position + Vector3.up, _transform.TransformPoint(Vector3.forward), out hit, limitDistance, 1 << 10))
+		if (Physics.Raycast(_transform.position + Vector3.up, _transform.forward, out hit, limitDistance, 1 << 10))
 	    {
 	        MessageManager.SendMsg(_str_CameraLimit);
 	    }

@@ -97,7 +97,7 @@ public class GameTests : PlayerTest
     }
 
     /// An inactive ACCESS GUI root (camera, one bitmap font) for the game's labels.
-    static GameObject GuiRoot(string name)
+    internal static GameObject GuiRoot(string name)
     {
         var camGo = new GameObject("GuiCamera");
         Camera cam = camGo.AddComponent<Camera>();
@@ -125,7 +125,7 @@ public class GameTests : PlayerTest
         return go;
     }
 
-    static AccessTextScript Label(GameObject parent, string name)
+    internal static AccessTextScript Label(GameObject parent, string name)
     {
         var label = new GameObject(name);
         label.transform.parent = parent.transform;
@@ -145,7 +145,7 @@ public class GameTests : PlayerTest
     }
 
     /// A DeathObject as the inspector sets one up: a pirate (animated) or a wooden block.
-    static DeathObject Deadly(string name, Vector3 position, float life, bool personage, bool burns = false)
+    internal static DeathObject Deadly(string name, Vector3 position, float life, bool personage, bool burns = false)
     {
         var go = new GameObject(name);
         go.SetActive(false);
@@ -181,7 +181,7 @@ public class GameTests : PlayerTest
     }
 
     /// A ball flying at the given velocity from 2 m before the target.
-    static GameObject Ball(Vector3 target, Vector3 velocity, float mass)
+    internal static GameObject Ball(Vector3 target, Vector3 velocity, float mass)
     {
         var ball = new GameObject("Ball");
         ball.transform.position = target - velocity.normalized * 2f;
@@ -227,7 +227,7 @@ public class GameTests : PlayerTest
         Assert.Equal(3, won.Stars);
         Assert.True(levels.GetLevelInfo("Level_2_1").IsOpen);
         Assert.False(levels.GetLevelInfo("Level_3_1").IsOpen);
-        Assert.Equal(coins + 12, GameToolsFactory.GetCoinManager().GetCountCoins());
+        Assert.Equal(coins + 5 + 12, GameToolsFactory.GetCoinManager().GetCountCoins()); // the pirate's coins, then the level's
 
         Manager.MessageCall(this, Name.Click_NextLevel.ToString());
         Player.Step(3);

@@ -13,6 +13,7 @@ namespace Pirates.Tool
 		{
 			this.levelScoreManager = new LevelDataList();
             this.coinManager = new NetServerCoinManager();
+            new ShopController();
 		}
 
 		public static GameToolsFactory Instanse {

@@ -113,7 +113,7 @@ namespace Pirates.Tool
 
             FillButtons(levelsList);
 
-            ACCESS.Message.Manager.MessageCall<int>(this, SetLevelsCount, levelsList.Count);
+            Manager.MessageCall<int>(this, SetLevelsCount, levelsList.Count);
 
         }
 

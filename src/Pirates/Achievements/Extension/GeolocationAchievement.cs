@@ -60,6 +60,7 @@ namespace Pirates.Achievements.Extension
 
         protected override void OnLevelWasLoaded()
         {
+            base.OnLevelWasLoaded();
             Start();
         }
 
