@@ -28,6 +28,7 @@ public class GameScreensTests : PlayerTest
         Player.RegisterScene(2, "Level_1_1", MainGui);
         Player.RegisterScene(3, "Level_2_1", MainGui);
         GameToolsFactory.Instanse.LevelScoreManager.ClearAllScore();
+        Manager.ClearListeners(); // a shop made just now by the first use of the factory answers nothing here
     }
 
     /// The level catalogue: one campaign of two levels, one bomb item in the shop.
