@@ -1,7 +1,8 @@
 /*
  * The camera of the ACCESS GUI. Each frame it casts the mouse, or the first touch, through that
  * camera and tells the ACCESS bus what it hit (AGUI_OnSomethingRaycasted with the hit and the hit
- * transform) or that it hit nothing (AGUI_OnNothingRaycasted). It must update before the widgets.
+ * transform) or that it hit nothing (AGUI_OnNothingRaycasted), and on release that any drag stops
+ * (OnDragStop). It must update before the widgets.
  */
 using ACCESS.Message;
 using UnityEngine;
@@ -11,6 +12,8 @@ public class AccessGuiCamera : MonoBehaviour
 	private const string OnRaycasted = "AGUI_OnSomethingRaycasted";
 
 	private const string OnNothingRaycasted = "AGUI_OnNothingRaycasted";
+
+	private const string OnDragStop = "OnDragStop";
 
 	public static Camera MainGUICamera;
 
@@ -36,5 +39,7 @@ public class AccessGuiCamera : MonoBehaviour
 			Manager.MessageCall(this, OnRaycasted, hit, hit.collider.transform);
 		else
 			Manager.MessageCall(this, OnNothingRaycasted);
+		if (Input.GetMouseButtonUp(0))
+			Manager.MessageCall(this, OnDragStop);
 	}
 }
