@@ -199,6 +199,21 @@ namespace Obvobex.AGUI.MonoBehaviours
 
 		#region Coroutines that actions start on the handler by name
 
+		/// <summary>
+		/// data is { ObvobexGuiActionSetTimer, delay }: after the delay, in the GUI's time scale, the
+		/// ObvobexGuiOnTimer handlers of this object fire.
+		/// </summary>
+		IEnumerator DoTimedAction(object data)
+		{
+			object[] args = (object[])data;
+			float delay = (float)args[1];
+			for (float t = 0f; t < delay; t += Time.deltaTime * TimeScale)
+				yield return null;
+
+			foreach (ObvobexGuiOnTimer timer in GetComponents<ObvobexGuiOnTimer>())
+				timer.OnEvent(args[0]);
+		}
+
 		IEnumerator DoTimedAnimationAction(ObvobexGuiActionAnimation action)
 		{
 			Animation anim = GetComponent<Animation>();
