@@ -1,7 +1,7 @@
 /*
- * Adds a physics body to the event handler's object when the action fires. InitInEditor records
- * the handler's object, and DoAction later attaches a Rigidbody to it and copies the eight public
- * settings onto the component that AddComponent returns.
+ * Adds a physics body to the event handler's object when the action fires. InitInEditor and
+ * InitInRuntime record the handler's object, and DoAction later attaches a Rigidbody to it and
+ * copies the eight public settings onto the component that AddComponent returns.
  */
 using UnityEngine;
 using Obvobex.AGUI.Action;
@@ -27,13 +27,18 @@ public class ObvobexGuiAction_AddRigidBody
 	
 
 	/// <summary>
-	/// Private and unmarked, so Unity does not serialize it; only InitInEditor sets it, so that
-	/// call must come before DoAction.
+	/// Private and unmarked, so Unity does not serialize it; the handler's InitInRuntime sets it
+	/// before the first run.
 	/// </summary>
 	GameObject gameBody = null;
 	public override void InitInEditor (ObvobexGUIEventHandler handler)
 	{
 		base.InitInEditor (handler);
+		gameBody = handler.gameObject;
+	}
+	public override void InitInRuntime (ObvobexGUIEventHandler handler)
+	{
+		base.InitInRuntime (handler);
 		gameBody = handler.gameObject;
 	}
 	public override void DoAction (params object[] data)
