@@ -38,6 +38,10 @@ public sealed class AccessBase : MonoBehaviour
 	{
 		_transform = transform;
 		events.Clear ();
+		_obvobexGuiOnClick = null;
+		_obvobexGuiOnPress = null;
+		_obvobexGuiOnRelease = null;
+		_obvobexGuiOnDrag = null;
 		foreach (var e in GetComponents<AccessEventHandler>()) {
 			events.Add (e);
 		}

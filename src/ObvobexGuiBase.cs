@@ -57,6 +57,9 @@ public sealed class ObvobexGuiBase : MonoBehaviour
 		_transform = this.transform;
 
 		events.Clear();
+		_obvobexGuiOnClick = null;
+		_obvobexGuiOnPress = null;
+		_obvobexGuiOnRelease = null;
 
 		// Все скрипты с обработкой эвентов.		
 		foreach (ObvobexGUIEventHandler handler in GetComponents<ObvobexGUIEventHandler>())
