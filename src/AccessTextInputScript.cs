@@ -177,8 +177,6 @@ public class AccessTextInputScript : AccessTextScript
 		{
 			if (parent != null && parent.type == AccessLayoutType.ScrollArea)
 				parent.isFreeTransform = true;
-			else
-				isFreeTransform = true; // So controlling pos in ScrollTo ()
 		}
 	}
 	private void Update()
@@ -190,7 +188,13 @@ public class AccessTextInputScript : AccessTextScript
 		if (keyboard != null && text != keyboard.text)
 		{
 			text = keyboard.text;
-			CreateContent();
+			RecreateScroll();
+			ScrollToCursor();
+		}
+		if (keyboard != null && keyboard.done)
+		{
+			keyboard = null;
+			Manager.MessageCall<AccessTextInputScript>(this, enterMessageName, this);
 		}
 
 		if (IsCursorShown)

@@ -221,10 +221,6 @@ public class TextInputScript : TextScript
 			{
 				parent.isStandalone = true;
 			}
-			else
-			{
-				isStandalone = true;
-			}
 	}
 
 	void Update()
@@ -244,7 +240,14 @@ public class TextInputScript : TextScript
 		{
 			text = keyboard.text;
 
-			CreateContent();
+			RecreateScroll();
+			ScrollToCursor();
+		}
+
+		if (keyboard != null && keyboard.done)
+		{
+			keyboard = null;
+			MessageManager.MessageCall<TextInputScript>(this, enterMessageName, this);
 		}
 
 

@@ -137,6 +137,9 @@ namespace UnityEngine
         /// The on-screen keyboard now open (null when none was): the host types into its text.
         public static TouchScreenKeyboard Keyboard { get { return TouchScreenKeyboard.current; } }
 
+        /// Closes the on-screen keyboard as its Done key does.
+        public static void CloseKeyboard() { TouchScreenKeyboard.current.done = true; TouchScreenKeyboard.current.active = false; }
+
         /// Lets the location service run and report this position.
         public static void SetLocation(float latitude, float longitude) { LocationService.enabledByUser = true; LocationService.data = new LocationInfo { latitude = latitude, longitude = longitude }; }
 
