@@ -24,10 +24,10 @@ public class AccessWidgetTests : PlayerTest
         AccessEventHandler.TimeScale = 1f;
     }
 
-    static Material Mat() { return new Material(Shader.Find("GUI")); }
+    internal static Material Mat() { return new Material(Shader.Find("GUI")); }
 
     // A bitmap font of 20 px lines: every glyph 8x16 and 10 px of advance, the space included.
-    static string FontXml()
+    internal static string FontXml()
     {
         var chars = new StringBuilder();
         foreach (char c in " |abcd")
@@ -68,7 +68,7 @@ public class AccessWidgetTests : PlayerTest
 
     void Open() { gui.gameObject.SetActive(true); }
 
-    static T Node<T>(Component parent, string name, Action<T> set = null) where T : AccessLayoutScript
+    internal static T Node<T>(Component parent, string name, Action<T> set = null) where T : AccessLayoutScript
     {
         var go = new GameObject(name);
         go.transform.parent = parent.transform;
@@ -310,7 +310,7 @@ public class AccessWidgetTests : PlayerTest
 
     // List > ScrollView > ScrollPanel > ScrollArea > Table, one 30 px row made from the row prefab
     // (Row > ListItem > Text) per item, top left, 300 wide, two rows shown.
-    AccessListScript List(Component parent, params string[] items)
+    internal static AccessListScript List(Component parent, params string[] items)
     {
         GameObject rowPrefab = Player.Prefab("ListRow");
         rowPrefab.AddComponent<AccessRowScript>().height = 30;
@@ -335,7 +335,7 @@ public class AccessWidgetTests : PlayerTest
         return list;
     }
 
-    GUISkin ListSkin()
+    internal static GUISkin ListSkin()
     {
         var skin = ScriptableObject.CreateInstance<GUISkin>();
         skin.customStyles = new[] { Custom("List"), Custom("ListItem"), Custom("Combobox") };

@@ -32,7 +32,7 @@ public class AguiLayoutTests : PlayerTest
         return root;
     }
 
-    static T Add<T>(GameObject parent, string name) where T : LayoutScript
+    internal static T Add<T>(GameObject parent, string name) where T : LayoutScript
     {
         var go = new GameObject(name);
         go.transform.parent = parent.transform;
@@ -214,7 +214,7 @@ public class AguiLayoutTests : PlayerTest
 
     // A list as a scene holds it: rows of 30 from a row prefab (an item with a collider and its
     // text), in a scroll view whose panel takes the clicks, showing two rows.
-    static ListScript List(GameObject parent, params string[] items)
+    internal static ListScript List(GameObject parent, params string[] items)
     {
         GameObject rowPrefab = Player.Prefab("ListRow");
         rowPrefab.AddComponent<RowScript>().height = 30;
@@ -237,7 +237,7 @@ public class AguiLayoutTests : PlayerTest
         return list;
     }
 
-    static GUISkin ListSkin()
+    internal static GUISkin ListSkin()
     {
         GUISkin skin = ScriptableObject.CreateInstance<GUISkin>();
         skin.customStyles = new[] { Style("List"), Style("ListItem"), Style("Combobox") };
@@ -377,7 +377,7 @@ public class AguiLayoutTests : PlayerTest
 
     // The GUI's bitmap fonts: one font "normal" at size 20 whose capitals are 10x16 and advance 12,
     // with a space and the text cursor '|'.
-    static GUITextScript Fonts(Camera cam)
+    internal static GUITextScript Fonts(Camera cam)
     {
         var chars = new System.Text.StringBuilder();
         for (char c = 'A'; c <= 'Z'; c++)
