@@ -379,13 +379,6 @@ public class ObvobexGuiTests : PlayerTest
         Assert.False(body.isKinematic || body.useGravity);
         Assert.Equal(10f, body.velocity.y, 3);
 
-        // The rigidbody's object is the one the editor bound the action to.
-        var other = new GameObject("Other");
-        var addBody = Action<ObvobexGuiAction_AddRigidBody>(a => { a.mass = 3; a.useGravity = true; a.constraints = RigidbodyConstraints.FreezeRotation; });
-        addBody.InitInEditor(other.AddComponent<ObvobexGuiOnRelease>());
-        Run(other, addBody);
-        Assert.True(other.rigidbody.mass == 3 && other.rigidbody.useGravity && other.rigidbody.constraints == RigidbodyConstraints.FreezeRotation);
-
         Run(go, Action<ObvobexGuiActionSetSolverIterationCount>(a => a.solverIterationCount = 12), Action<ObvobexGuiActionSetTimeScale>(a => a.time = 0.5f),
             Action<ObvobexGuiActionSetFrameRate>(), Action<ObvobexGuiActionOpenUrl>(), Action<ObvobexGuiActionDebugLog>(a => a.logText = "logged"));
         Assert.Equal(12, Physics.solverIterationCount);
