@@ -103,7 +103,7 @@ public class AccessHandlerTests : PlayerTest
         return curve;
     }
 
-    static void Click(float x, float y)
+    internal static void Click(float x, float y)
     {
         Player.SetMouse(x, y, 0);
         Player.Step();

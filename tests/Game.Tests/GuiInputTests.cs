@@ -209,14 +209,6 @@ public class GuiInputTests : PlayerTest
         return gui;
     }
 
-    static void Click(float x, float y)
-    {
-        Player.SetMouse(x, y, 0);
-        Player.Step();
-        Player.SetMouse(x, y);
-        Player.Step();
-    }
-
     // The screen x range of a text's glyphs.
     Vector2 Span(Component text)
     {
@@ -249,16 +241,16 @@ public class GuiInputTests : PlayerTest
         Player.Step();
         Assert.Equal(new Vector2(451, 469), Span(left));
 
-        Click(470, 600);
+        AccessHandlerTests.Click(470, 600);
         Player.Keyboard.text = "abcd";
         Player.Step();
         Assert.Equal(new Vector2(451, 489), Span(left)); // grown to the right only
-        Click(452, 600);
+        AccessHandlerTests.Click(452, 600);
         Assert.Equal(0, left.Cursor);
 
         // Right-aligned text longer than its field shifts right to show the cursor at its start.
         Assert.Equal(new Vector2(731, 749), Span(right));
-        Click(732, 200);
+        AccessHandlerTests.Click(732, 200);
         Assert.Equal(0, right.Cursor);
         Player.Keyboard.text = "abcdabcdabcdabcdabcdabcdabcdabcdabcd"; // 360 px
         Player.Step();
@@ -278,7 +270,7 @@ public class GuiInputTests : PlayerTest
         Manager.MessageRegister<AccessTextInputScript>(this, MessageName.Click_Chat, entered.Add);
         Player.Step();
 
-        Click(100, 780);
+        AccessHandlerTests.Click(100, 780);
         Player.Keyboard.text = "cab";
         Player.Step();
         Player.CloseKeyboard();
