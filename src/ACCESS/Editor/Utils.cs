@@ -26,7 +26,7 @@ namespace ACCESS.Editor
 		/// </param>
 		public static bool IsMethodOverriden( this Type type , string methodName )
 		{
-			return IsOverride( type.GetMethod( methodName ) );
+			return IsOverride( type.GetMethod( methodName , FullBinding ) );
 		}
 
 		/// <summary>
@@ -40,7 +40,7 @@ namespace ACCESS.Editor
 		/// </param>
 		public static bool IsOverride( this MethodInfo methodInfo )
 		{
-			return methodInfo.GetBaseDefinition() != methodInfo;
+			return methodInfo.GetBaseDefinition().DeclaringType != methodInfo.DeclaringType;
 		}
 
 		/// <summary>
@@ -115,12 +115,12 @@ namespace ACCESS.Editor
 				for (j=0;j<w;j++)
 				{
 					//extract and paint rotated doordinates
-					x1 += delta_x_x;
-					y1 += delta_x_y;
 					result.SetPixel((int)Mathf.Floor(i), (int)Mathf.Floor(j), getPixel(src, x1, y1));
+					x1 += delta_y_x;
+					y1 += delta_y_y;
 				}
-				source_x += delta_y_x;
-				source_y += delta_y_y;
+				source_x += delta_x_x;
+				source_y += delta_x_y;
 			}
 			result.Apply();
 			return result;
@@ -137,7 +137,7 @@ namespace ACCESS.Editor
 		{
 			int new_x = (int)Mathf.Floor(x);
 			int new_y = (int)Mathf.Floor(y);
-			if (new_x > tex.width || new_x<0 || new_y > tex.height|| new_y < 0)
+			if (new_x >= tex.width || new_x<0 || new_y >= tex.height|| new_y < 0)
 			{
 				return Color.clear;
 			}
