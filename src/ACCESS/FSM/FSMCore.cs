@@ -194,7 +194,8 @@ namespace ACCESS.FSM
 		static void Clear()
 		{
 			_init = false;
-			_statesCondition.Clear();
+			if ( _statesCondition != null )
+				_statesCondition.Clear();
 		}
 
 		
