@@ -57,7 +57,7 @@ namespace ACCESS.Serialization
 
                 if (buf != null)
                 {
-                    Length = buf.Length;
+                    Length = _buf.Length;
                 }
             }
         }
@@ -522,7 +522,8 @@ namespace ACCESS.Serialization
             try
             {
                 int length = readOptimizedInt32();
-                String s = (!checkLength(length) ? String.Empty : Encoding.UTF8.GetString(buffer, Position, length));
+                if (!checkLength(length)) return String.Empty;
+                String s = Encoding.UTF8.GetString(buffer, Position, length);
                 Position += length;
                 return s;
             }
@@ -699,7 +700,7 @@ namespace ACCESS.Serialization
                 if (objType.IsArray || container == "array")
                 {
                     int alen = readLength();
-                    return Array.CreateInstance(objType, alen);
+                    return Array.CreateInstance(container == "array" ? objType : objType.GetElementType(), alen);
                 }
 
                 if (objType.IsEnum && container != "array" && container != "list")
@@ -885,12 +886,14 @@ namespace ACCESS.Serialization
         {
             string fieldName = string.Empty;
             int fieldLen = 0;
+            int start = Position;
             if (Position < buffer.Length)
             {
                 try
                 {
                     fieldName = ReadString();
                     fieldLen = readLength();
+                    start = Position;
                     if (obj == null)
                     {
                         Debug.Log("Object is NULL");
@@ -934,7 +937,7 @@ namespace ACCESS.Serialization
                 catch (Exception ex)
                 {
                     Debug.Log("GObjectReader.ReadFieldObject " + GetType().Name + " " + System.Reflection.MethodBase.GetCurrentMethod().Name + " " + ex.Message);
-                    Position += fieldLen;
+                    Position = start + fieldLen;
                 }
             }
         }
