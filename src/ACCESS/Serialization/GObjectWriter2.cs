@@ -85,7 +85,7 @@ namespace ACCESS.Serialization
 		
 		void writeOptimizedInt64(Int64 value)
 		{
-			byte [] b = BitConverter.GetBytes (Math.Abs(value));
+			byte [] b = BitConverter.GetBytes (unchecked((UInt64)(value < 0 ? -value : value)));
 			
 			writeOptimized(b,(byte)(value<0? 10:0));
 		}
@@ -98,7 +98,7 @@ namespace ACCESS.Serialization
 		
 		void writeOptimizedInt32(Int32 value)
 		{
-			byte [] b = BitConverter.GetBytes (Math.Abs(value));
+			byte [] b = BitConverter.GetBytes (unchecked((UInt32)(value < 0 ? -value : value)));
 			
 			writeOptimized(b,(byte)(value<0? 10:0));
 		}
@@ -668,12 +668,12 @@ namespace ACCESS.Serialization
 			System.Type current = t.BaseType;
 			while (current != null)
 			{
-				current = current.BaseType;
 				if (current != null)
 				{
 					if (current == typeof (UnityEngine.Object))
 						return true;
 				}
+				current = current.BaseType;
 			}
 			
 			return false;
