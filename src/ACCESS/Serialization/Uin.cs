@@ -131,7 +131,7 @@ namespace ACCESS.Serialization
                     uin = new byte[8];
                 }
 
-                return (BitConverter.ToUInt64(uin, 0) == BitConverter.ToUInt64(((UIN)obj).uin, 0));
+                return (BitConverter.ToUInt64(uin, 0) == ((UIN)obj).ToULong());
             }
             else
                 return false;
@@ -166,8 +166,9 @@ namespace ACCESS.Serialization
             if (s == null || s == String.Empty || s == "0" || s.Length < 5)
                 return EmptyUin;
 
-            UInt64 value;
-            UInt64.TryParse(s, out value);
+            UInt64 value = 0;
+            if (s.Length != 16 || s[0] != '0')
+                UInt64.TryParse(s, out value);
             if (value == 0 && s.Length > 4 && s.Length < 16)
             {
                 while (s.Length < 16)
@@ -220,6 +221,8 @@ namespace ACCESS.Serialization
         {
             if (uin == null)
                 uin = new byte[8];
+            if (decStrUin == null)
+                CalculateAllHashes(uin, out hexStrUin, out decStrUin, out intUin);
 
             return decStrUin;
         }
@@ -228,6 +231,8 @@ namespace ACCESS.Serialization
         {
             if (uin == null)
                 uin = new byte[8];
+            if (hexStrUin == null)
+                CalculateAllHashes(uin, out hexStrUin, out decStrUin, out intUin);
 
             return hexStrUin;
         }
