@@ -149,7 +149,7 @@ public class AccessActionExecute : AccessActionBase
             else
             {
                 string path_this = Utils.GetScenePath(gameObject);
-                UnityEngine.Debug.LogWarning("EXECUTE ACTION: empty variables and functions list! path for handler = " + path_this, handler);
+                UnityEngine.Debug.LogWarning("EXECUTE ACTION: empty variables and functions list! path for handler = " + path_this, gameObject);
             }
         }
     }
