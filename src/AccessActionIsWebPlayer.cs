@@ -17,6 +17,9 @@ public class AccessActionIsWebPlayer : ACCESS.Action.AccessActionBase
 			return;
 		}
 
-		handler.BreakActionsChain(this);
+		if (!breakActionsChain)
+		{
+			handler.BreakActionsChain(this);
+		}
 	}
 }
