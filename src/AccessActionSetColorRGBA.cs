@@ -39,7 +39,7 @@ public class AccessActionSetColorRGBA : ACCESS.Action.AccessActionBase
 
     public override void DoAction(params object[] data)
     {
-        if (!material.HasProperty("_Color"))
+        if (!material || !material.HasProperty("_Color"))
             return;
 
         // Registers the restore callback on the first trigger only.
