@@ -20,12 +20,12 @@ public class AccessActionSetCullingMask : ACCESS.Action.AccessActionBase
             if (actionCamera != null)
             {
                 cullingMask = actionCamera.cullingMask;
-                // Subtracts 2 to the power i from the mask for every layer index i that has no
+                // Clears bit i of the mask for every layer index i that has no
                 // name.
                 for (int i = 0; i < 32; i++)
                 {
                     if (string.IsNullOrEmpty(LayerMask.LayerToName(i)))
-                        cullingMask -= (int) Mathf.Pow(2, i);
+                        cullingMask &= ~(1 << i);
                 }
             }
         }
