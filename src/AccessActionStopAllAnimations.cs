@@ -32,7 +32,7 @@ public class AccessActionStopAllAnimations : ACCESS.Action.AccessActionBase
 		}
 		else
 		{
-			if (_animations.Length > 0)
+			if (_animations.Length > 0 && _animations[0] != null)
 			{
 				_animations[0].Stop();
 			}
