@@ -23,7 +23,9 @@ public class AccessAction_AddRigidBody : ACCESS.Action.AccessActionBase
 
 	public override void DoAction(params object[] data)
 	{
-		var rigiBody = gameBody.AddComponent<Rigidbody>();
+		var rigiBody = gameBody.GetComponent<Rigidbody>();
+		if (rigiBody == null)
+			rigiBody = gameBody.AddComponent<Rigidbody>();
 
 		rigiBody.mass = mass;
 		rigiBody.drag = drag;
