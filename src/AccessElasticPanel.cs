@@ -141,7 +141,8 @@ public class AccessElasticPanelScript : AccessLayoutScript
 			{
 				speed.Set(0, 0);
 				foreach (Vector2 v in speedStack) speed += v;
-				speed /= (Time.time - timeStart) / Time.timeScale;
+				if (Time.timeScale > 0) speed /= (Time.time - timeStart) / Time.timeScale;
+				else speed.Set(0, 0);
 			}
 			else
 			{
