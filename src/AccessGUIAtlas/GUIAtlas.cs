@@ -136,8 +136,8 @@ namespace AccessGUIAtlas {
 				materials = new List<Material>();
 			}
 			
-			if (materials.Count == 0) {
-				for (int i = 0; i < textures.Count; i++) {
+			if (materials.Count < textures.Count) {
+				for (int i = materials.Count; i < textures.Count; i++) {
 					materials.Add(new Material(atlasMaterial));
 				}
 			}
