@@ -89,6 +89,7 @@ public class AccessGUIScript : AccessLayoutScript
       if(guiCam == null)
       {
         Debug.LogError( "Access GUI camera not found" );
+        return;
       }
       else
       {
@@ -169,7 +170,7 @@ public class AccessGUIScript : AccessLayoutScript
       {
         Vector3 pos = guiCamera.transform.position;
         guiCamera.transform.position = new Vector3(pos.x, pos.y, 0);
-        _Transform().position = new Vector3(pos.x, pos.y, pos.z + 1 / Mathf.Tan( 0.5f * guiCamera.fieldOfView * Mathf.Deg2Rad ));
+        _Transform().position = new Vector3(pos.x, pos.y, 1 / Mathf.Tan( 0.5f * guiCamera.fieldOfView * Mathf.Deg2Rad ));
                 
         if (fill != Fill.ALL)
           CreateContent();
@@ -210,7 +211,7 @@ public class AccessGUIScript : AccessLayoutScript
   {
     if (!Application.isPlaying)
 		Init();
-	else if( guiCamera.pixelWidth != screenSize.x || guiCamera.pixelHeight != screenSize.y )
+	else if( guiCamera != null && ( guiCamera.pixelWidth != screenSize.x || guiCamera.pixelHeight != screenSize.y ) )
     {
       screenSize = new Vector2(guiCamera.pixelWidth, guiCamera.pixelHeight);
       if ( guiScript.ScreenSize.x % 2 != 0 )
