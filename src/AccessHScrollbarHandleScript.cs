@@ -123,6 +123,11 @@ public class AccessHScrollbarHandleScript : AccessStyleScript
       float value = -2 * ( scrollAreaX - 0.5f * scrollView.scrollArea.pivot.x * scrollAreaWidth * guiScript.ratioScreenToWorld.x )
         / ( scrollAreaWidth - scrollPanelWidth ) / guiScript.ratioScreenToWorld.x;
 
+      if ( float.IsNaN( value ) )
+      {
+        value = 0;
+      }
+
       if ( value > 1 )
       {
         value = 1;
@@ -323,6 +328,11 @@ public class AccessHScrollbarHandleScript : AccessStyleScript
 
       float posX = handlePosLocal.x;
       float maxX = 0.5f * ( parent.rect.width - rect.width ) * guiScript.ratioScreenToWorld.x;
+
+      if ( maxX <= 0 )
+      {
+        return;
+      }
 
       if ( posX > maxX )
       {
