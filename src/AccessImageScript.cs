@@ -114,7 +114,7 @@ public class AccessImageScript : AccessLayoutScript
 		float halfHeight = 0.5f * rect.height;
 		Vector2 pivotOffset = new Vector2(0.5f * pivot.x * rect.width, 0.5f * pivot.y * rect.height);
 
-        if (isTiledTexture)
+        if (isTiledTexture && texture != null)
 		{
 			int nTileX = (int)Mathf.Ceil(rect.width / texture.width) + 1;
 			int nTileY = (int)Mathf.Ceil(rect.height / texture.height) + 1;
