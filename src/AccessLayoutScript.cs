@@ -631,7 +631,7 @@ public class AccessLayoutScript : AccessEventHandler
 	}
 
 	protected void CreateCollider() {
-		// An existing collider is resized to Size; a newly added one is not sized in this call.
+		// An existing or newly added collider is sized to Size.
 		// The kinematic rigidbody is added only when none exists, and an existing one is left
 		// unchanged.
 		if(addCollider) {
@@ -639,7 +639,8 @@ public class AccessLayoutScript : AccessEventHandler
 			if(collider) {
 				collider.size = Size;
 			} else {
-				gameObject.AddComponent<BoxCollider>();
+				collider = gameObject.AddComponent<BoxCollider>();
+				collider.size = Size;
 			}
 			Rigidbody rigidbody = gameObject.GetComponent<Rigidbody>();
 			if(rigidbody == null) {
@@ -736,6 +737,10 @@ public class AccessLayoutScript : AccessEventHandler
 	public void DeleteContent() {
 		MeshFilter meshFilter = gameObject.GetComponent<MeshFilter>();
 		if(meshFilter) {
+			Mesh mesh = meshFilter.sharedMesh;
+			if(mesh && (mesh.hideFlags & HideFlags.DontSave) == HideFlags.DontSave) {
+				DestroyImmediate(mesh);
+			}
 			DestroyImmediate(meshFilter);
 		}
 		MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
