@@ -19,10 +19,13 @@ public class AccessScrollViewScript : AccessStyleScript {
 	
 	[HideInInspector] public bool isEditorUnfoldScrollView;
 	
+	private Rect areaRectParsed;
+	private Rect panelRectParsed;
+	
     public override void Parse(AccessLayoutScript _parent, bool doParent = true) {
 		
 		type = AccessLayoutType.ScrollView;
-		base.Parse(_parent);
+		base.Parse(_parent, doParent);
 		
 		scrollPanel = _Transform().GetComponentInChildren<AccessScrollPanelScript>();
 		scrollArea = scrollPanel._Transform().GetComponentInChildren<AccessScrollAreaScript>();
@@ -135,6 +138,8 @@ public class AccessScrollViewScript : AccessStyleScript {
 		}
 		
 		ParseChildren();
+		areaRectParsed = scrollArea.rect;
+		panelRectParsed = scrollPanel.rect;
 	}
 	
 	private void Update() {
@@ -145,18 +150,8 @@ public class AccessScrollViewScript : AccessStyleScript {
 		
 		if (config == Config.AUTO) {
 			
-			bool hasHScrollbar = false;
-			bool hasVScrollbar = false;
-			
-			if (scrollArea.rect.width > scrollPanel.rect.width) {
-				hasHScrollbar = true;
-			}
-			if (scrollArea.rect.height > scrollPanel.rect.height) {
-				hasVScrollbar = true;
-			}
-			
-			if (hasHScrollbar != (hscrollbar != null) ||
-				hasVScrollbar != (vscrollbar != null)) {
+			if (scrollArea.rect.width != areaRectParsed.width || scrollArea.rect.height != areaRectParsed.height ||
+				scrollPanel.rect.width != panelRectParsed.width || scrollPanel.rect.height != panelRectParsed.height) {
 				Vector3 posOld = scrollArea._Transform().position;
 				Recreate();
 				scrollArea._Transform().position = posOld;
