@@ -8,7 +8,7 @@ public class AccessSlidePageScript : AccessLayoutScript {
 	
     public override void Parse(AccessLayoutScript _parent, bool doParent = true) {
         if (_parent.type != AccessLayoutType.SlidePanelArea) {
-            HandleHierarchyError(AccessLayoutType.SlidePanel);
+            HandleHierarchyError(AccessLayoutType.SlidePanelArea);
         }
 		
 		AccessSlidePanelScript slidePanel = (AccessSlidePanelScript)_parent.parent;
