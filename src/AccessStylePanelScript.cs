@@ -18,7 +18,7 @@ public class AccessStylePanelScript : AccessStyleScript
 	{	
 		type = AccessLayoutType.StylePanel;
 		
-		base.Parse(_parent);
+		base.Parse(_parent, doParent);
 		
 		foreach(Transform child in _Transform())
 		{
