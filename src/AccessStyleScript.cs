@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ACCESS.Attributes;
 
 /// <summary>
@@ -1302,6 +1303,10 @@ public class AccessStyleScript : AccessLayoutScript
 
 			if(useAtlas)
             {
+                if(_material != null && !guiScript.atlas.materials.Contains(_material))
+                {
+                    DestroyImmediate(_material);
+                }
                 _material = guiScript.atlas.materials[guiScript.atlas.textures.IndexOf(texture)];
             }
             else if(_material == null)
