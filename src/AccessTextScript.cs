@@ -89,6 +89,11 @@ public class AccessTextScript : AccessLayoutScript
 	
 	public void SetFont(AccessBmFont.FontData _font)
 	{
+		if (_material != null && _font != font)
+		{
+			DestroyImmediate(_material);
+			_material = null;
+		}
 		font = _font;
 	}
 	
@@ -354,6 +359,8 @@ public class AccessTextScript : AccessLayoutScript
 			}
 			else if (text[index] == ' ')
 			{
+				if (index == 0)
+					return GetLinePos(GetLineIndex(index));
 				Vector2 charPos = charPositions[index - 1];
 				charPos.x += font.info.GetChar(text[index - 1]).XAdvance * Scale;
 				return charPos;
@@ -369,7 +376,7 @@ public class AccessTextScript : AccessLayoutScript
 		pos = (Vector2)_Transform().InverseTransformPoint(pos);
 		pos.x /= guiScript.ratioScreenToWorld.x;
 		pos.y /= guiScript.ratioScreenToWorld.y;
-		int line = (int)Mathf.Ceil((textOffsetY - pivotOffset.y - pos.y) / (lineHeight * Scale));
+		int line = (int)Mathf.Ceil((textOffsetY - pivotOffset.y - pos.y) / (lineHeight * Scale + Leading));
 		if (line < 0)
 			line = 0;
 		else if (line >= numLines)
@@ -650,7 +657,12 @@ public class AccessTextScript : AccessLayoutScript
 		foreach (Transform child in _Transform())
 			charObjs.Add(child.gameObject);
 		foreach (GameObject charObj in charObjs)
+		{
+			MeshFilter childFilter = charObj.GetComponent<MeshFilter>();
+			if (childFilter != null && childFilter.sharedMesh != null && (childFilter.sharedMesh.hideFlags & HideFlags.DontSave) != 0)
+				DestroyImmediate(childFilter.sharedMesh);
 			DestroyImmediate(charObj);
+		}
 		
 		this.charObjs.Clear();
 		
@@ -671,7 +683,7 @@ public class AccessTextScript : AccessLayoutScript
 				continue;
 			Vector3 charPos = (Vector3)charPositions[i];
 			if (createCharObjs)
-				this.charObjs.Add(CreateChar(text[i], charPos, 0));
+				CreateChar(text[i], charPos, 0);
 			else
 				CreateChar(text[i], charPos, charInd, meshData);
 			charInd++;
