@@ -30,14 +30,23 @@ namespace AccessTexturePacker {
 			int counter = 0;
 			while(true) {
 				AccessPack.PackNode rootNode = new AccessPack.PackNode(new AccessPack.Rectangle(0, 0, textureWidth, textureHeight));
+				int start = counter;
 
 				for (; counter < textures.Length; counter++) {
 					Texture2D curTexture = textures[counter];
 					AccessPack.PackData packData = new AccessPack.PackData(new Size(curTexture.width, curTexture.height),
 						counter);
 					if (rootNode.Insert(packData) == null) {
+						if (counter == start) {
+							Debug.LogError("Texture '" + curTexture.name + "' does not fit in a " + textureWidth + "x" + textureHeight + " atlas");
+							start++;
+							continue;
+						}
 						break;
 					}
+				}
+				if (counter == start && atlasTextures.Count > 0) {
+					break;
 				}
 				
 				Texture2D atlas = new Texture2D(textureWidth, textureHeight, TextureFormat.ARGB32, false);
