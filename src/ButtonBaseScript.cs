@@ -21,7 +21,7 @@ public class ButtonBaseScript : StyleScript
 
 	public override void Parse(LayoutScript _parent, bool doParent = true)
 	{
-		base.Parse(_parent);
+		base.Parse(_parent, doParent);
 	}
 
 	protected void Start()
