@@ -114,7 +114,7 @@ public class CannonBallsSceneController : ScriptableObject
         if (_cashedSounds.TryGetValue(materialName, out s))
             return s;
 
-        SoundsByType soundByType = soundsByType.SingleOrDefault(t => t.name.ToLower().Contains(materialName));
+        SoundsByType soundByType = soundsByType.FirstOrDefault(t => t.name.ToLower().Contains(materialName));
 
         if (soundByType != null)
         {
