@@ -35,7 +35,7 @@ public class DamageLabelManager : MonoBehaviour
 	}
 
 	private const string _str_damageLabel = "damageLabel";
-	private int _guiLAyer = LayerMask.NameToLayer("GUI");
+	private int _guiLAyer;
 
 	private GameObject labelPrefab;
 	private AccessGUIScript guiScript;
@@ -52,6 +52,7 @@ public class DamageLabelManager : MonoBehaviour
 		if (self == null)
 		{
 			self = new GameObject("DamageLabels").AddComponent<DamageLabelManager>();
+			self._guiLAyer = LayerMask.NameToLayer("GUI");
 			self.guiScript = guiScript;
 			self.labelPrefab = labelPrefab;
 			SceneManagerExtension.MakeMeDontDestroy(self, self.gameObject, false);
@@ -63,12 +64,12 @@ public class DamageLabelManager : MonoBehaviour
 
 	public void DeactivateAllLabels()
 	{
-		// GetComponentsInChildren also returns this object's own transform, which is skipped so
-		// the pool object itself stays active.
+		// GetComponentsInChildren also returns this object's own transform and nested objects;
+		// only direct children are deactivated, so the pool object itself stays active.
 		Transform[] ts =  GetComponentsInChildren<Transform>();
 		foreach (Transform t in ts)
 		{
-			if (t == transform) continue;
+			if (t.parent != transform) continue;
 			t.gameObject.SetActive(false);
 		}
 	}
