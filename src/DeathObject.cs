@@ -666,14 +666,15 @@ public class DeathObject : MonoBehaviour
         if (personage)
             return true;
 
-        return deathFxList.FindAll(c => c != null).Count <= MaxActivDeathFx;
+        return deathFxList.FindAll(c => c != null).Count < MaxActivDeathFx;
     }
 
     private void Destroy()
     {
         
-        if (!Application.isPlaying || _levelClosed)
+        if (!Application.isPlaying || _levelClosed || _deathHandled)
             return;
+        _deathHandled = true;
         Message.Manager.MessageUnRegister(gameObject, MessageNamesExtender.ConvertToString(Obvobex.AGUI.Message.Name.Show_BeforeDefeat), OnBeforeDefeat);
         Destroy(gameObject, destroyAfterSeconds);
         Message.Manager.MessageCall<CoinInfo>(this, CoinsCommand.RewardCoins.ToString(), new CoinInfo { count = coinsReward });
@@ -889,7 +890,7 @@ public class DeathObject : MonoBehaviour
     /// </summary>
     IEnumerator StopAnimationDelayed(Animation anim)
     {
-        float waitFor = anim.clip.length - anim[anim.clip.name].time;
+        float waitFor = anim.clip.length - Mathf.Repeat(anim[anim.clip.name].time, anim.clip.length);
         Debug.Log("Waiting for : " + waitFor);
         yield return new WaitForSeconds(waitFor);
         anim.Stop();
@@ -1278,4 +1279,6 @@ public class DeathObject : MonoBehaviour
 
 
     private bool _jointsDestructed;
+
+    private bool _deathHandled;
 }
