@@ -64,6 +64,7 @@ public class Footprints : MonoBehaviour {
 		
 		footprintsMaterial = new Material(footprintsShader);
 		footprintsMaterial.SetTexture("_footprintsTexture", footprintsTextureEvn);
+		camera.targetTexture = footprintsTextureOdd;
 		footprintsMaterial.SetVector("_footprintsTexture_TexelSize",
 			new Vector4(1f/(float)footprintsTextureSize, 1f/(float)footprintsTextureSize, 0, 0));
 		
@@ -106,7 +107,6 @@ public class Footprints : MonoBehaviour {
 	/// centre, and the stamp covers 64 texels. A larger scale makes a larger stamp.
 	/// </summary>
 	void doSplash (Vector2 uv, Texture tex, float scale) {
-		footprintsMaterial.SetPass(0);
 		footprintsMaterial.SetTexture("_Splash", tex);
 		
 		float scale1 = (float)footprintsTextureSize / (float)tex.width;
@@ -119,6 +119,7 @@ public class Footprints : MonoBehaviour {
 		// at 60 fps, the drift is about 0.00017 per frame.
 		off.Set(Random.Range(blurOffset, -blurOffset), Random.Range(blurOffset, -blurOffset));
 		footprintsMaterial.SetVector("_Offset", ( wind + off )* Time.deltaTime * 0.01f);
+		footprintsMaterial.SetPass(0);
 		
 		camera.Render();
 		swapBuffers();
@@ -181,6 +182,14 @@ public class Footprints : MonoBehaviour {
 		GL.PopMatrix();
 	}
 	
+	
+	void OnDestroy () {
+		if (camera) camera.targetTexture = null;
+		if (footprintsTextureEvn) { footprintsTextureEvn.Release(); Destroy(footprintsTextureEvn); }
+		if (footprintsTextureOdd) { footprintsTextureOdd.Release(); Destroy(footprintsTextureOdd); }
+		if (footprintsNormalTexture) { footprintsNormalTexture.Release(); Destroy(footprintsNormalTexture); }
+		if (footprintsMaterial) Destroy(footprintsMaterial);
+	}
 	
 	void OnGUI () {
 		if (debug) {
