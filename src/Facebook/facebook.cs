@@ -32,7 +32,7 @@ namespace Facebook
                             status : CHECK_LOGIN_STATUS,// check login status
                             cookie : ENABLE_COOKIES,    // enable cookies to allow the server to access the session
                             oauth  : ENABLE_OAUTH,      // enable OAuth 2.0
-                            xfbm   : PARSE_XFBML        // dont parse XFBML
+                            xfbml  : PARSE_XFBML        // dont parse XFBML
                         });
 
                 u.getUnity().SendMessage('GAME_OBJECT_NAME', 'GAME_OBJECT_CALLBACK', '');
@@ -104,8 +104,11 @@ namespace Facebook
         public override void DataAquired (string data)
         {
             bool loginstatus;
-            if (bool.TryParse(data, out loginstatus) && loginstatus && OnLoginSuccess != null)
-                OnLoginSuccess();
+            if (bool.TryParse(data, out loginstatus) && loginstatus)
+            {
+                if (OnLoginSuccess != null)
+                    OnLoginSuccess();
+            }
             else if (OnLoginFail != null)
                 OnLoginFail();
         }
@@ -160,9 +163,9 @@ namespace Facebook
             StringBuilder script = new StringBuilder(JavaScript);
             script.Replace(JSKey_gameObjectName, gameObjectName);
             script.Replace(JSKey_gameObjectCallback, gameObjectCallback);
-            script.Replace(JSKey_id, Id);
             script.Replace(JSKey_height, Size.Height.ToString());
             script.Replace(JSKey_width,  Size.Width.ToString());
+            script.Replace(JSKey_id, Id);
 
             return script.ToString();
         }
@@ -206,21 +209,6 @@ namespace Facebook
                     } else {
                         unitySendMessage('noResponse');
                     }
-            
-                    if(response && response['data'])
-                    {
-                        unitySendMessage(response['data']['url']);
-                    } else if(response['error']) {
-                        var error = response['error'];
-                        var fbdata = 'code:'   + error['code'] + ';' + 
-                                     'type:'   + error['type'] + ';' + 
-                                     'message' + error['message'];
-                        unitySendMessage(fbdata);
-                    } else {
-                        u.getUnity().SendMessage('GAME_OBJECT_NAME',
-						    					 'GAME_OBJECT_CALLBACK',
-							    				 'failed');
-                    }
                 });
             ";
 
@@ -244,7 +232,12 @@ namespace Facebook
 
         public override void DataAquired(string data)
         {
-            if(!string.IsNullOrEmpty(data) && OnGetPictureUrl != null)
+            if(string.IsNullOrEmpty(data) || data == "noResponse" || data == "failed" || data.StartsWith("code:", StringComparison.Ordinal))
+            {
+                if(OnFailed != null)
+                    OnFailed(data);
+            }
+            else if(OnGetPictureUrl != null)
                 OnGetPictureUrl(data);
         }
         
@@ -307,16 +300,19 @@ namespace Facebook
             StringBuilder script = new StringBuilder(JavaScript);
             script.Replace(JSKey_gameObjectName, gameObjectName);
             script.Replace(JSKey_gameObjectCallback, gameObjectCallback);
-            script.Replace(JSKey_title, Title);
-            script.Replace(JSKey_message, Message);
+            script.Replace(JSKey_title, FeedPost.EscapeJs(Title));
+            script.Replace(JSKey_message, FeedPost.EscapeJs(Message));
 
             return script.ToString();
         }
 
         public override void DataAquired (string data)
         {
-            if (JSVal_cancel.Equals(data) && OnCancel != null)
-               OnCancel();
+            if (JSVal_cancel.Equals(data))
+            {
+                if (OnCancel != null)
+                    OnCancel();
+            }
             else if(OnRequestSend != null)
             {
                 string[] split = data.Split(',');
@@ -324,7 +320,8 @@ namespace Facebook
                 r.Id = split[0];
                 r.Recipients = new List<string>();
                 for(int index = 1, indexEnd = split.Length; index < indexEnd; index++)
-                    r.Recipients.Add(split[index]);
+                    if (split[index].Length > 0)
+                        r.Recipients.Add(split[index]);
                 OnRequestSend(r);
             }
         }
@@ -453,7 +450,7 @@ namespace Facebook
                                 Email = spl[7],
                                 Timezone = spl[8],
                                 Locale = spl[9],
-                                Verified = bool.Parse(spl[10]),
+                                Verified = string.Equals(spl[10], "true", StringComparison.OrdinalIgnoreCase),
                                 UpdatedTime = spl[11]
                             };
                 
@@ -510,6 +507,8 @@ namespace Facebook
     {
         const string JSKey_name = "FEED_NAME";
         const string JSKey_caption = "FEED_CAPTION";
+        const string JSKey_link = "FEED_LINK";
+        const string JSKey_description = "FEED_DESCRIPTION";
         const string JSKey_message = "MESSAGE_TEXT";
         const string JSKey_pictureLink = "PICTURE_LINK";        
         const string JSVal_noResponse = "noResponse";
@@ -525,10 +524,12 @@ namespace Facebook
                     name    : 'FEED_NAME',
                     caption : 'FEED_CAPTION',
                     message : 'MESSAGE_TEXT',
-                    picture : 'PICTURE_LINK'
+                    picture : 'PICTURE_LINK',
+                    link    : 'FEED_LINK',
+                    description : 'FEED_DESCRIPTION'
                 };
                 
-                FB.api('/me/feed?link=', 'post', fbpost, function(response)
+                FB.api('/me/feed', 'post', fbpost, function(response)
                     {
                         var unityAnswer;
                         if(!response) {
@@ -536,7 +537,9 @@ namespace Facebook
                         } else if(response.id) {
                             unityAnswer = 'postId:' + response.id;
                         } else if(response.error) {
-                            unityAnswer = 'error:' + response.error;
+                            unityAnswer = 'error:' + response.error.message;
+                        } else {
+                            unityAnswer = 'error:Unknown error';
                         }
 
                         u.getUnity().SendMessage('GAME_OBJECT_NAME',
@@ -560,11 +563,20 @@ namespace Facebook
             StringBuilder script = new StringBuilder(JavaScript);
             script.Replace(JSKey_gameObjectName, gameObjectName);
             script.Replace(JSKey_gameObjectCallback, gameObjectCallback);
-            script.Replace(JSKey_name, Name);
-            script.Replace(JSKey_caption, Caption);
-            script.Replace(JSKey_message, Text);
-            script.Replace(JSKey_pictureLink, PictureLink);
+            script.Replace(JSKey_name, EscapeJs(Name));
+            script.Replace(JSKey_caption, EscapeJs(Caption));
+            script.Replace(JSKey_message, EscapeJs(Text));
+            script.Replace(JSKey_pictureLink, EscapeJs(PictureLink));
+            script.Replace(JSKey_link, EscapeJs(Link));
+            script.Replace(JSKey_description, EscapeJs(Description));
             return script.ToString();
+        }
+
+        internal static string EscapeJs(string value)
+        {
+            if (value == null)
+                return null;
+            return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n");
         }
 
         public override void DataAquired (string data)
