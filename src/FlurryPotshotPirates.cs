@@ -506,6 +506,7 @@ public class FlurryPotshotPirates
 	{
 		LevelRestartArgs[LevelRestartArgs_Level] = ActiveScene;
 		LevelRestartArgs[LevelRestartArgs_Time] = SceneTime;
+		LevelRestartArgs[LevelRestartArgs_ShotsLeft] = ShotsLeft;
         FlurryAndroid.logEvent(LevelRestart, LevelRestartArgs, false);
 	}
 
@@ -582,9 +583,11 @@ public class FlurryPotshotPirates
 	{
         if(canbuy)
         {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+        {
         jo.Call("Pay", id.ToString());
+        }
         }
 	}
 

@@ -135,7 +135,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         internal readonly string className;
 
@@ -154,6 +154,9 @@ namespace UnityEngine
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + fieldName);
             return default(T);
         }
+
+        /// Nothing is held on the Java side here.
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -395,7 +395,7 @@ public class SocialTests : PlayerTest
     }
 
     /// An event as Flurry got it: name, "*" if timed, "~" once ended, then its parameters but the times
-    /// and the ones left empty (a restart never fills ShotsLeft).
+    /// and the ones left empty.
     static string Ev(FlurryAndroid.Event e)
     {
         return e.name + (e.timed ? "*" : "") + (e.ended ? "~" : "") + " " +
@@ -431,7 +431,7 @@ public class SocialTests : PlayerTest
         Assert.InRange(float.Parse(FlurryAndroid.events.Last().parameters["LevelPlayTime"], System.Globalization.CultureInfo.CurrentCulture), 2.9f, 3.2f);
         Assert.Equal(new[] { "LevelPlayed* IsReplayedInThisSession=True,LevelName=Level_1_1" }, logged(() => SceneManager.Instance.LoadLevel("Level_1_1")));
         Assert.Equal(new[] { "LevelDefeat LevelName=Level_1_1,ShotsLeft=1" }, logged(() => OManager.MessageCall(this, N(Name.Show_DefeatWindow))));
-        Assert.Equal(new[] { "LevelRestart LevelName=Level_1_1" }, logged(() => OManager.MessageCall(this, N(Name.Click_RestartLevel))));
+        Assert.Equal(new[] { "LevelRestart LevelName=Level_1_1,ShotsLeft=1" }, logged(() => OManager.MessageCall(this, N(Name.Click_RestartLevel))));
         Assert.Equal(new[] { "BuyPowerUp LevelName=Level_1_1,PowerUpName=Triple,ShotsLeft=1" }, logged(() => OManager.MessageCall(this, N(Name.Click_BonusShoot_Triple))));
         Assert.Equal(new[] { "AchievementAquired AchievementName=Achievement_Flint_1,LevelName=Level_1_1" }, logged(() => OManager.MessageCall(this, N(Name.Achievement_Flint_1))));
 
