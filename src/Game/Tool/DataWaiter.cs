@@ -52,10 +52,11 @@ namespace Game.Tool
 
         public bool InProgres()
         {
-            if (Time.time > waitToTime)
+            if (!isReady && !isError && Time.time > waitToTime)
             {
                 isError = true;
                 Error = TypeWaiterError.TimeOut;
+                Manager.MessageUnRegister<T, object>(this, responceMsg, OnResponceHandler);
             }
 
             return !isReady && !isError;
