@@ -105,6 +105,10 @@ public class HScrollbarHandleScript : StyleScript
             scrollAreaX = scrollAreaTransform.localPosition.x;
             
             float _ratio = -2 * (scrollAreaX - 0.5f * scrollView.scrollArea.pivot.x * scrollAreaWidth * guiScript.ratioScreenToWorld.x) / (scrollAreaWidth - scrollPanelWidth) / guiScript.ratioScreenToWorld.x;
+            if (float.IsNaN(_ratio))
+            {
+                _ratio = 0.0f;
+            }
             if (_ratio > 1.0f)
             {
                 _ratio = 1.0f;
@@ -311,6 +315,7 @@ public class HScrollbarHandleScript : StyleScript
 
     void OnAreaClick(HScrollbarAreaScript area, Vector2 pos)
     {
+        if (!ReferenceEquals(area, parent)) return;
         Vector2 _pos = _transform.parent.InverseTransformPoint(pos);
         // Get transform local pos x
         float _locPosX = _pos.x;
