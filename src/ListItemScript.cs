@@ -135,7 +135,7 @@ public class ListItemScript : StyleScript {
                         script == scrollPanel ||
                         // or in the combobox
                         (combobox != null &&
-                        (script == combobox || script.parent == combobox))
+                        (script == combobox || (script != null && script.parent == combobox)))
                   )
                 {
                     // Only a hit on the scroll panel enables input. Combobox hits are passed on
