@@ -27,5 +27,6 @@ public class LoadTextureForUrlAction : ACCESS.Action.AccessActionBase
         yield return www;
         ACCESS.Message.Manager.MessageCall<Texture, object>(this, ToolAppMessages.ToStringGetFast(AppToolMsg.Texture_ResponceForUrl), www.texture, requester);
         Debug.Log(www.size + " is loaded for: " + url);
+        www.Dispose();
     }
 }

@@ -47,6 +47,9 @@ namespace UnityEngine
         internal byte[] bytes { get { return content ?? new byte[0]; } }
         public int size { get { return bytes.Length; } }
 
+        /// Nothing native is held by this player's request.
+        public void Dispose() { }
+
         public string text
         {
             get
