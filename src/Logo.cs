@@ -18,6 +18,7 @@ public class Logo : MonoBehaviour {
     private float LGheight;
     private float px;
     private float py;
+    private int fadeId;
 
     void Awake()
     {
@@ -65,7 +66,9 @@ public class Logo : MonoBehaviour {
     /// </summary>
     IEnumerator Fade(Color a, Color b, float speed)
     {
-        while (a != b)
+        // A newer fade takes over logo.color, so this one ends once another has started.
+        int id = ++fadeId;
+        while (a != b && id == fadeId)
         {
             yield return new WaitForFixedUpdate();
             a = Color.Lerp(a, b, speed);
