@@ -177,7 +177,10 @@ namespace Obvobex.AGUI.FSM
 				private static void Clear()
 				{
 						_init = false;
-						_statesCondition.Clear();
+						if (_statesCondition != null)
+						{
+								_statesCondition.Clear();
+						}
 				}
 		
 				private static void Init()
