@@ -74,7 +74,7 @@ namespace Obvobex.AGUI.Pool
 		}
 
 		/// <summary>
-		/// Destroys every cached instance, free or handed out, and leaves both lists unchanged.
+		/// Destroys every cached instance, free or handed out, and empties both lists.
 		/// </summary>
 		public void ClearCach()
 		{
@@ -82,6 +82,8 @@ namespace Obvobex.AGUI.Pool
 			{
 				UnityEngine.Object.Destroy(instance);
 			}
+			_cach.Clear();
+			_used.Clear();
 		}
 	}
 
