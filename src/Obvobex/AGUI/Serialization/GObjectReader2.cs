@@ -42,7 +42,7 @@ public class GObjectReader2 :  IDisposable
             Buffer.BlockCopy(BufData, 4, buffer, 0, BufData.Length - 4);
             if (buf != null)
             {
-                Length = buf.Length;
+                Length = BufData.Length;
             }
         }
     }
@@ -489,7 +489,8 @@ public class GObjectReader2 :  IDisposable
         try
         {
             int len = readOptimizedInt32();
-            string str = checkLength(len) ?  System.Text.Encoding.UTF8.GetString(buffer, Position, len) : string.Empty;
+            if (!checkLength(len)) return string.Empty;
+            string str = System.Text.Encoding.UTF8.GetString(buffer, Position, len);
             Position += len;
             return str;
         }
@@ -658,7 +659,7 @@ public class GObjectReader2 :  IDisposable
                 if (typ.IsArray || typeObject == "array")
                 {
                     int len = readLength();
-                    return Array.CreateInstance(typ, len);
+                    return Array.CreateInstance(typeObject == "array" ? typ : typ.GetElementType(), len);
                 }
 
                 if (typ.IsEnum && typeObject != "array" && typeObject != "list")
@@ -688,7 +689,8 @@ public class GObjectReader2 :  IDisposable
         }
         catch (Exception ex)
         {
-            UnityEngine.Debug.Log("ReadObject2 Create Object ByHeader " + ex.Message, ((MonoBehaviour)getLibObject.Target).gameObject);
+            MonoBehaviour ctx = getLibObject != null ? getLibObject.Target as MonoBehaviour : null;
+            UnityEngine.Debug.Log("ReadObject2 Create Object ByHeader " + ex.Message, ctx != null ? ctx.gameObject : null);
             return null;
         }
     }
@@ -874,12 +876,14 @@ public class GObjectReader2 :  IDisposable
     {
         string fieldName =string.Empty;
         int len = 0;
+        int start = Position;
         if (Position < buffer.Length)
         {
             try
             {
                 fieldName = this.ReadString();
                 len = readLength();
+                start = Position;
                 if (obj == null)
                 {
                     UnityEngine.Debug.Log("Object is NULL");
@@ -929,7 +933,7 @@ public class GObjectReader2 :  IDisposable
             catch (Exception ex)
             {
                 UnityEngine.Debug.Log("GObjectReader.ReadFieldObject " + GetType().Name + " " + System.Reflection.MethodBase.GetCurrentMethod().Name + " " + ex.Message);
-                Position += len;
+                Position = start + len;
             }
         }
     }
