@@ -84,7 +84,7 @@ namespace Obvobex.AGUI.Serialization
 
 		private void writeOptimizedInt64(Int64 value)
 		{
-			this.writeOptimized(BitConverter.GetBytes(Math.Abs(value)), (byte)(value < 0 ? 10 : 0));
+			this.writeOptimized(BitConverter.GetBytes(unchecked((UInt64)(value < 0 ? -value : value))), (byte)(value < 0 ? 10 : 0));
 		}
 
 		private void writeOptimizedUInt64(UInt64 value)
@@ -94,7 +94,7 @@ namespace Obvobex.AGUI.Serialization
 
 		private void writeOptimizedInt32(int value)
 		{
-			this.writeOptimized(BitConverter.GetBytes(Math.Abs(value)), (byte)(value < 0 ? 10 : 0));
+			this.writeOptimized(BitConverter.GetBytes(unchecked((uint)(value < 0 ? -value : value))), (byte)(value < 0 ? 10 : 0));
 		}
 
 		private void writeOptimizedUInt32(ulong value)
@@ -552,9 +552,9 @@ namespace Obvobex.AGUI.Serialization
 			Type bt = t.BaseType;
 			while (bt != null)
 			{
-				bt = bt.BaseType;
-				if (bt != null && bt == typeof(UnityEngine.Object))
+				if (bt == typeof(UnityEngine.Object))
 					return true;
+				bt = bt.BaseType;
 			}
 			
 
