@@ -161,7 +161,7 @@ namespace Obvobex.AGUI.Serialization
 
 		/// <summary>
 		/// Strings shorter than 5 characters give EmptyUin; a decimal string parses directly, so
-		/// "123456" yields 123456.
+		/// "123456" yields 123456, but 16 characters with a leading 0 are ToHexString's padded hex.
 		/// </summary>
 		public static UIN LoadFromString(string s)
 		{
@@ -170,7 +170,9 @@ namespace Obvobex.AGUI.Serialization
 			{ return EmptyUin; }
 			
 			ulong result;
-			ulong.TryParse(s, out result);
+			result = 0;
+			if (s.Length != 16 || s[0] != '0')
+			{ ulong.TryParse(s, out result); }
 			// When decimal parsing gives 0, strings of 5 to 15 characters are left-padded with
 			// zeros to 16 and fall through to the hex branch, so "ABCDE" becomes hex
 			// 00000000000ABCDE.
