@@ -161,7 +161,7 @@ namespace Obvobex.Vizio.Runtime.Blocks
     [VisualLogicBlock("OnBonusBallsEnable", Category = "UII/Messages", ParentName = "Receive")]
     public class UIIMessagesOnSightBonusBallsEnable : LogicBlock
     {
-        [Parameter(VariableType.InControl, typeof(bool), Name = "Use Bonus Balls")]
+        [Parameter(VariableType.OutControl, typeof(bool), Name = "Use Bonus Balls")]
         public Variable on;
         [MonoBehaviourEvent(MonoBehaviourEventType.OnEnable)]
         public void Register(params object[] parametres)
@@ -177,6 +177,7 @@ namespace Obvobex.Vizio.Runtime.Blocks
         public void OnChangeBallState(bool on)
         {
             Debug.Log("Use balls!");
+            this.on.Value = on;
             ActivateTrigger();
             ActivateCustomTriggers();
         }
