@@ -33,12 +33,20 @@ Output parameters:
 		{
 			RegisterOutputTrigger("TRUE");
 			RegisterOutputTrigger("FALSE");
+			RegisterOutputTrigger("Error");
 		}
 	
 		[EntryTrigger]
 		public void In()
 		{
-			UnityEngine.Animation AnimationValue = (UnityEngine.Animation) AnimationIn.Value;
+			UnityEngine.Animation AnimationValue = AnimationIn.Value as UnityEngine.Animation;
+			
+			if(AnimationValue == null)
+			{
+				errorMessage.Value = "Animation Instance is NULL";
+				ActivateTrigger("Error");
+				return;
+			}
 			
 			result.Value = AnimationValue.Play();
 	
