@@ -39,12 +39,19 @@ Output parameters:
 		{
 			RegisterOutputTrigger("TRUE");
 			RegisterOutputTrigger("FALSE");
+			RegisterOutputTrigger("Error");
 		}
 	
 		[EntryTrigger]
 		public void In()
 		{
 			UnityEngine.Animation AnimationValue = (UnityEngine.Animation) AnimationIn.Value;
+			if(AnimationValue == null)
+			{
+				errorMessage.Value = "Animation instance is null or destroyed";
+				ActivateTrigger("Error");
+				return;
+			}
 			
 			result.Value = AnimationValue.Play((String) animationIn.Value);
 			animationOut.Value = animationIn.Value;
