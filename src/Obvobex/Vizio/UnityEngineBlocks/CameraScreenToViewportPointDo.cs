@@ -18,6 +18,7 @@ Output parameters:
 ")]
 	public class CameraScreenToViewportPointDo : LogicBlock
 	{
+		[Parameter(VariableType.Input, typeof(UnityEngine.Camera), Name = "Camera Instance")]
 		public Variable CameraIn;
 		[Parameter(VariableType.Output, typeof(System.String), Name = "Error Message")]
 		public Variable errorMessage;
