@@ -60,7 +60,15 @@ Output parameters:
                return;
            }
 
-            result.Value = go.AddComponent((System.Type)componentTypeIn.Value);
+            var type = componentTypeIn.Value as System.Type;
+            if (type == null)
+            {
+                errorMessage.Value = "componentType is NULL";
+                ActivateTrigger("Error");
+                return;
+            }
+
+            result.Value = go.AddComponent(type);
             componentTypeOut.Value = componentTypeIn.Value;
             ActivateTrigger();
         }
