@@ -43,12 +43,19 @@ Output parameters:
         {
             RegisterOutputTrigger("TRUE");
             RegisterOutputTrigger("FALSE");
+            RegisterOutputTrigger("Error");
         }
 
         [EntryTrigger]
         public void In()
         {
            var go = (GameObject)GameObjectIn.Value;
+           if (go == null)
+           {
+               errorMessage.Value = "GameObject is null or destroyed";
+               ActivateTrigger("Error");
+               return;
+           }
            result.Value = go.CompareTag((string)tagIn.Value);
            tagOut.Value = tagIn.Value;
           if ((bool)result.Value)
