@@ -29,6 +29,7 @@ namespace Obvobex.Vizio.UnityEngineBlocks
 		
 	public Variable pathOut;
 		
+		[ParameterAttribute(VariableType.Result, typeof(UnityEngine.Object), Name="result")]
 		public Variable result;
 		
 		public ResourcesLoadDo()
