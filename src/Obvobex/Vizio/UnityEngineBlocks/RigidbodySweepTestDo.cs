@@ -56,6 +56,7 @@ Output parameters:
 		public override void OnInitializeDefaultData(){
 			RegisterOutputTrigger("TRUE");
 			RegisterOutputTrigger("FALSE");
+			RegisterOutputTrigger("Error");
 		}
 
 		#endregion
@@ -66,6 +67,12 @@ Output parameters:
 		public void In()
 		{
 			var rigidbodyValue = (UnityEngine.Rigidbody)(RigidbodyIn.Value);
+			if (rigidbodyValue == null)
+			{
+				errorMessage.Value = "Rigidbody instance is null or destroyed";
+				ActivateTrigger("Error");
+				return;
+			}
 			RaycastHit hitInfo;
 
 			result.Value = rigidbodyValue.SweepTest((Vector3)directionIn.Value, out hitInfo, (Single)distanceIn.Value);
