@@ -75,7 +75,7 @@ public class ObvobexGuiActionSetColorRGBACompensator : Compensator
         instance.to = to;
         instance.transformationCurve = transformationCurve;
         instance.time = time;
-        instance.backData = new ObvobexGuiActionSetColorRGBA.BackData();
+        instance.backData = backData;
         instance.playedTo = playedTo;
         instance.id = id;
         instance.isOpenedInEditor = isOpenedInEditor;
