@@ -37,7 +37,7 @@ public class ObvobexGuiAction_Sound : ObvobexGUIActionBase
             {
                 if(randomSounds != null && randomSounds.Length != 0)
                 {
-                    VirtualFeatures.audio.PlayOneClip(randomSounds[0], Vector3.one);
+                    VirtualFeatures.audio.PlayOneClip(randomSounds[Random.Range(0, randomSounds.Length)], Vector3.one);
                 }
             }
             break;
