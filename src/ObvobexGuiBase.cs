@@ -128,6 +128,10 @@ public sealed class ObvobexGuiBase : MonoBehaviour
 	void LateUpdate()
 	{
 		isOver = false;
+
+		// A button-up anywhere ends the press, even when it happened away from the object.
+		if (Input.GetMouseButtonUp(0))
+			_pressed = false;
 	}
 
 	void ParentOnDrag()
