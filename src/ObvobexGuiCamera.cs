@@ -70,7 +70,7 @@ public class ObvobexGuiCamera : MonoBehaviour
                 {
                     Manager.MessageCall(this, OnRaycasted, _hit, _hit.collider.transform);
                 }
-                return;
+                continue;
             }
             if (i == 0)
             {
