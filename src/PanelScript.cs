@@ -8,7 +8,7 @@ public class PanelScript : LayoutScript {
   public override void Parse(LayoutScript _parent, bool doParent = true) {
     type = LayoutType.Panel;
 
-    base.Parse(_parent);
+    base.Parse(_parent, doParent);
 
     // Children
     ParseChildren();
