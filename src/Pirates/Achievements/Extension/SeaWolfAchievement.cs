@@ -45,7 +45,7 @@ namespace Pirates.Achievements.Extension
                 if (countToGetStage[i].Stage == curStage)
                     return i;
             }
-            return 0;
+            return -1;
         }
 
 
