@@ -219,6 +219,8 @@ namespace Pirates.Controll
 			}
 			else{
 				StopAllCoroutines();
+				Score += _realScore;
+				_realScore = 0;
 				UIMessages.GameState.GameDone = true;
 				UIMessages.GameState.ShowScoreCall(Score, true);
 				Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(),Score);
@@ -234,6 +236,8 @@ namespace Pirates.Controll
 			ShipBrain ship = FindObjectOfType(typeof(ShipBrain)) as ShipBrain;
 			yield return ship.StartCoroutine("АццкиеПляски");
 			StopAllCoroutines();
+			Score += _realScore;
+			_realScore = 0;
 			UIMessages.GameState.ShowScoreCall(Score, true);
 			Manager.MessageCall(this,Name.Show_VictoryWindow.ConvertToString(),Score);
 		}
