@@ -28,6 +28,8 @@ public class ScrollViewScript : StyleScript
 	internal ScrollAreaScript scrollArea;
 	internal HScrollbarScript hscrollbar;
 	internal VScrollbarScript vscrollbar;
+	private Rect areaRectParsed;
+	private Rect panelRectParsed;
 	
 	
 	
@@ -35,7 +37,7 @@ public class ScrollViewScript : StyleScript
     {
         type = LayoutType.ScrollView;
 		
-        base.Parse(_parent);
+        base.Parse(_parent, doParent);
 		
 		scrollPanel = transform.GetComponentInChildren<ScrollPanelScript>();
 		scrollArea = scrollPanel.transform.GetComponentInChildren<ScrollAreaScript>();
@@ -147,6 +149,8 @@ public class ScrollViewScript : StyleScript
 		}
 		
 		ParseChildren();
+		areaRectParsed = scrollArea.rect;
+		panelRectParsed = scrollPanel.rect;
     }
 	
 	
@@ -158,17 +162,8 @@ public class ScrollViewScript : StyleScript
 		
 		if( config == Config.AUTO ) {
 			
-			bool hzbar = false;
-			bool vtbar = false;
-			
-			if( scrollArea.rect.width > scrollPanel.rect.width ) {
-				hzbar = true;
-			}
-			if( scrollArea.rect.height > scrollPanel.rect.height ) {
-				vtbar = true;
-			}
-			
-			if( hzbar != (hscrollbar != null) || vtbar != (vscrollbar != null) ) {
+			if( scrollArea.rect.width != areaRectParsed.width || scrollArea.rect.height != areaRectParsed.height ||
+				scrollPanel.rect.width != panelRectParsed.width || scrollPanel.rect.height != panelRectParsed.height ) {
 				Vector3 scrollPosition = scrollArea.transform.position;
 				Recreate();
 				scrollArea.transform.position = scrollPosition;
