@@ -51,7 +51,8 @@ public class ShipGunPivots : MonoBehaviourExtended {
 		if (Input.GetKeyDown(KeyCode.E))
 		{
 			ShipGunPivotSet gunPivotSet = Instance.GetNearestGunSet;
-			Debug.Log("neares gun pivot = "+gunPivotSet.gameObject, gunPivotSet.gameObject);
+			if (gunPivotSet != null)
+				Debug.Log("neares gun pivot = "+gunPivotSet.gameObject, gunPivotSet.gameObject);
 		}
 	}
 }
