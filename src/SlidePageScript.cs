@@ -14,7 +14,7 @@ public class SlidePageScript : LayoutScript
 	public override void Parse(LayoutScript _parent, bool doParent = true)
     {
         if( _parent.type != LayoutType.SlidePanelArea ) {
-			HandleHierarchyError(LayoutType.SlidePanel);
+			HandleHierarchyError(LayoutType.SlidePanelArea);
 		}
 		
 		SlidePanelScript slidePanel = (SlidePanelScript)_parent.parent;
