@@ -53,6 +53,7 @@ namespace Social.VK
         internal override void AOnDestroy()
         {
             SceneManager.RemOnLevelWasLoadListner(Sybscrible);
+            Application.RegisterLogCallback(null);
         }
 
         void Sybscrible()
