@@ -272,6 +272,8 @@ public class StyleScript : LayoutScript
 			}
 			else
 			{
+				if (filter.sharedMesh && filter.sharedMesh.hideFlags == HideFlags.DontSave)
+					DestroyImmediate(filter.sharedMesh);
 				mesh = filter.sharedMesh = new Mesh();
 				mesh.hideFlags = HideFlags.DontSave;
 			}
@@ -406,7 +408,7 @@ public class StyleScript : LayoutScript
 
 	override internal void AOnEnable()
 	{
-		if (state != null)
+		if (state != null && state.background != null)
 		{
 			SetTexture(state.background);
 		}
