@@ -149,7 +149,8 @@ public class TextFieldScript : StyleScript
 			State = style.normal;
 		}
 		//set cursor
-		((TextInputScript)textScript).Cursor = textScript.GetCharAtPos(pos);
+		if (layout == this)
+			((TextInputScript)textScript).Cursor = textScript.GetCharAtPos(pos);
 
 		textScript.CreateContent();
 	}
