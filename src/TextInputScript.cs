@@ -277,7 +277,7 @@ public class TextInputScript : TextScript
 			isInput = true;
 
 			//launch keyboard
-			keyboard = TouchScreenKeyboard.Open(text, TouchScreenKeyboardType.Default);
+			keyboard = TouchScreenKeyboard.Open(text, TouchScreenKeyboardType.Default, true, isMultiline);
 		}
 		else
 		{
