@@ -113,6 +113,10 @@ public class TextScript : LayoutScript
 	
 	public void SetFont( BmFont.FontData _font)
 	{
+		if( _material != null && _font != font){
+			DestroyImmediate( _material);
+			_material = null;
+		}
 		font = _font;
 	}
 	
@@ -388,6 +392,8 @@ public class TextScript : LayoutScript
             return lastCharPos;
           }
         }else if( text[index] == ' '){
+          if( index == 0)
+            return GetLinePos( GetLineIndex( index));
           // Next char selected
           // '_text[next char]'
           Vector2 lastCharPos = charPositions[index - 1];
@@ -413,7 +419,7 @@ public class TextScript : LayoutScript
 		pos.x /= guiScript.ratioScreenToWorld.x;
 		pos.y /= guiScript.ratioScreenToWorld.y;
 		
-		int tryLine = (int)Mathf.Ceil( (textOffsetY - pivotOffset.y - pos.y) / (lineHeight * Scale));
+		int tryLine = (int)Mathf.Ceil( (textOffsetY - pivotOffset.y - pos.y) / (lineHeight * Scale + Leading));
 		if( tryLine < 0) tryLine = 0;
 		
 		if( tryLine >= numLines)
@@ -725,8 +731,12 @@ public class TextScript : LayoutScript
 		List<GameObject> destroyObjs = new List<GameObject>();
 		foreach( Transform t in transform)
 			destroyObjs.Add( t.gameObject);
-		foreach( GameObject t in destroyObjs)
+		foreach( GameObject t in destroyObjs){
+			MeshFilter childFilter = t.GetComponent<MeshFilter>();
+			if( childFilter && childFilter.sharedMesh && childFilter.sharedMesh.hideFlags == HideFlags.DontSave)
+				DestroyImmediate( childFilter.sharedMesh);
 			DestroyImmediate( t);
+		}
 		charObjs.Clear();
 		
 		MeshData meshData = null;
@@ -750,7 +760,7 @@ public class TextScript : LayoutScript
 			Vector3 charPos = charPositions[i];
 			
 			if( createCharObjs){
-				charObjs.Add( (GameObject)CreateChar( text[i], new Vector3( charPos.x * ratio.x, charPos.y * ratio.y, -0.001f)));
+				CreateChar( text[i], new Vector3( charPos.x * ratio.x, charPos.y * ratio.y, -0.001f));
 			}else{
 				CreateChar( text[i], new Vector3( charPos.x * ratio.x, charPos.y * ratio.y, -0.001f), curGlyph, meshData);
 			}
@@ -769,6 +779,8 @@ public class TextScript : LayoutScript
 				mesh = newFilter.sharedMesh;
 				mesh.Clear();
 			}else{
+				if( newFilter.sharedMesh && newFilter.sharedMesh.hideFlags == HideFlags.DontSave)
+					DestroyImmediate( newFilter.sharedMesh);
 				mesh = new Mesh();
 				newFilter.sharedMesh = mesh;
 				mesh.hideFlags = HideFlags.DontSave;
