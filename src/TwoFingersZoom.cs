@@ -51,7 +51,7 @@ public class TwoFingersZoom : MonoBehaviour
         _curve.autoSmooth = true;
         _curve.Init();
 
-        while (!positionAim)
+        if (!positionAim)
 	    {
 	        if (!positionAim)
 	        {
