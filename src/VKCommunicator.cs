@@ -36,7 +36,7 @@ public class VKCommunicator : MonoBehaviour
         if (!Params.ContainsKey(treatedData[0])) Params.Add(treatedData[0], treatedData[1]);
 
         if (IsReadyToInit())
-            VKReq.Init(Params["api_url"], Params["api_id"], Params["viewer_url"], RequestFormat.XML, Params["secret"],
+            VKReq.Init(Params["api_url"], Params["api_id"], Params["viewer_id"], RequestFormat.XML, Params["secret"],
                 string.Empty, Params["sid"]);
     }
 
@@ -44,7 +44,7 @@ public class VKCommunicator : MonoBehaviour
     {
         if (!Params.ContainsKey("api_url")) return false;
         if (!Params.ContainsKey("api_id")) return false;
-        if (!Params.ContainsKey("viewer_url")) return false;
+        if (!Params.ContainsKey("viewer_id")) return false;
         if (!Params.ContainsKey("secret")) return false;
         if (!Params.ContainsKey("sid")) return false;
         return true;
