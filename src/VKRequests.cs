@@ -45,7 +45,7 @@ public class VKRequests : MonoBehaviour {
 		foreach(string par in p)
 		{
 			sig += par;
-			string[] data = par.Split('=');
+			string[] data = par.Split(new char[] {'='}, 2);
 			postData.AddField(data[0], data[1]);
 		}
 
@@ -73,7 +73,7 @@ public class VKRequests : MonoBehaviour {
 		foreach(string par in p)
 		{
 			sig += par;
-			string[] data = par.Split('=');
+			string[] data = par.Split(new char[] {'='}, 2);
 			postData.AddField(data[0], data[1]);
 		}
 
@@ -129,16 +129,17 @@ public class VKRequests : MonoBehaviour {
 			string key = string.Empty;
 			string value = string.Empty;
 			key = tmp.Substring(1, equalPos - 2);
-			tmp = tmp.Remove(0, equalPos + 3);
+			int skip = tmp[equalPos + 2] == '"' ? 1 : 0;
+			tmp = tmp.Remove(0, equalPos + 2 + skip);
 			quotePos = tmp.IndexOf(", ");
 			if(quotePos == -1)
 			{
-				value = tmp.Substring(0, tmp.IndexOf('}') - 1);
+				value = tmp.Substring(0, tmp.IndexOf('}') - skip);
 				tmp = string.Empty;
 			}
 			else
 			{
-				value = tmp.Substring(0, quotePos - 1);
+				value = tmp.Substring(0, quotePos - skip);
 				tmp = tmp.Remove(0, quotePos + 2);
 			}
 			
@@ -152,7 +153,7 @@ public class VKRequests : MonoBehaviour {
     private string GetMD5(string input)
     {
         MD5 md5Hasher = MD5.Create();
-        byte[] data = md5Hasher.ComputeHash(Encoding.Default.GetBytes(input));
+        byte[] data = md5Hasher.ComputeHash(Encoding.UTF8.GetBytes(input));
 		StringBuilder sBuilder = new StringBuilder();
         for (int i = 0; i < data.Length; i++)
         {
