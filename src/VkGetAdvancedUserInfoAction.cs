@@ -31,7 +31,8 @@ public class VkGetAdvancedUserInfoAction : AccessActionBase
 
         UnityEngine.Debug.Log("getUserInfoRequest");
         VK.VKApi.VKUsers.GetProfiles(GetUserUids(req.usersIdList), VK.VKApi.UsrFields.first_name | VK.VKApi.UsrFields.last_name
-        | VK.VKApi.UsrFields.sex | VK.VKApi.UsrFields.bdate | VK.VKApi.UsrFields.photo, VK.VKApi.NameCase.nom_Default, OnGetUserDataHandler);
+        | VK.VKApi.UsrFields.sex | VK.VKApi.UsrFields.bdate | VK.VKApi.UsrFields.photo, VK.VKApi.NameCase.nom_Default,
+        ansver => { currRequest = req; OnGetUserDataHandler(ansver); });
     }
 
     private string GetUserUids(List<string> usersId)
