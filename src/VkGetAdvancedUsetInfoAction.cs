@@ -53,7 +53,11 @@ public class VkGetAdvancedUsetInfoAction : AccessActionBase
       VKUsers.GetProfiles(GetUserUids(usersId),
                           UsrFields.first_name | UsrFields.last_name | UsrFields.sex | 
                           UsrFields.bdate      | UsrFields.photo, 
-                          NameCase.nom_Default, OnGetUserDataHandler);
+                          NameCase.nom_Default, (ansver) =>
+                          {
+                             currRequester = requester;
+                             OnGetUserDataHandler(ansver);
+                          });
   }
 
    #endregion
