@@ -96,7 +96,7 @@ public class VkGetOwnerInfoAction : AccessActionBase
       DataWaiter<List<string>, List<BaseSocialUser>> getAdvancedUserInfo = 
          new DataWaiter<List<string>, List<BaseSocialUser>>(request, requestInfo, responce);
 
-      yield return Waiter(getAdvancedUserInfo);
+      yield return StartCoroutine(Waiter(getAdvancedUserInfo));
 
       List<BaseSocialUser> newOwnerInfo = getAdvancedUserInfo.GetData();
 
