@@ -149,12 +149,17 @@ public class WaterSimulation : MonoBehaviour {
 		thisCamera.backgroundColor = Color.grey;
 		thisCamera.depth = -100;
 		
+		RenderTexture prevActive = RenderTexture.active;
 		thisCamera.targetTexture = waterSimulationTextureEvn;
+		RenderTexture.active = waterSimulationTextureEvn;
 		GL.Clear(false, true, Color.black);
 		thisCamera.targetTexture = waterSimulationTextureOdd;
+		RenderTexture.active = waterSimulationTextureOdd;
 		GL.Clear(false, true, Color.black);
 		thisCamera.targetTexture = waterNormalTexture;
+		RenderTexture.active = waterNormalTexture;
 		GL.Clear(false, true, Color.black);
+		RenderTexture.active = prevActive;
 		
 		
 		// Tagged objects are collected only here, and later ones must be added through AddSplash.
@@ -194,6 +199,17 @@ public class WaterSimulation : MonoBehaviour {
 		off = new Vector2(0.5f, 0.5f);
 		
 		waterObjectCollider = waterObject.collider;
+	}
+	
+	void OnDestroy () {
+		if (thisCamera)
+			thisCamera.targetTexture = null;
+		if (waterSimulationTextureEvn)
+			Destroy(waterSimulationTextureEvn);
+		if (waterSimulationTextureOdd)
+			Destroy(waterSimulationTextureOdd);
+		if (waterNormalTexture)
+			Destroy(waterNormalTexture);
 	}
 	
 	void OnDisable () {
@@ -240,13 +256,13 @@ public class WaterSimulation : MonoBehaviour {
 	/// 0.5 − 2.67·uv. The stamp is centred on uv and about 48 texels wide.
 	/// </summary>
 	void doSplash (Vector2 uv, float scale) {
-		waterSimulationMaterial.SetPass(3);
 		waterSimulationMaterial.SetTexture(_strSplash, splashTexture);
 		
 		float scale1 = (float)size / (float)splashTexture.width;
 		scale1 /= scale;
 		waterSimulationMaterial.SetTextureScale(_strSplash, new Vector2(scale1, scale1));
 		waterSimulationMaterial.SetTextureOffset(_strSplash, uv*-scale1 + off);
+		waterSimulationMaterial.SetPass(3);
 		
 		ThisCameraRender();
 		swapBuffers();
@@ -334,14 +350,13 @@ public class WaterSimulation : MonoBehaviour {
 		
 		// Order matters here: after the step's swap the material reads the freshly stepped buffer,
 		// and pass 2 turns that buffer into normals.
-		waterSimulationMaterial.SetPass(0);
 		waterSimulationMaterial.SetFloat(_strPull, pull);
 		waterSimulationMaterial.SetFloat(_strForcefactor, forcefactor);
 		waterSimulationMaterial.SetFloat(_strVelfactor, velfactor);
+		waterSimulationMaterial.SetPass(0);
 		ThisCameraRender();
 		swapBuffers();
 		
-		waterSimulationMaterial.SetPass(2);
 		if (waterObject!= null) {
 			// Packs the normalized horizontal direction from the water to the view camera into x
 			// and y, with z fixed at 0.5.
@@ -351,6 +366,7 @@ public class WaterSimulation : MonoBehaviour {
 			vView.z = 0.5f;
 			waterSimulationMaterial.SetVector(_str_view, vView);
 		}
+		waterSimulationMaterial.SetPass(2);
 		// The target is switched to the normal texture only for this render and then restored, so
 		// the next step still writes into a ping-pong buffer.
 		if (thisCamera.targetTexture != null) {
