@@ -121,6 +121,10 @@ public sealed class AccessBase : MonoBehaviour
 		// Reset isOver flag
 		isOver = false;
 
+		// A button-up anywhere ends the press, even when it happened away from the object.
+		if (Input.GetMouseButtonUp(0))
+			_pressed = false;
+
 		if (dragObserver != null)
 			dragObserver.Update ();
 	}
