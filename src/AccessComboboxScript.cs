@@ -181,7 +181,8 @@ public class AccessComboboxScript : AccessStyleScript
 			State = AccessStyleState.NORMAL;
 		}
 
-		((AccessTextInputScript)textScript).Cursor = textScript.GetCharAtPos(pos);
+		if (layout == this)
+			((AccessTextInputScript)textScript).Cursor = textScript.GetCharAtPos(pos);
 		textScript.CreateContent();
 	}
 
