@@ -103,7 +103,7 @@ public class AccessListItemScript : AccessStyleScript {
 				AccessLayoutScript scrollPanelScript = scrollPanelHit.collider.GetComponent<AccessLayoutScript>();
 				// Only hits on this row's own scroll panel, its combobox or a direct child of that
 				// combobox are forwarded; all others are dropped.
-				if (scrollPanelScript == scrollPanel || (combobox != null && (scrollPanelScript == combobox || scrollPanelScript.parent == combobox)))	{
+				if (scrollPanelScript == scrollPanel || (combobox != null && (scrollPanelScript == combobox || (scrollPanelScript != null && scrollPanelScript.parent == combobox))))	{
 					if (scrollPanelScript == scrollPanel)
 						isInput = true;
 
