@@ -10,7 +10,7 @@ public class AccessPanelScript : AccessLayoutScript {
 
 	public override void Parse (AccessLayoutScript _parent, bool doParent = true) {
 		type = AccessLayoutType.Panel;
-		base.Parse(_parent);
+		base.Parse(_parent, doParent);
 	
 		ParseChildren();
 	}
