@@ -113,7 +113,8 @@ public class AccessTextFieldScript : AccessStyleScript
 			State = AccessStyleState.NORMAL;
 		}
 
-		((AccessTextInputScript)(object)textScript).Cursor = textScript.GetCharAtPos(pos);
+		if (layout == this)
+			((AccessTextInputScript)(object)textScript).Cursor = textScript.GetCharAtPos(pos);
 		textScript.CreateContent();
 	}
 }
