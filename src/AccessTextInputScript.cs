@@ -224,7 +224,7 @@ public class AccessTextInputScript : AccessTextScript
 		if (IsChild(layout))
 		{
 			isInput = true;
-			keyboard = TouchScreenKeyboard.Open(text);
+			keyboard = TouchScreenKeyboard.Open(text, TouchScreenKeyboardType.Default, true, isMultiline);
 		}
 		else
 		{
