@@ -177,8 +177,7 @@ public class ComboboxScript : StyleScript
 
 	private void OnTextInputGetFocus(LayoutScript layout, Vector2 pos)
 	{
-		// Any other layout taking focus unfocuses this one, yet the cursor is still moved to the
-		// character under the given position.
+		// Any other layout taking focus unfocuses this one.
 		if (layout == this)
 		{
 			isFocused = true;
@@ -190,7 +189,8 @@ public class ComboboxScript : StyleScript
 			State = style.normal;
 		}
 
-		((TextInputScript)textScript).Cursor = textScript.GetCharAtPos(pos);
+		if (layout == this)
+			((TextInputScript)textScript).Cursor = textScript.GetCharAtPos(pos);
 
 		textScript.CreateContent();
 	}
