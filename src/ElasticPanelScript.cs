@@ -160,7 +160,8 @@ public class ElasticPanelScript : LayoutScript
 				{
 					speed = speed + _val;
 				}
-				speed = speed / ((Time.time - timeStart) / Time.timeScale);
+				if (Time.timeScale > 0) speed = speed / ((Time.time - timeStart) / Time.timeScale);
+				else speed.Set(0.0f, 0.0f);
 			}
 			else
 			{
