@@ -622,7 +622,7 @@ public class LayoutScript : ObvobexGUIEventHandler
 	}
 
 	protected void CreateCollider() {
-		// An existing collider is resized to Size; a newly added one is not sized in this call.
+		// An existing or newly added collider is sized to Size.
 		// The kinematic rigidbody is added only when none exists, and an existing one is left
 		// unchanged.
 		if(addCollider) {
@@ -630,7 +630,8 @@ public class LayoutScript : ObvobexGUIEventHandler
 			if(collider) {
 				collider.size = Size;
 			} else {
-				gameObject.AddComponent<BoxCollider>();
+				collider = gameObject.AddComponent<BoxCollider>();
+				collider.size = Size;
 			}
 			_collider = collider;
 			Rigidbody rigidbody = gameObject.GetComponent<Rigidbody>();
@@ -725,6 +726,10 @@ public class LayoutScript : ObvobexGUIEventHandler
 	public void DeleteContent() {
 		MeshFilter meshFilter = gameObject.GetComponent<MeshFilter>();
 		if(meshFilter) {
+			Mesh mesh = meshFilter.sharedMesh;
+			if(mesh && (mesh.hideFlags & HideFlags.DontSave) == HideFlags.DontSave) {
+				DestroyImmediate(mesh);
+			}
 			DestroyImmediate(meshFilter);
 		}
 		MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
