@@ -16,6 +16,7 @@ Output parameters:
 ")]
     public class CameraWorldToViewportPointDo : LogicBlock
     {
+        [Parameter(VariableType.Input, typeof(UnityEngine.Camera), Name = "Camera Instance")]
         public Variable CameraIn;
 
       
