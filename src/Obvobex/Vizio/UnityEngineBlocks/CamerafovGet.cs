@@ -8,6 +8,7 @@ namespace Obvobex.Vizio.UnityEngineBlocks
 	[VisualLogicBlockDescription("Return fov (Single) property of Camera")]
 	public class CamerafovGet : LogicBlock
 	{
+		[Parameter(VariableType.Input, typeof(UnityEngine.Camera), Name = "Camera Instance")]
 		public Variable CameraIn;
 		[Parameter(VariableType.Output, typeof(System.Single), Name = "fov")]
 		public Variable fovOut;
