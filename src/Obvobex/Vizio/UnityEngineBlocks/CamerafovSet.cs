@@ -8,6 +8,7 @@ namespace Obvobex.Vizio.UnityEngineBlocks
 	[VisualLogicBlockDescription("Sets fov (Single) property of Camera")]
 	public class CamerafovSet : LogicBlock
 	{
+		[Parameter(VariableType.Input, typeof(UnityEngine.Camera), Name = "Camera Instance")]
 		public Variable CameraIn;
 		[Parameter(VariableType.Input, typeof(System.Single), Name = "fov")]
 		public Variable fovIn;
