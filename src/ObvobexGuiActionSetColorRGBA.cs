@@ -40,7 +40,7 @@ public class ObvobexGuiActionSetColorRGBA : ObvobexGUIActionBase
 
     public override void DoAction(params object[] data)
     {
-        if (!material.HasProperty("_Color"))
+        if (!material || !material.HasProperty("_Color"))
             return;
 
         if (!_registeredToClear)
