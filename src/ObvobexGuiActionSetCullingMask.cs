@@ -26,7 +26,7 @@ public class ObvobexGuiActionSetCullingMask : ObvobexGUIActionBase
                 for (int i = 0; i < 32; i++)
                 {
                     if (string.IsNullOrEmpty(LayerMask.LayerToName(i)))
-                        cullingMask -= (int) Mathf.Pow(2, i);
+                        cullingMask &= ~(1 << i);
                 }
             }
         }
