@@ -38,7 +38,7 @@ public class ObvobexGuiActionStopAllAnimations : ObvobexGUIActionBase
 		}
 		else
 		{
-			if (_animations.Length > 0)
+			if (_animations.Length > 0 && _animations[0] != null)
 			{
 				_animations[0].Stop();
 			}
