@@ -1,7 +1,7 @@
 /*
  * Adds a physics body to the event handler's object when the action fires. InitInEditor and
  * InitInRuntime record the handler's object, and DoAction later attaches a Rigidbody to it and
- * copies the eight public settings onto the component that AddComponent returns.
+ * copies the eight public settings onto the body it has, or adds.
  */
 using UnityEngine;
 using Obvobex.AGUI.Action;
@@ -43,7 +43,9 @@ public class ObvobexGuiAction_AddRigidBody
 	}
 	public override void DoAction (params object[] data)
 	{
-		Rigidbody rigidbody = gameBody.AddComponent<Rigidbody>();
+		Rigidbody rigidbody = gameBody.GetComponent<Rigidbody>();
+		if (rigidbody == null)
+			rigidbody = gameBody.AddComponent<Rigidbody>();
 		rigidbody.mass = mass;
 		rigidbody.drag = drag;
 		rigidbody.angularDrag = angularDrag;
