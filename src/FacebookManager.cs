@@ -132,7 +132,7 @@ public class FacebookManager : MonoBehaviour
         AsyncGraphCall(new GetMyUser() 
                        {
                             OnGetMyUser = (user) =>
-                            { AsyncGraphCall(new GetPictureWithType()
+                            { GetPictureWithType picture = new GetPictureWithType()
                                                {
                                                    Id = "me",
                                                    OnGetPictureUrl = (url) =>
@@ -151,7 +151,10 @@ public class FacebookManager : MonoBehaviour
                                                                         };
                                                         call.Call(this, call);
                                                     }
-                                               });
+                                               };
+                              // An owner without a picture comes without a photo.
+                              picture.OnFailed = (error) => picture.OnGetPictureUrl(string.Empty);
+                              AsyncGraphCall(picture);
                             }
                        });
     }
