@@ -65,10 +65,10 @@ public class VkGetFrendListAction : AccessActionBase
 
       Debug.Log("Get " + frendId.Count + " frend id.");
 
-      StartCoroutine(FillUsersData(frendId));
+      StartCoroutine(FillUsersData(frendId, currRequester));
    }
    
-   private IEnumerator FillUsersData(List<string> usersId)
+   private IEnumerator FillUsersData(List<string> usersId, object requester)
    {
       string req  = SocialMessages.ToStringGetFast(SocialMsg.Request_GetUsersInfo);
       string resp = SocialMessages.ToStringGetFast(SocialMsg.Responce_UsersInfo);
@@ -86,7 +86,7 @@ public class VkGetFrendListAction : AccessActionBase
       ACCESS.Message.Manager.MessageCall<List<BaseSocialUser>, object>(
          this, 
          SocialMessages.ToStringGetFast(SocialMsg.Responce_FrendList),
-         frendListGetter.GetData(), currRequester
+         frendListGetter.GetData(), requester
       );
    }
    #endregion
