@@ -15,6 +15,37 @@ using Units = AccessLayoutScript.Units;
 
 public class AccessWidgetTests : PlayerTest
 {
+    class CountedArea : AccessScrollAreaScript
+    {
+        internal int parses;
+        public override void Parse(AccessLayoutScript _parent, bool doParent = true) { parses++; base.Parse(_parent, doParent); }
+    }
+
+    [Fact]
+    public void AnAutoScrollViewIsNotRebuiltEveryFrame()
+    {
+        Root();
+        GameObject hbar = Player.Prefab("HBar");
+        AccessHScrollbarScript h = hbar.AddComponent<AccessHScrollbarScript>();
+        h.height = 20; h.fill = Fill.X; h.alignVertical = AlignV.BOTTOM; h.material = Mat();
+        GameObject vbar = Player.Prefab("VBar");
+        AccessVScrollbarScript v = vbar.AddComponent<AccessVScrollbarScript>();
+        v.width = 20; v.fill = Fill.Y; v.alignHorizontal = AlignH.RIGHT; v.material = Mat();
+        // Two 300x200 views, each with a 600 px high area: one as wide as its panel, one 270 px wide.
+        var areas = new List<CountedArea>();
+        foreach (float width in new[] { 0f, 270f })
+        {
+            AccessScrollViewScript view = Node<AccessScrollViewScript>(gui, "View", n => { n.width = 300; n.height = 200; n.hscrollbarPrefab = hbar; n.vscrollbarPrefab = vbar; });
+            AccessScrollPanelScript panel = Node<AccessScrollPanelScript>(view, "Panel", n => n.fill = Fill.ALL);
+            areas.Add(Node<CountedArea>(panel, "Area", n => { if (width == 0) n.fill = Fill.X; else n.width = width; n.height = 600; }));
+        }
+        Open();
+        Player.Step(2);
+        int[] before = areas.ConvertAll(a => a.parses).ToArray();
+        Player.Step(5);
+        Assert.Equal(before, areas.ConvertAll(a => a.parses).ToArray());
+    }
+
     Camera cam;
     AccessGUIScript gui;
 

@@ -6,6 +6,36 @@ using OManager = Obvobex.AGUI.Message.Manager;
 
 public class AguiLayoutTests : PlayerTest
 {
+    [Fact]
+    public void AComboboxRowOverAPlainColliderTakesATapWithoutThrowing()
+    {
+        GameObject root = Gui(ListSkin());
+        Fonts(cam);
+        ComboboxScript combo = Add<ComboboxScript>(root, "Combo");
+        combo.width = 200; combo.height = 30; combo.addCollider = true;
+        TextInputScript text = Add<TextInputScript>(combo.gameObject, "Text");
+        text.usePercents = false; text.size = 20; text.fill = LayoutScript.Fill.ALL;
+        ButtonScript button = Add<ButtonScript>(combo.gameObject, "Button");
+        button.width = 30; button.fill = LayoutScript.Fill.Y; button.alignHorizontal = LayoutScript.AlignHorizontal.RIGHT;
+        button.addCollider = true; button.buttonDownMessageName = "Open";
+        ListScript list = List(combo.gameObject, "ONE", "TWO", "THREE");
+        list.transform.Find("View/Panel").GetComponent<ScrollPanelScript>().addCollider = false;
+        var scenery = new GameObject("Scenery");                     // behind the GUI, no layout on it
+        scenery.AddComponent<BoxCollider>().size = new Vector3(5000, 5000, 1);
+        scenery.transform.position = new Vector3(0, 0, 100);
+        var errors = new List<string>();
+        Application.RegisterLogCallback((t, s, type) => { if (type == LogType.Exception) errors.Add(t); });
+        root.SetActive(true);
+        Player.Step();
+        Press(185, 785);
+        Release(185, 785);
+        Assert.True(list.gameObject.activeSelf);
+
+        Press(100, 725);                                               // a row, the scenery right behind it
+        Release(100, 725);
+        Assert.Empty(errors);
+    }
+
     readonly List<string> log = new List<string>();
     Camera cam;
     GUIScript gui;

@@ -9,6 +9,31 @@ using Xunit;
 
 public class GameCameraTests : PlayerTest
 {
+    [Fact]
+    public void AZoomCameraOnACurveWithoutItsAimPointTakesTheSightCameraInstead()
+    {
+        var holder = new GameObject("CurveHolder");
+        holder.AddComponent<ObvobexBezierCurve>();
+        var ship = new GameObject("PlayerShip") { tag = "Player" };
+        ship.transform.parent = holder.transform;
+        for (int i = 0; i < 3; i++)
+        {
+            var point = new GameObject("CurvePoint" + i);
+            point.transform.parent = holder.transform;
+            point.transform.position = new Vector3(0, 5, -10 + 3 * i);
+        }
+        var sight = new GameObject("SightCamera") { tag = "GUI_SigntCamera" };
+        sight.transform.rotation = Quaternion.Euler(40, 0, 0);
+        var zoom = new GameObject("ZoomCamera");
+        zoom.SetActive(false);
+        zoom.AddComponent<Camera>();
+        zoom.AddComponent<TwoFingersZoom>();
+
+        var start = System.Threading.Tasks.Task.Run(() => { zoom.SetActive(true); Player.Step(1); });
+        Assert.True(start.Wait(5000), "the zoom camera's Start does not return");
+        Assert.Equal(40f, zoom.transform.eulerAngles.x, 2);
+    }
+
     /// RainDrops as the scene holds it; the test reads the material the effect draws with.
     class RainDropsOnCamera : RainDrops
     {

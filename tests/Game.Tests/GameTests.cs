@@ -12,6 +12,50 @@ using Xunit;
 
 public class GameTests : PlayerTest
 {
+    [Fact]
+    public void ABlockLeftLyingAfterItsDeathRewardsItsCoinsOnce()
+    {
+        LoadFromMenu("Level_1_1");
+        Vector3 at = new Vector3(6, 0.5f, 20);
+        DeathObject block = Deadly("Block", at, 10, false);
+        block.destroyAfterSeconds = 2;
+        int rewards = 0;
+        Manager.MessageRegister<CoinInfo>(this, CoinsCommand.RewardCoins.ToString(), c => rewards++);
+        Player.Step(2);
+
+        Ball(at, new Vector3(0, 0, 80), 1);
+        Run(0.3f);
+        Ball(block.transform.position, new Vector3(0, 0, 80), 1);
+        Run(0.3f);
+        Assert.Equal(1, rewards);
+    }
+
+    [Fact]
+    public void WinningTheSecondCampaignsLastLevelShowsNoSeaWolfAchievement()
+    {
+        var prefab = Player.Prefab("Achievement");
+        prefab.AddComponent<AchievementManager>();
+        prefab.AddComponent<SeaWolfAchievement>().countToGetStage = new List<Pirates.Achievements.GameAchievementInfo>
+        {
+            new Pirates.Achievements.GameAchievementInfo(Name.Achievement_SeaWolf_1, 1),
+            new Pirates.Achievements.GameAchievementInfo(Name.Achievement_SeaWolf_2, 2),
+        };
+        Player.RegisterResource("Achievement", prefab);
+        LoadFromMenu("Level_3_2");
+        var shown = new List<Name>();
+        foreach (Name stage in new[] { Name.Achievement_None, Name.Achievement_New })
+        {
+            Name s = stage;
+            Manager.MessageRegister(this, s.ConvertToString(), () => shown.Add(s));
+        }
+
+        Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(), 1000);
+        Run(1.5f);
+
+        Assert.Empty(shown);
+        Assert.Equal("-1", PlayerPrefs.GetString("SecondSeaWolf", ""));
+    }
+
     static readonly BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
     public GameTests()

@@ -22,6 +22,55 @@ using OState = Obvobex.AGUI.FSM.FSMStates;
 
 public class GuiSerializationTests : PlayerTest
 {
+    [Fact]
+    public void WritersTakeTheSmallestIntegers()
+    {
+        var a = new AWriter(null);
+        var o = new OWriter(null);
+        a.WriteInt32(int.MinValue);
+        a.WriteInt64(long.MinValue);
+        o.WriteInt32(int.MinValue);
+        o.WriteInt64(long.MinValue);
+
+        var ar = new AReader(a.ToArray());
+        var or = new OReader(o.ToArray());
+        Assert.Equal((int.MinValue, long.MinValue), (ar.ReadInt32(), ar.ReadInt64()));
+        Assert.Equal((int.MinValue, long.MinValue), (or.ReadInt32(), or.ReadInt64()));
+    }
+
+    public class Queued { public int first; public LinkedList<string> names; public int last; }
+
+    [Fact]
+    public void AFieldTheReaderCannotSetDoesNotLoseTheFieldsAfterIt()
+    {
+        var record = new Queued { first = 7, names = new LinkedList<string>(new[] { "a" }), last = 9 };
+        var a = new AWriter(null);
+        var o = new OWriter(null);
+        a.WriteObject2(record);
+        o.WriteObject2(record);
+
+        foreach (Queued read in new[] { (Queued)new AReader(a.ToArray()).ReadObject2(), (Queued)new OReader(o.ToArray()).ReadObject2() })
+            Assert.Equal((7, 9), (read.first, read.last));
+    }
+
+    [Fact]
+    public void ReadersRebuildArraysOfScriptableObjectsAndOfArrays()
+    {
+        var a = new AWriter(null);
+        var o = new OWriter(null);
+        foreach (object value in new object[] { new[] { ScriptableObject.CreateInstance<ScriptableObject>() }, new[] { new[] { 1, 2 }, new[] { 3 } } })
+        {
+            a.WriteObject2(value);
+            o.WriteObject2(value);
+        }
+
+        foreach (Func<object> read in new Func<object>[] { new AReader(a.ToArray()).ReadObject2, new OReader(o.ToArray()).ReadObject2 })
+        {
+            Assert.NotNull(Assert.IsType<ScriptableObject[]>(read())[0]);
+            Assert.Equal(new[] { new[] { 1, 2 }, new[] { 3 } }, read());
+        }
+    }
+
     // LevelData, the game's saved record, waits for issue 9; the records here are the ACCESS
     // execute elements that AccessActionExecute stores (nested classes in lists, object values).
     static List<ExecuteElement> Record()
@@ -129,6 +178,16 @@ public class GuiSerializationTests : PlayerTest
 
 public class UinTests : PlayerTest
 {
+    [Fact]
+    public void UinsCompareWithAnUnsetOneAndHexStringsOfDigitsComeBack()
+    {
+        Assert.False(new AUin(5UL).Equals(default(AUin)));
+        Assert.Equal("0", default(AUin).ToDecString());
+        Assert.Equal(new AUin(0x0012345678901234UL), AUin.LoadFromString("0012345678901234"));
+        Assert.Equal(new OUin(0x0012345678901234UL), OUin.LoadFromString("0012345678901234"));
+        Assert.Equal(new OUin(9155631043206657UL), OUin.LoadFromString("9155631043206657"));
+    }
+
     static byte[] Md5(byte[] data)
     {
         byte[] first8 = new byte[8];
@@ -195,6 +254,22 @@ public class UinTests : PlayerTest
 
 public class GuiAssetTests : PlayerTest
 {
+    [Fact]
+    public void TexturePackerLeavesOutATextureLargerThanTheAtlasAndMakesNoBlankAtlas()
+    {
+        Color32 red = new Color32(255, 0, 0, 255), green = new Color32(0, 255, 0, 255);
+        var textures = new[] { Filled(32, 32, red), Filled(128, 128, green) };
+
+        List<Texture2D> atlases = null;
+        TextureRegion[] regions = null;
+        var pack = System.Threading.Tasks.Task.Run(() => { List<Texture2D> made; regions = TexturePacker.Pack(textures, 64, 64, out made); atlases = made; });
+        Assert.True(pack.Wait(5000), "Pack never returns");
+
+        Assert.Single(atlases);
+        Assert.Equal(new Rect(0, 0, 0.5f, 0.5f), regions[0].rect);
+        Assert.Null(regions[1]);
+    }
+
     // A TextAsset is made by Unity's asset import; the stand-in's host-side constructor does that here.
     static TextAsset Text(string name, string text)
     {

@@ -18,6 +18,56 @@ using Object = UnityEngine.Object;
 
 public class GuiInputTests : PlayerTest
 {
+    [Fact]
+    public void AnObvobexClickNeedsThePressToStartOnTheButton()
+    {
+        Cameras();
+        GameObject button = Button<ObvobexGuiBase>();
+        Obvobex<ObvobexGuiOnClick>(button, ObvobexSend(Name.Achievement_New));
+        button.SetActive(true);
+        Player.Step();
+
+        Player.SetTouches(Player.Touch(0, 600, 400, TouchPhase.Began)); // pressed on the button,
+        Player.SetMouse(600, 400, 0);
+        Player.Step();
+        Player.SetTouches(Player.Touch(0, 1000, 400, TouchPhase.Ended)); // released off it
+        Player.SetMouse(1000, 400);
+        Player.Step();
+        Player.SetTouches(Player.Touch(0, 1000, 400, TouchPhase.Began)); // pressed off it,
+        Player.SetMouse(1000, 400, 0);
+        Player.Step();
+        Player.SetTouches(Player.Touch(0, 600, 400, TouchPhase.Ended));  // released on it
+        Player.SetMouse(600, 400);
+        Player.Step();
+        Player.SetTouches();
+        Player.Step();
+        Assert.Empty(log);
+
+        Tap(600, 400);
+        Assert.Equal(new[] { "Achievement_New" }, log);
+    }
+
+    public class Toucher : MonoBehaviour
+    {
+        public int downs;
+        void OnMouseDown() { downs++; }
+    }
+
+    [Fact]
+    public void TheObvobexGuiCameraSendsMouseDownForEachTouchOnItsOwnObject()
+    {
+        Cameras();
+        GameObject left = Button<Toucher>(-200), right = Button<Toucher>(200);
+        left.SetActive(true);
+        right.SetActive(true);
+        Player.Step();
+
+        Player.SetTouches(Player.Touch(0, 400, 400, TouchPhase.Began), Player.Touch(1, 800, 400, TouchPhase.Began));
+        Player.Step();
+        Assert.Equal(1, left.GetComponent<Toucher>().downs);
+        Assert.Equal(1, right.GetComponent<Toucher>().downs);
+    }
+
     readonly List<string> log = new List<string>();
 
     public GuiInputTests()

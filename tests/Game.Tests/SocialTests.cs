@@ -20,6 +20,49 @@ using Pirates.Tool;
 
 public class SocialTests : PlayerTest
 {
+    [Fact]
+    public void VkProfilesAskedTogetherComeBackEachToItsOwnWaiter()
+    {
+        VkTable();
+        Communicator();
+        Player.Step();
+
+        var first = new CommandWaiter<cmdReqGetUsersInfo, cmdRespUsersInfo>(new cmdReqGetUsersInfo(new[] { "1002" }));
+        var second = new CommandWaiter<cmdReqGetUsersInfo, cmdRespUsersInfo>(new cmdReqGetUsersInfo(new[] { "1003" }));
+        RunWhile(() => first.InProgress() || second.InProgress());
+        Assert.Equal(new[] { "|Anna|Orlova|1|5.6.1991|http://cs.vk.example/1002.jpg" }, first.GetData().usersInfo.Select(Row));
+        Assert.Equal(new[] { "|Oleg|Sidorov|2|7.8.1992|http://cs.vk.example/1003.jpg" }, second.GetData().usersInfo.Select(Row));
+    }
+
+    [Fact]
+    public void FacebookOwnerComesWithoutAVerifiedFieldOrAPicture()
+    {
+        FacebookPage page = FacebookTable();
+        page.users["100"].verified = null; // the script sends "undefined"
+        page.users["100"].picture = null;
+        new GameObject("FacebookManager").AddComponent<FacebookManager>();
+        Player.Step(5);
+
+        var owner = new CommandWaiter<cmdReqGetOwnerInfo, cmdRespOwnerInfo>(new cmdReqGetOwnerInfo());
+        RunWhile(owner.InProgress);
+        Assert.Equal("100|Mark|Lee|male||", Row(owner.GetData().ownerInfo));
+    }
+
+    [Fact]
+    public void AWaiterThatGotItsDataReportsNoTimeOutLater()
+    {
+        VkTable();
+        Communicator();
+        Player.Step();
+        var friends = new DataWaiter<List<MsgUser>>("Request_GetFrendList", "Responce_FrendList");
+        RunWhile(friends.InProgres);
+
+        Run(DataWaiter<List<MsgUser>>.waitRequestTime + 1);
+
+        Assert.False(friends.InProgres());
+        Assert.False(friends.IsError);
+    }
+
     static readonly FieldInfo HandlerField = typeof(AccessActionBase).GetField("handler", BindingFlags.NonPublic | BindingFlags.Instance);
 
     public SocialTests()
