@@ -47,6 +47,9 @@ namespace UnityEngine
         internal byte[] bytes { get { return content ?? new byte[0]; } }
         public int size { get { return bytes.Length; } }
 
+        /// Nothing native is held by this player's request.
+        public void Dispose() { }
+
         public string text
         {
             get
@@ -135,7 +138,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         internal readonly string className;
 
@@ -154,6 +157,9 @@ namespace UnityEngine
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + fieldName);
             return default(T);
         }
+
+        /// Nothing is held on the Java side here.
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

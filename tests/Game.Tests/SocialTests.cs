@@ -20,6 +20,49 @@ using Pirates.Tool;
 
 public class SocialTests : PlayerTest
 {
+    [Fact]
+    public void VkProfilesAskedTogetherComeBackEachToItsOwnWaiter()
+    {
+        VkTable();
+        Communicator();
+        Player.Step();
+
+        var first = new CommandWaiter<cmdReqGetUsersInfo, cmdRespUsersInfo>(new cmdReqGetUsersInfo(new[] { "1002" }));
+        var second = new CommandWaiter<cmdReqGetUsersInfo, cmdRespUsersInfo>(new cmdReqGetUsersInfo(new[] { "1003" }));
+        RunWhile(() => first.InProgress() || second.InProgress());
+        Assert.Equal(new[] { "|Anna|Orlova|1|5.6.1991|http://cs.vk.example/1002.jpg" }, first.GetData().usersInfo.Select(Row));
+        Assert.Equal(new[] { "|Oleg|Sidorov|2|7.8.1992|http://cs.vk.example/1003.jpg" }, second.GetData().usersInfo.Select(Row));
+    }
+
+    [Fact]
+    public void FacebookOwnerComesWithoutAVerifiedFieldOrAPicture()
+    {
+        FacebookPage page = FacebookTable();
+        page.users["100"].verified = null; // the script sends "undefined"
+        page.users["100"].picture = null;
+        new GameObject("FacebookManager").AddComponent<FacebookManager>();
+        Player.Step(5);
+
+        var owner = new CommandWaiter<cmdReqGetOwnerInfo, cmdRespOwnerInfo>(new cmdReqGetOwnerInfo());
+        RunWhile(owner.InProgress);
+        Assert.Equal("100|Mark|Lee|male||", Row(owner.GetData().ownerInfo));
+    }
+
+    [Fact]
+    public void AWaiterThatGotItsDataReportsNoTimeOutLater()
+    {
+        VkTable();
+        Communicator();
+        Player.Step();
+        var friends = new DataWaiter<List<MsgUser>>("Request_GetFrendList", "Responce_FrendList");
+        RunWhile(friends.InProgres);
+
+        Run(DataWaiter<List<MsgUser>>.waitRequestTime + 1);
+
+        Assert.False(friends.InProgres());
+        Assert.False(friends.IsError);
+    }
+
     static readonly FieldInfo HandlerField = typeof(AccessActionBase).GetField("handler", BindingFlags.NonPublic | BindingFlags.Instance);
 
     public SocialTests()
@@ -395,7 +438,7 @@ public class SocialTests : PlayerTest
     }
 
     /// An event as Flurry got it: name, "*" if timed, "~" once ended, then its parameters but the times
-    /// and the ones left empty (a restart never fills ShotsLeft).
+    /// and the ones left empty.
     static string Ev(FlurryAndroid.Event e)
     {
         return e.name + (e.timed ? "*" : "") + (e.ended ? "~" : "") + " " +
@@ -431,7 +474,7 @@ public class SocialTests : PlayerTest
         Assert.InRange(float.Parse(FlurryAndroid.events.Last().parameters["LevelPlayTime"], System.Globalization.CultureInfo.CurrentCulture), 2.9f, 3.2f);
         Assert.Equal(new[] { "LevelPlayed* IsReplayedInThisSession=True,LevelName=Level_1_1" }, logged(() => SceneManager.Instance.LoadLevel("Level_1_1")));
         Assert.Equal(new[] { "LevelDefeat LevelName=Level_1_1,ShotsLeft=1" }, logged(() => OManager.MessageCall(this, N(Name.Show_DefeatWindow))));
-        Assert.Equal(new[] { "LevelRestart LevelName=Level_1_1" }, logged(() => OManager.MessageCall(this, N(Name.Click_RestartLevel))));
+        Assert.Equal(new[] { "LevelRestart LevelName=Level_1_1,ShotsLeft=1" }, logged(() => OManager.MessageCall(this, N(Name.Click_RestartLevel))));
         Assert.Equal(new[] { "BuyPowerUp LevelName=Level_1_1,PowerUpName=Triple,ShotsLeft=1" }, logged(() => OManager.MessageCall(this, N(Name.Click_BonusShoot_Triple))));
         Assert.Equal(new[] { "AchievementAquired AchievementName=Achievement_Flint_1,LevelName=Level_1_1" }, logged(() => OManager.MessageCall(this, N(Name.Achievement_Flint_1))));
 
