@@ -16,21 +16,17 @@ namespace ObjectPool { }
 namespace NodeCanvas.Variables { }
 namespace ACCESSUI.Camera { }
 
-// Issue 4
 namespace Obvobex.AGUI.ScreenData { }
 namespace Obvobex.AGUI.Message.BaseTypes { }
 
-// Issue 6 (Obvobex.AGUI handlers and actions)
 namespace Obvobex.AGUI.Utils { }
 namespace Obvobex.AGUI.Trigger { }
 namespace GuiSystem { }
 
-// Issue 7
 namespace Obvobex.AGUI.VisionData { }
 namespace Obvobex.AGUI.Resource { }
 namespace Game.GUI.Tool { }
 
-// Issue 9: the game
 namespace Slots { }
 namespace Extensions { }
 namespace Obvobex.AGUI.GUI { }
@@ -49,7 +45,6 @@ namespace Pirates.Level { }
 namespace Pirates.Maps { }
 namespace UnityEngine.SocialPlatforms { }
 
-// Issue 10
 namespace Obvobex.n_Social { }
 namespace Obvobex.n_Vk.Message.Data { }
 namespace SocialNetwork.API { }

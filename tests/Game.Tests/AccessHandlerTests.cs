@@ -1,4 +1,4 @@
-// Issue 4: ACCESS event handlers fire their actions, the actions do their effect, the executors run
+// ACCESS event handlers fire their actions, the actions do their effect, the executors run
 // their tables. Scenes are built as the editor leaves them: each action's protected handler and the
 // handler's actions list are set, then the object is activated.
 using System.Collections.Generic;

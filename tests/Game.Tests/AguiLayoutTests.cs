@@ -1,4 +1,4 @@
-// Issue 7: the Obvobex.AGUI widget set on LayoutScript, on issue 6's ObvobexGUIEventHandler.
+// The Obvobex.AGUI widget set on LayoutScript, on ObvobexGUIEventHandler.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 7: the game's message channels (UIMessages), the touch joystick and the helper scripts.
+// The game's message channels (UIMessages), the touch joystick and the helper scripts.
 using System.Collections.Generic;
 using ACCESS.FSM;
 using UnityEngine;

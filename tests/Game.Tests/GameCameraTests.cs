@@ -1,4 +1,4 @@
-// Issue 9: the cameras. Image effects and the water simulation do their work in the render messages
+// The cameras. Image effects and the water simulation do their work in the render messages
 // each enabled camera gets after LateUpdate, and the zoom camera rides its curve under a pinch.
 using System.Collections.Generic;
 using Obvobex.AGUI.FSM;

@@ -1,4 +1,4 @@
-// Issue 9: the shot through a Vizio graph to a hit and its damage label, the settings scripts, the
+// The shot through a Vizio graph to a hit and its damage label, the settings scripts, the
 // scene effects and the geo location button, driven as their scenes hold them.
 using System.Collections.Generic;
 using System.Reflection;

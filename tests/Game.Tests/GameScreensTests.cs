@@ -1,4 +1,4 @@
-// Issues 4-7, the jobs that waited for the game's classes: the Obvobex actions that load levels
+// The GUI jobs that rest on the game's classes: the Obvobex actions that load levels
 // and screens, the game's joystick, the GUI re-subscriber, the reward action and the DeathObject
 // executor, run on scenes built as the game's scenes hold them.
 using System.Collections.Generic;

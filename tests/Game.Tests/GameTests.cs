@@ -1,4 +1,4 @@
-// Issue 9, the game: a catalogue of two campaigns with three levels each (Level_<n>_<campaign>),
+// The game: a catalogue of two campaigns with three levels each (Level_<n>_<campaign>),
 // scenes built as the game's scenes hold them, loaded through the project's SceneManager.
 using System.Collections.Generic;
 using System.Linq;

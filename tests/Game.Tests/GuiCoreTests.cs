@@ -1,4 +1,4 @@
-// Issue 3: the two GUI framework cores (ACCESS and Obvobex.AGUI): message buses, FSMs, commands.
+// The two GUI framework cores (ACCESS and Obvobex.AGUI): message buses, FSMs, commands.
 using System.Collections.Generic;
 using ACCESS.Command;
 using ACCESS.FSM;

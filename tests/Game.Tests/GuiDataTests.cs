@@ -1,4 +1,4 @@
-// Issue 3: the two GUI framework cores (ACCESS and Obvobex.AGUI): object-graph serialization, UIN
+// The two GUI framework cores (ACCESS and Obvobex.AGUI): object-graph serialization, UIN
 // ids, BMFont fonts, GUI atlases and the texture packer.
 using System;
 using System.Collections.Generic;
@@ -71,8 +71,7 @@ public class GuiSerializationTests : PlayerTest
         }
     }
 
-    // LevelData, the game's saved record, waits for issue 9; the records here are the ACCESS
-    // execute elements that AccessActionExecute stores (nested classes in lists, object values).
+    // The records here are the ACCESS execute elements that AccessActionExecute stores (nested classes in lists, object values).
     static List<ExecuteElement> Record()
     {
         var call = new ExecuteElementFunction { Name = "Fire", hash = "h1", showInInspector = false };

@@ -1,4 +1,4 @@
-// Issue 14: GUI input in both frameworks: the ACCESS drag stop, the Obvobex timer and add-rigidbody
+// GUI input in both frameworks: the ACCESS drag stop, the Obvobex timer and add-rigidbody
 // actions, taps after a scene load, and text entry (typing, the cursor, Enter).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 6: Obvobex.AGUI event handlers, actions and their compensators.
+// Obvobex.AGUI event handlers, actions and their compensators.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 13, the shop: coin rewards, geo and campaign purchases, power-ups, the geo panel's length
+// The shop: coin rewards, geo and campaign purchases, power-ups, the geo panel's length
 // and the ship's camera limit, on the game's catalogue (GameTests.Catalogue with its geo campaign:
 // Level_1_3 at the Coliseum, Level_2_3 in Europe) and scenes loaded through the SceneManager.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 10: the social jobs whose whole path is in the build. The VK scene object "Communicator"
+// The social jobs whose whole path is in the build. The VK scene object "Communicator"
 // holds VKCommunicator and the handlers with their actions, wired as the editor leaves them; the
 // page stand-ins answer from their tables. Consumers are the first commit's own waiters.
 using System.Collections.Generic;

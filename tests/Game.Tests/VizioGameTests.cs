@@ -1,4 +1,4 @@
-// Issue 8: the game's own Vizio blocks on the game's message buses, and game code sending
+// The game's own Vizio blocks on the game's message buses, and game code sending
 // MessageManager messages into graphs.
 using System.Collections;
 using System.Collections.Generic;
