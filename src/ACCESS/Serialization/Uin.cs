@@ -85,23 +85,23 @@ namespace ACCESS.Serialization
         {
             lock (newLocker)
             {
-                uint что = 0;
-                UInt16 почти = 0;
+                uint seconds = 0;
+                UInt16 ticks = 0;
 
-                что = (uint)(((((((DateTime.Now.Year - 2010) * 365) + (DateTime.Now.Month * 30) + DateTime.Now.Day) * 24) + DateTime.Now.Hour) * 60 + DateTime.Now.Minute) * 60 + DateTime.Now.Second);
-                почти = BitConverter.ToUInt16(BitConverter.GetBytes(DateTime.Now.Ticks), 0);
+                seconds = (uint)(((((((DateTime.Now.Year - 2010) * 365) + (DateTime.Now.Month * 30) + DateTime.Now.Day) * 24) + DateTime.Now.Hour) * 60 + DateTime.Now.Minute) * 60 + DateTime.Now.Second);
+                ticks = BitConverter.ToUInt16(BitConverter.GetBytes(DateTime.Now.Ticks), 0);
 
                 if (counter >= UInt16.MaxValue - 1)
                     counter = 0; else
                     counter++;
 
-                byte[] massiv = new byte[8];
-                Buffer.BlockCopy(BitConverter.GetBytes(что), 0, massiv, 0, 4);
-                Buffer.BlockCopy(BitConverter.GetBytes(почти), 0, massiv, 4, 2);
-                Buffer.BlockCopy(BitConverter.GetBytes(counter), 0, massiv, 6, 2);
+                byte[] bytes = new byte[8];
+                Buffer.BlockCopy(BitConverter.GetBytes(seconds), 0, bytes, 0, 4);
+                Buffer.BlockCopy(BitConverter.GetBytes(ticks), 0, bytes, 4, 2);
+                Buffer.BlockCopy(BitConverter.GetBytes(counter), 0, bytes, 6, 2);
 
                 byte[] res = new byte[8];
-                List<byte> temp = new List<byte>(massiv);
+                List<byte> temp = new List<byte>(bytes);
                 for (int i = 0; i < 8; i++)
                 {
                     int rand = random.Next(8 - i);

@@ -75,9 +75,8 @@ namespace Obvobex.AGUI.Serialization
 									  DateTime.Now.Hour * 60 * 60 +
 									  DateTime.Now.Minute * 60 +
 									  DateTime.Now.Second);
-				// Despite its name, these are the low 16 bits of the current tick count, stored in
-				// bytes 4 and 5.
-				ushort	  ms = BitConverter.ToUInt16(BitConverter.GetBytes(DateTime.Now.Ticks), 0);
+				// The low 16 bits of the current tick count, stored in bytes 4 and 5.
+				ushort	  ticks = BitConverter.ToUInt16(BitConverter.GetBytes(DateTime.Now.Ticks), 0);
 				// Counts 1 to 65534 and then wraps to 0, so it never reaches 65535; it fills bytes
 				// 6 and 7.
 				if (counter >= ushort.MaxValue - 1)
@@ -87,7 +86,7 @@ namespace Obvobex.AGUI.Serialization
 			
 				byte[]	  initial = new byte[8];
 				Buffer.BlockCopy(BitConverter.GetBytes(time),    0, initial, 0, 4);
-				Buffer.BlockCopy(BitConverter.GetBytes(ms),      0, initial, 4, 2);
+				Buffer.BlockCopy(BitConverter.GetBytes(ticks),      0, initial, 4, 2);
 				Buffer.BlockCopy(BitConverter.GetBytes(counter), 0, initial, 6, 2);
 			
 				// Random permutation: each step takes one of the remaining bytes, so the result
