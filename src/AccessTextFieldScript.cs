@@ -114,7 +114,7 @@ public class AccessTextFieldScript : AccessStyleScript
 		}
 
 		if (layout == this)
-			((AccessTextInputScript)(object)textScript).Cursor = textScript.GetCharAtPos(pos);
+			((AccessTextInputScript)textScript).Cursor = textScript.GetCharAtPos(pos);
 		textScript.CreateContent();
 	}
 }
