@@ -10,15 +10,7 @@ public class AguiLayoutTests : PlayerTest
     public void AComboboxRowOverAPlainColliderTakesATapWithoutThrowing()
     {
         GameObject root = Gui(ListSkin());
-        Fonts(cam);
-        ComboboxScript combo = Add<ComboboxScript>(root, "Combo");
-        combo.width = 200; combo.height = 30; combo.addCollider = true;
-        TextInputScript text = Add<TextInputScript>(combo.gameObject, "Text");
-        text.usePercents = false; text.size = 20; text.fill = LayoutScript.Fill.ALL;
-        ButtonScript button = Add<ButtonScript>(combo.gameObject, "Button");
-        button.width = 30; button.fill = LayoutScript.Fill.Y; button.alignHorizontal = LayoutScript.AlignHorizontal.RIGHT;
-        button.addCollider = true; button.buttonDownMessageName = "Open";
-        ListScript list = List(combo.gameObject, "ONE", "TWO", "THREE");
+        ListScript list = Combobox(root, out TextInputScript text);
         list.transform.Find("View/Panel").GetComponent<ScrollPanelScript>().addCollider = false;
         var scenery = new GameObject("Scenery");                     // behind the GUI, no layout on it
         scenery.AddComponent<BoxCollider>().size = new Vector3(5000, 5000, 1);
@@ -306,19 +298,26 @@ public class AguiLayoutTests : PlayerTest
         Assert.Equal(4, table.GetComponentsInChildren<ListItemScript>().Length);
     }
 
-    [Fact]
-    public void ComboboxOpensItsListOnItsButtonAndTakesTheClickedItem()
+    /// A 200x30 combobox at the top left of the GUI: its text, a button at the right that opens
+    /// its list of ONE, TWO, THREE.
+    ListScript Combobox(GameObject root, out TextInputScript text)
     {
-        GameObject root = Gui(ListSkin());
         Fonts(cam);
         ComboboxScript combo = Add<ComboboxScript>(root, "Combo");
         combo.width = 200; combo.height = 30; combo.addCollider = true;
-        TextInputScript text = Add<TextInputScript>(combo.gameObject, "Text");
+        text = Add<TextInputScript>(combo.gameObject, "Text");
         text.usePercents = false; text.size = 20; text.fill = LayoutScript.Fill.ALL;
         ButtonScript button = Add<ButtonScript>(combo.gameObject, "Button");
         button.width = 30; button.fill = LayoutScript.Fill.Y; button.alignHorizontal = LayoutScript.AlignHorizontal.RIGHT;
         button.addCollider = true; button.buttonDownMessageName = "Open";
-        ListScript list = List(combo.gameObject, "ONE", "TWO", "THREE");
+        return List(combo.gameObject, "ONE", "TWO", "THREE");
+    }
+
+    [Fact]
+    public void ComboboxOpensItsListOnItsButtonAndTakesTheClickedItem()
+    {
+        GameObject root = Gui(ListSkin());
+        ListScript list = Combobox(root, out TextInputScript text);
         root.SetActive(true);
         Player.Step();
         Assert.Equal("ONE", text.text);                                // the selected item, 0

@@ -12,16 +12,7 @@ public class GameCameraTests : PlayerTest
     [Fact]
     public void AZoomCameraOnACurveWithoutItsAimPointTakesTheSightCameraInstead()
     {
-        var holder = new GameObject("CurveHolder");
-        holder.AddComponent<ObvobexBezierCurve>();
-        var ship = new GameObject("PlayerShip") { tag = "Player" };
-        ship.transform.parent = holder.transform;
-        for (int i = 0; i < 3; i++)
-        {
-            var point = new GameObject("CurvePoint" + i);
-            point.transform.parent = holder.transform;
-            point.transform.position = new Vector3(0, 5, -10 + 3 * i);
-        }
+        ShipCurve(3);
         var sight = new GameObject("SightCamera") { tag = "GUI_SigntCamera" };
         sight.transform.rotation = Quaternion.Euler(40, 0, 0);
         var zoom = new GameObject("ZoomCamera");
@@ -139,21 +130,27 @@ public class GameCameraTests : PlayerTest
         Assert.True(Vector3.Distance(new Vector3(0, 5, z), camera.transform.position) < 1e-3f, "camera at " + camera.transform.position.z);
     }
 
-    [Fact]
-    public void APinchMovesTheCameraAlongItsCurveTowardTheFarPointAndBackWithinItsEnds()
+    /// The ship's camera curve: points in a line 3 apart from the far point (z −10); the fourth,
+    /// CurvePoint3 at z −1, is the aim point, turned 40° down.
+    internal static void ShipCurve(int points)
     {
-        // The ship's camera curve: four points in a line, from the far point (z −10) to the aim point (z −1).
         var holder = new GameObject("CurveHolder");
         holder.AddComponent<ObvobexBezierCurve>();
         var ship = new GameObject("PlayerShip") { tag = "Player" };
         ship.transform.parent = holder.transform;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < points; i++)
         {
             var point = new GameObject("CurvePoint" + i);
             point.transform.parent = holder.transform;
             point.transform.position = new Vector3(0, 5, -10 + 3 * i);
             point.transform.rotation = Quaternion.Euler(i == 3 ? 40 : 0, 0, 0);
         }
+    }
+
+    [Fact]
+    public void APinchMovesTheCameraAlongItsCurveTowardTheFarPointAndBackWithinItsEnds()
+    {
+        ShipCurve(4);
         var zoom = new GameObject("ZoomCamera");
         zoom.SetActive(false);
         zoom.AddComponent<Camera>();

@@ -33,21 +33,10 @@ public class GameTests : PlayerTest
     [Fact]
     public void WinningTheSecondCampaignsLastLevelShowsNoSeaWolfAchievement()
     {
-        var prefab = Player.Prefab("Achievement");
-        prefab.AddComponent<AchievementManager>();
-        prefab.AddComponent<SeaWolfAchievement>().countToGetStage = new List<Pirates.Achievements.GameAchievementInfo>
-        {
-            new Pirates.Achievements.GameAchievementInfo(Name.Achievement_SeaWolf_1, 1),
-            new Pirates.Achievements.GameAchievementInfo(Name.Achievement_SeaWolf_2, 2),
-        };
-        Player.RegisterResource("Achievement", prefab);
+        AchievementPrefab<SeaWolfAchievement>(Name.Achievement_SeaWolf_1, Name.Achievement_SeaWolf_2);
         LoadFromMenu("Level_3_2");
         var shown = new List<Name>();
-        foreach (Name stage in new[] { Name.Achievement_None, Name.Achievement_New })
-        {
-            Name s = stage;
-            Manager.MessageRegister(this, s.ConvertToString(), () => shown.Add(s));
-        }
+        Watch(shown, Name.Achievement_None, Name.Achievement_New);
 
         Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(), 1000);
         Run(1.5f);
@@ -464,25 +453,29 @@ public class GameTests : PlayerTest
         Assert.Equal(damages.Sum(), ScoreManagerNm.Instance.Score);
     }
 
-    [Fact]
-    public void AStreakRaisesTheCannoneerStageRewardsAndPostsItAndTheProgressSurvivesALoad()
+    /// The "Achievement" prefab the game loads: the manager and one achievement whose stages come
+    /// at counts 1, 2, 3, ...
+    static void AchievementPrefab<T>(params Name[] stages) where T : Pirates.Achievements.BaseGameAchievement
     {
         var prefab = Player.Prefab("Achievement");
         prefab.AddComponent<AchievementManager>();
-        prefab.AddComponent<CannoneerAchievement>().countToGetStage = new List<Pirates.Achievements.GameAchievementInfo>
-        {
-            new Pirates.Achievements.GameAchievementInfo(Name.Achievement_Cannoneer_1, 1),
-            new Pirates.Achievements.GameAchievementInfo(Name.Achievement_Cannoneer_2, 2),
-            new Pirates.Achievements.GameAchievementInfo(Name.Achievement_Cannoneer_3, 3),
-        };
+        prefab.AddComponent<T>().countToGetStage = stages.Select((stage, i) => new Pirates.Achievements.GameAchievementInfo(stage, i + 1)).ToList();
         Player.RegisterResource("Achievement", prefab);
+    }
+
+    void Watch(List<Name> shown, params Name[] stages)
+    {
+        foreach (Name stage in stages)
+            Manager.MessageRegister(this, stage.ConvertToString(), () => shown.Add(stage));
+    }
+
+    [Fact]
+    public void AStreakRaisesTheCannoneerStageRewardsAndPostsItAndTheProgressSurvivesALoad()
+    {
+        AchievementPrefab<CannoneerAchievement>(Name.Achievement_Cannoneer_1, Name.Achievement_Cannoneer_2, Name.Achievement_Cannoneer_3);
         LoadFromMenu("Level_1_1");
         var shown = new List<Name>();
-        foreach (Name stage in new[] { Name.Achievement_Cannoneer_1, Name.Achievement_Cannoneer_2 })
-        {
-            Name s = stage;
-            Manager.MessageRegister(this, s.ConvertToString(), () => shown.Add(s));
-        }
+        Watch(shown, Name.Achievement_Cannoneer_1, Name.Achievement_Cannoneer_2);
 
         Manager.MessageCall(this, Name.OnSaveBalls.ConvertToString());
         Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(), 1000);
@@ -493,11 +486,7 @@ public class GameTests : PlayerTest
 
         SceneManager.Instance.LoadLevel("Level_2_1");
         Player.Step(3);
-        foreach (Name stage in new[] { Name.Achievement_Cannoneer_1, Name.Achievement_Cannoneer_2 })
-        {
-            Name s = stage;
-            Manager.MessageRegister(this, s.ConvertToString(), () => shown.Add(s));
-        }
+        Watch(shown, Name.Achievement_Cannoneer_1, Name.Achievement_Cannoneer_2);
         Manager.MessageCall(this, Name.OnSaveBalls.ConvertToString());
         Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(), 1000);
         Run(1.5f);

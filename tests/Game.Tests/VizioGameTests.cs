@@ -208,16 +208,7 @@ public class VizioGameTests : PlayerTest
 
         // The zoom camera sends its far point, the first point of the ship's camera curve.
         log.Clear();
-        var holder = new GameObject("CurveHolder");
-        holder.AddComponent<ObvobexBezierCurve>();
-        var player = new GameObject("PlayerShip") { tag = "Player" };
-        player.transform.parent = holder.transform;
-        for (int i = 0; i < 4; i++)
-        {
-            var point = new GameObject("CurvePoint" + i);
-            point.transform.parent = holder.transform;
-            point.transform.position = new Vector3(0, 5, -10 + 3 * i);
-        }
+        GameCameraTests.ShipCurve(4);
         GameObject zoom = new GameObject("ZoomCamera");
         zoom.SetActive(false);
         zoom.AddComponent<Camera>();
