@@ -1,6 +1,6 @@
 /*
- * Adds force to body with forceMode; with localForce the force is first taken into the body's
- * local space.
+ * Adds force to body with forceMode; with localForce the force is given in the body's own axes
+ * and turned by its rotation.
  */
 using Obvobex.AGUI.Action;
 using Obvobex.AGUI.Attributes;
@@ -36,7 +36,7 @@ public class ObvobexGuiAction_AddForce : ObvobexGUIActionBase
 
 		if (localForce)
 		{
-			fvcForce = body.transform.InverseTransformPoint(force);
+			fvcForce = body.transform.TransformDirection(force);
 		}
 
 		body.AddForce(fvcForce, forceMode);

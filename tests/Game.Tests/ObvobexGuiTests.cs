@@ -378,6 +378,13 @@ public class ObvobexGuiTests : PlayerTest
         Player.Step();
         Assert.False(body.isKinematic || body.useGravity);
         Assert.Equal(10f, body.velocity.y, 3);
+        var turned = new GameObject("Turned").AddComponent<Rigidbody>();
+        turned.useGravity = false;
+        turned.transform.position = new Vector3(10, 0, 0);
+        turned.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Run(go, Action<ObvobexGuiAction_AddForce>(a => { a.body = turned; a.force = new Vector3(1, 0, 0); a.localForce = true; a.forceMode = ForceMode.VelocityChange; }));
+        Player.Step();
+        Assert.True(Vector3.Distance(new Vector3(0, 0, -1), turned.velocity) < 0.001f); // the local x axis of a body turned 90 degrees
 
         Run(go, Action<ObvobexGuiActionSetSolverIterationCount>(a => a.solverIterationCount = 12), Action<ObvobexGuiActionSetTimeScale>(a => a.time = 0.5f),
             Action<ObvobexGuiActionSetFrameRate>(), Action<ObvobexGuiActionOpenUrl>(), Action<ObvobexGuiActionDebugLog>(a => a.logText = "logged"));
