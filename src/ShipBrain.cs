@@ -53,7 +53,7 @@ public class ShipBrain : MonoBehaviour
 	        Transform currentTransform = piratesPositions[i++];
             if (currentTransform == null)
                 continue;
-            GameObject source = pirates.SingleOrDefault(t => t.type == VARIABLE.ballType).source;
+            GameObject source = pirates.SingleOrDefault(t => t.type == VARIABLE.ballType)?.source;
             if (source == null)
                 continue;
             

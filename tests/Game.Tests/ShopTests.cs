@@ -223,10 +223,21 @@ public class ShopTests : PlayerTest
         var anchor = new GameObject("RayAnchor");
         anchor.transform.parent = ship.transform;
         anchor.transform.position = new Vector3(20, 0, 0);
-        ship.AddComponent<ShipBrain>().rayAnchor = anchor.transform;
+        ShipBrain brain = ship.AddComponent<ShipBrain>();
+        brain.rayAnchor = anchor.transform;
+        // Two balls in the level; only the second one's type has a pirate to stand in its slot.
+        SceneResourseNm.Instanse.LevelBalls.Add(new CannonBallsSceneController.Ball { ballType = CannonBall.Type.Зажигательный });
+        var deck = new GameObject("ShipHolder");
+        deck.transform.parent = ship.transform;
+        var hull = new GameObject("Ship_test");
+        hull.transform.parent = deck.transform;
+        for (int i = 0; i < 2; i++)
+            new GameObject("pirate_" + i).transform.parent = hull.transform;
+        brain.pirates = new[] { new ShipBrain.Pirate { type = CannonBall.Type.Зажигательный, source = new GameObject("Gunner") } };
         ship.SetActive(true);
         Player.Step(3);
         Assert.DoesNotContain("limit", log);
+        Assert.Equal(new[] { 0, 1 }, new[] { hull.transform.GetChild(0).childCount, hull.transform.GetChild(1).childCount });
 
         Wall(new Vector3(20, 1, 2.5f)); // 2.5 m ahead
         anchor.transform.position = new Vector3(20, 0, 0.1f);
