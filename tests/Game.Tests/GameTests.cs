@@ -510,6 +510,28 @@ public class GameTests : PlayerTest
         Assert.Equal(2, shown.Count);
     }
 
+    [Fact]
+    public void ShowingAllAchievementsInALevelKeepsThisCampaignsProgress()
+    {
+        AchievementPrefab<CannoneerAchievement>(Name.Achievement_Cannoneer_1, Name.Achievement_Cannoneer_2, Name.Achievement_Cannoneer_3);
+        LoadFromMenu("Level_1_1");
+        var shown = new List<Name>();
+        Watch(shown, Name.Achievement_Cannoneer_1);
+        Manager.MessageCall(this, Name.OnSaveBalls.ConvertToString());
+        Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(), 1000);
+        Run(1.5f);
+        string first = PlayerPrefs.GetString("FirstCannoneer", "");
+
+        Manager.MessageCall(this, Name.Achievement_ShowAll.ConvertToString()); // the second campaign has nothing stored
+        Assert.Equal(first, PlayerPrefs.GetString("FirstCannoneer", ""));
+        shown.Clear();
+        Manager.MessageCall(this, Name.OnSaveBalls.ConvertToString());
+        Manager.MessageCall(this, Name.Show_VictoryWindow.ConvertToString(), 1000);
+        Run(1.5f);
+        Assert.Empty(shown); // the stage this campaign holds is not earned twice
+        Assert.Equal(first, PlayerPrefs.GetString("FirstCannoneer", ""));
+    }
+
     static bool Posted(string achievement)
     {
         return GameCenter.Service.achievements.Contains(achievement) || GameCenterCore.Instance.achievmentsForPost.Contains(achievement);

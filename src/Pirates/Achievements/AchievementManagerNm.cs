@@ -23,6 +23,7 @@ namespace Pirates.Achievements
 		public float timeDelayShow = 1;
 	    GameObject settingsInfo;
 		static AchievementManagerNm achivMan = null;
+		TypeCampaign loadedCampaign;
 		
 		public static AchievementManagerNm GetInstanse()
 		{
@@ -92,6 +93,7 @@ namespace Pirates.Achievements
         void LoadAchievementState(TypeCampaign campaignState)
         {
             if (campaignState == TypeCampaign.none) return;
+            loadedCampaign = campaignState;
             var achievements = GetComponents<BaseGameAchievement>();
             string loadData;
             foreach (var ach in achievements)
@@ -135,7 +137,7 @@ namespace Pirates.Achievements
 
         public void SaveAchievement(string nameAch, string data)
         {
-            PlayerPrefs.SetString(getCurrentCampaign() + nameAch, data);
+            PlayerPrefs.SetString(loadedCampaign + nameAch, data);
         }
 
         TypeCampaign getCurrentCampaign()
@@ -152,6 +154,7 @@ namespace Pirates.Achievements
 			ShowGroopAchievements(TypeCampaign.Second, FSMStates.Achievments_Compaign_2);
         
             FSMCore.SetStateOn(FSMStates.Achievments_Compaign_Text, this);
+            LoadAchievementState(getCurrentCampaign());
         }
         
         void ShowGroopAchievements(TypeCampaign groopCampain, FSMStates groopFsmState)
