@@ -113,6 +113,12 @@ public class GuiMessageTests : PlayerTest
         public void OnClear() { cleared++; }
     }
 
+    class HookComponent : UnityEngine.MonoBehaviour
+    {
+        public int cleared;
+        public void OnClear() { cleared++; }
+    }
+
     [Fact]
     public void ClearListenersDropsAllListenersAndRunsTheClearHooksOnce()
     {
@@ -123,6 +129,11 @@ public class GuiMessageTests : PlayerTest
         AManager.OnClearListenersRegister(dropped.OnClear);
         AManager.OnCLearListenersUnregister(dropped.OnClear);
         OManager.OnClearListenersRegister(obvobex.OnClear);
+        AManager.OnClearListenersRegister(() => AManager.OnClearListenersRegister(new Hook().OnClear)); // registers while the clear runs
+        OManager.OnClearListenersRegister(() => OManager.OnClearListenersRegister(new Hook().OnClear));
+        var gone = new UnityEngine.GameObject("Gone").AddComponent<HookComponent>();
+        OManager.OnClearListenersRegister(gone.OnClear);
+        UnityEngine.Object.DestroyImmediate(gone);
 
         OManager.ClearListeners();
         OManager.ClearListeners();
@@ -133,6 +144,7 @@ public class GuiMessageTests : PlayerTest
         Assert.Equal(1, kept.cleared);
         Assert.Equal(0, dropped.cleared);
         Assert.True(obvobex.cleared > 0);
+        Assert.Equal(0, gone.cleared);
     }
 
     [Fact]

@@ -49,9 +49,9 @@ namespace ACCESS.Message
         {
             Messages.Clear();
             ToRemove.Clear();
-            foreach (var keyValuePair in OnMessageListenersClear)
+            foreach (var keyValuePair in new Dictionary<AllInOne, object>(OnMessageListenersClear))
             {
-                if (keyValuePair.Key.Target != null && keyValuePair.Key.Target.GetType() != typeof(Object))
+                if (keyValuePair.Key.Target != null && !(keyValuePair.Key.Target is Object && (Object)keyValuePair.Key.Target == null))
                 {
                     keyValuePair.Key();
                 }

@@ -89,11 +89,11 @@ namespace Obvobex.AGUI.Message
 			// handlers run.
 			Messages.Clear();
 			ToRemove.Clear();
-			foreach (var item in OnMessageListenersClear)
+			foreach (var item in new Dictionary<AllInOne, object>(OnMessageListenersClear))
 			{
-				// Skips handlers with a null Target (static methods) and handlers whose target's
-				// runtime type is exactly UnityEngine.Object.
-				if (item.Key.Target != null && item.Key.Target.GetType() != typeof (UnityEngine.Object))
+				// Skips handlers with a null Target (static methods) and handlers whose target is a
+				// destroyed Unity object. A copy is walked, so a handler may register or unregister.
+				if (item.Key.Target != null && !(item.Key.Target is UnityEngine.Object && (UnityEngine.Object)item.Key.Target == null))
 				{
 					item.Key();
 				}
