@@ -52,7 +52,7 @@ public class JoystickCs : MonoBehaviour {
         }
 
         // Enumerate joysticks in the scene at startup
-        // NOTE: This will only happen once, no matter how many joysticks we have!
+        // NOTE: This will only happen once per scene, no matter how many joysticks we have!
         if( !enumeratedJoysticks ) {
             try {
                 GameObject[] gameObjects = GameObject.FindGameObjectsWithTag( joysticksTag );
@@ -98,6 +98,13 @@ public class JoystickCs : MonoBehaviour {
             guiBoundary.max.y = defaultRect.y + guiTouchOffset.y;
 
         }
+    }
+
+    void OnDestroy() {
+        if( joysticks != null ) {
+            joysticks.Remove( this );
+        }
+        enumeratedJoysticks = false;
     }
 
     void Reset() {

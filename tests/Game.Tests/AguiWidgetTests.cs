@@ -100,10 +100,11 @@ public class UIMessagesTests : PlayerTest
 public class HelperScriptTests : PlayerTest
 {
     // A joystick as a scene holds it: a GUITexture with a texture at a pixel inset, tagged joystick.
-    static JoystickCs Joystick(bool touchPad = false)
+    static JoystickCs Joystick(bool touchPad = false, Transform scene = null)
     {
         var go = new GameObject("Joystick");
         go.SetActive(false);
+        go.transform.parent = scene;
         go.tag = "joystick";
         GUITexture gui = go.AddComponent<GUITexture>();
         gui.texture = new Texture2D(100, 100);
@@ -168,6 +169,20 @@ public class HelperScriptTests : PlayerTest
         Touch(1, 160, 60, TouchPhase.Ended);
         Assert.Equal(Vector2.zero, pad.position);
         Assert.Equal(0.025f, pad.GetComponent<GUITexture>().color.a, 3);
+    }
+
+    [Fact]
+    public void JoysticksOfALaterSceneTakeAFingerFromEachOther()
+    {
+        Object.Destroy(Joystick().gameObject); // the last scene's joystick
+        Player.Step();
+        var scene = new GameObject("Scene");
+        scene.SetActive(false);
+        JoystickCs under = Joystick(false, scene.transform), over = Joystick(false, scene.transform);
+        scene.SetActive(true);
+
+        Touch(0, 150, 150, TouchPhase.Began); // both lie under the finger: the last to take it keeps it
+        Assert.Equal(new[] { false, true }, new[] { under.isFingerDown, over.isFingerDown });
     }
 
     [Fact]
