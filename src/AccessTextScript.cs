@@ -653,6 +653,7 @@ public class AccessTextScript : AccessLayoutScript
 		
 		font.material.mainTextureOffset = Vector2.zero;
 		
+		bool hadShadow = _Transform().Find("Shadow") != null;
 		List<GameObject> charObjs = new List<GameObject>();
 		foreach (Transform child in _Transform())
 			charObjs.Add(child.gameObject);
@@ -743,7 +744,9 @@ public class AccessTextScript : AccessLayoutScript
 		if (addShadow)
 		{
 			Vector3 localPos = _Transform().localPosition;
-			_Transform().localPosition = new Vector3(localPos.x, localPos.y, localPos.z - 0.001f);
+			// A text that had its shadow already stands in front, unless the layouting has just set its depth.
+			if (!hadShadow || (!isFreeTransform && guiScript != null && guiScript.enableLayouting && _Transform().parent))
+				_Transform().localPosition = new Vector3(localPos.x, localPos.y, localPos.z - 0.001f);
 			Transform shadow = _Transform().Find("Shadow");
 			GameObject obj;
 			if (shadow != null)

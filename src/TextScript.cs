@@ -728,6 +728,7 @@ public class TextScript : LayoutScript
 		
 		font.material.mainTextureOffset = new Vector2( 0.5f / font.material.mainTexture.width, -0.5f / font.material.mainTexture.height);
 		
+		bool hadShadow = transform.Find( "Shadow") != null;
 		List<GameObject> destroyObjs = new List<GameObject>();
 		foreach( Transform t in transform)
 			destroyObjs.Add( t.gameObject);
@@ -824,7 +825,9 @@ public class TextScript : LayoutScript
 		
 		if( addShadow){
 			Vector3 oldPos = transform.localPosition;
-			transform.localPosition = new Vector3(oldPos.x, oldPos.y, oldPos.z - 0.001f);
+			// A text that had its shadow already stands in front, unless the layouting has just set its depth.
+			if( !hadShadow || ( !isStandalone && guiScript != null && guiScript.enableLayouting && transform.parent))
+				transform.localPosition = new Vector3(oldPos.x, oldPos.y, oldPos.z - 0.001f);
 			
 			Transform shadowChild = transform.Find( "Shadow");
 			GameObject shadowObj;

@@ -235,6 +235,7 @@ public class AccessWidgetTests : PlayerTest
             t.usePercents = false; t.size = 40; t.text = "abc ab"; t.width = 70; t.height = 100;
             t.isWordWrap = true; t.textAlignHorizontal = AlignH.RIGHT;
         });
+        AccessTextScript shadowed = Node<AccessTextScript>(gui, "Shadowed", t => { t.usePercents = false; t.size = 20; t.text = "a"; t.addShadow = true; t.isFreeTransform = true; });
         Open();
 
         // Unsized text takes its size from the glyph advances and the line height.
@@ -250,6 +251,12 @@ public class AccessWidgetTests : PlayerTest
         Assert.Equal(wrapped.GetCharPos(1).x, wrapped.GetCharPos(4).x, 3);
         Assert.Equal(v[0].x + 20 * rx, v[12].x, 4);
         Assert.Equal(40, wrapped.GetLineWidth(1), 3);
+
+        // A text placed by hand steps in front of its shadow once, not again at each change.
+        float z = shadowed.transform.localPosition.z;
+        shadowed.SetText("b");
+        shadowed.SetText("c");
+        Assert.Equal(z, shadowed.transform.localPosition.z);
     }
 
     [Fact]

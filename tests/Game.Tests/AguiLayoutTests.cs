@@ -449,6 +449,25 @@ public class AguiLayoutTests : PlayerTest
     }
 
     [Fact]
+    public void AShadowedTextOutsideTheLayoutingKeepsItsDepthWhenItChanges()
+    {
+        GameObject root = Gui();
+        gui.enableLayouting = false;
+        Fonts(cam);
+        TextScript text = Add<TextScript>(root, "Text");
+        text.text = "A";
+        text.addShadow = true;
+        root.SetActive(true);
+        Player.Step();
+        float z = text.transform.localPosition.z;
+
+        text.SetText("B");
+        text.SetText("C");
+        Assert.Equal(z, text.transform.localPosition.z);
+        Assert.Equal(0.001f, text.transform.Find("Shadow").localPosition.z); // behind the text
+    }
+
+    [Fact]
     public void TextFieldTakesFocusOnAClickAndTheKeyboardText()
     {
         GUISkin skin = ScriptableObject.CreateInstance<GUISkin>();
